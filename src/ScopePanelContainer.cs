@@ -27,7 +27,6 @@ using ScopeGUI.Services;
 using ExtGUILibrary.Core;
 using System.Drawing.Imaging;
 using ScopePanel.Widgets.CaptureData;
-using ScopePanel.Widgets.CaptureConfig;
 using ScopeGUI.Services.PluginSerialization;
 using ScopePanel.CommonControls;
 
@@ -323,8 +322,8 @@ namespace ScopePanel
         public void DeleteAllTraces()
         {
             // Traces and the keep-trace label are cleared only when the user answers YES.
-            MsgBt retVal = DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.QUESTION, MsgStyle.Blocking, MsgBt.YESNO, ScopePanel.Properties.Resources.Message_Title_DeleteAllTrace), kernel, new List<string> { ScopePanel.Properties.Resources.Message_DeleteAllTraces });
-            if (retVal == MsgBt.YES)
+            MsgBt retVal = DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Question, MsgStyle.Blocking, MsgBt.YesNo, ScopePanel.Properties.Resources.Message_Title_DeleteAllTrace), kernel, new List<string> { ScopePanel.Properties.Resources.Message_DeleteAllTraces });
+            if (retVal == MsgBt.Yes)
             {
                 traceWidget.DeleteAllTrace();
                 settingsWidget.ClearKeeptraceLabel();
@@ -482,12 +481,12 @@ namespace ScopePanel
                 this.Invoke(new InvokeScopeTypeChanged(ScopeTypeChanged), new object[] { scopeType });
             else
             {
-                if (scopeType == ScopeType.SLOW)
+                if (scopeType == ScopeType.SlowScope)
                 {
                     toolBar.SlowScopeChecked = true;
                     toolBar.FastScopeChecked = false;
                 }
-                else if (scopeType == ScopeType.FAST)
+                else if (scopeType == ScopeType.FastScope)
                 {
                     toolBar.SlowScopeChecked = false;
                     toolBar.FastScopeChecked = true;
@@ -519,12 +518,12 @@ namespace ScopePanel
         public void ReloadData()
         {
             // A type other than SLOW or FAST leaves both toolbar items as they were.
-            if (scopeController.SelectedScopeType == ScopeType.SLOW)
+            if (scopeController.SelectedScopeType == ScopeType.SlowScope)
             {
                 toolBar.SlowScopeChecked = true;
                 toolBar.FastScopeChecked = false;
             }
-            else if (scopeController.SelectedScopeType == ScopeType.FAST)
+            else if (scopeController.SelectedScopeType == ScopeType.FastScope)
             {
                 toolBar.SlowScopeChecked = false;
                 toolBar.FastScopeChecked = true;
@@ -710,11 +709,11 @@ namespace ScopePanel
 
             // A type is checked only when it is also supported; otherwise neither toolbar item is
             // checked here.
-            if (scopeController.SelectedScopeType == ScopeType.FAST && scopeController.FastScopeSupported)
+            if (scopeController.SelectedScopeType == ScopeType.FastScope && scopeController.FastScopeSupported)
             {
                 toolBar.FastScopeChecked = true;
             }
-            else if (scopeController.SelectedScopeType == ScopeType.SLOW && scopeController.SlowScopeSupported)
+            else if (scopeController.SelectedScopeType == ScopeType.SlowScope && scopeController.SlowScopeSupported)
             {
                 toolBar.SlowScopeChecked = true;
             }
@@ -1230,14 +1229,14 @@ namespace ScopePanel
                         {
                             List<string> errNotes = new List<string>();
                             errNotes.Add(ScopePanel.Properties.Resources.Exception_ImportTrace_Failed);
-                            DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                            DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                         }
                     }
                     catch
                     {
                         List<string> errNotes = new List<string>();
                         errNotes.Add(ScopePanel.Properties.Resources.Exception_ImportTrace_InvalidFile);
-                        DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                        DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                     }
                 }
 
@@ -1269,13 +1268,13 @@ namespace ScopePanel
                 {
                     List<string> errNotes = new List<string>();
                     errNotes.Add(string.Format(ScopePanel.Properties.Resources.Exception_UnAuthorisedFileAccess, filepath));
-                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                 }
                 catch
                 {
                     List<string> errNotes = new List<string>();
                     errNotes.Add(ScopePanel.Properties.Resources.Exception_ExportTrace_Failed);
-                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                 }
             }
         }
@@ -1352,7 +1351,7 @@ namespace ScopePanel
             // Only the item becoming checked acts, so unchecking the other item does nothing.
             if (toolBar.SlowScopeChecked)
             {
-                if (scopeController.SelectedScopeType != ScopeType.SLOW)
+                if (scopeController.SelectedScopeType != ScopeType.SlowScope)
                 {
                     // A new colour manager is shared by the channel and trace widgets, so traces
                     // of the new type start with fresh colours.
@@ -1361,7 +1360,7 @@ namespace ScopePanel
                     traceWidget.ColorManager = traceColorManager;
                     // The controller type is changed before the function states so listeners see
                     // the new type.
-                    scopeController.SelectedScopeType = ScopeType.SLOW;
+                    scopeController.SelectedScopeType = ScopeType.SlowScope;
                     functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "true");
                     functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "false");
                     
@@ -1374,12 +1373,12 @@ namespace ScopePanel
         {
             if (toolBar.FastScopeChecked)
             {
-                if (scopeController.SelectedScopeType != ScopeType.FAST)
+                if (scopeController.SelectedScopeType != ScopeType.FastScope)
                 {
                     traceColorManager = new TraceColorManager();
                     channelWidget.ColorManager = traceColorManager;
                     traceWidget.ColorManager = traceColorManager;
-                    scopeController.SelectedScopeType = ScopeType.FAST;
+                    scopeController.SelectedScopeType = ScopeType.FastScope;
                     functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "true");
                     functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "false");
                 }
@@ -1397,8 +1396,8 @@ namespace ScopePanel
             {
                 List<string> errNotes = new List<string>();
                 errNotes.Add(ScopePanel.Properties.Resources.USER_CONFIRMATION_ON_TYPE_CHANGE);
-                MsgBt retVal = DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.QUESTION, MsgStyle.Blocking, MsgBt.YESNO, ScopePanel.Properties.Resources.USER_CONFIRMATION_ON_TYPE_CHANGE_TITLE), kernel, errNotes);
-                if (retVal == MsgBt.YES)
+                MsgBt retVal = DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Question, MsgStyle.Blocking, MsgBt.YesNo, ScopePanel.Properties.Resources.USER_CONFIRMATION_ON_TYPE_CHANGE_TITLE), kernel, errNotes);
+                if (retVal == MsgBt.Yes)
                 {
                     keepTraceEnabled = true;
                 }
@@ -1427,13 +1426,13 @@ namespace ScopePanel
                 {
                     List<string> errNotes = new List<string>();
                     errNotes.Add(string.Format(ScopePanel.Properties.Resources.Exception_UnAuthorisedFileAccess, fPath));
-                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                 }
                 catch
                 {
                     List<string> errNotes = new List<string>();
                     errNotes.Add(ScopePanel.Properties.Resources.Exception_SaveConfig_Failed);
-                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                    DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                 }
 
 
@@ -1446,9 +1445,8 @@ namespace ScopePanel
                 this.Invoke(new InvokeDelegate(OpenScopeConfiguration));
             else
             {
-                // The result is compared with MsgBt.YESNO, so this early return runs only when the
-                // dialog returns that value.
-                if (DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.WARNING, MsgStyle.Blocking, MsgBt.YESNO, ScopePanel.Properties.Resources.Message_Title_Warning), kernel, new List<string> { ScopePanel.Properties.Resources.Message_ConfigOverwrite }) == MsgBt.YESNO)
+                // Answering No to the overwrite warning keeps the current configuration.
+                if (DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Warning, MsgStyle.Blocking, MsgBt.YesNo, ScopePanel.Properties.Resources.Message_Title_Warning), kernel, new List<string> { ScopePanel.Properties.Resources.Message_ConfigOverwrite }) == MsgBt.No)
                     return;
                 try
                 {
@@ -1458,20 +1456,20 @@ namespace ScopePanel
                     {
                         List<string> errNotes = new List<string>();
                         errNotes.Add(ScopePanel.Properties.Resources.Exception_OpenConfig_Failed);
-                        ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                        ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                     }
                 }
                 catch (DeviceMismatchException)
                 {
                     List<string> errNotes = new List<string>();
                     errNotes.Add(ScopePanel.Properties.Resources.Exception_OpenConfig_DeviceMisMatch);
-                    ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                    ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                 }
                 catch (InvalidScopeConfigFileException)
                 {
                     List<string> errNotes = new List<string>();
                     errNotes.Add(ScopePanel.Properties.Resources.Exception_OpenConfig_InvalidFile);
-                    ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                    ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
                 }
             }
         }
@@ -1493,7 +1491,7 @@ namespace ScopePanel
             List<string> errNotes = new List<string>() { message };
             // The paths are shown before saving, so the user sees them even when saving then
             // fails.
-            DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.INFORMATION, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Information), kernel, errNotes);
+            DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Information, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Information), kernel, errNotes);
             // The config and trace saves are tried separately, so a failed config save still
             // exports the trace.
             try
@@ -1504,13 +1502,13 @@ namespace ScopePanel
             {
                 errNotes = new List<string>();
                 errNotes.Add(string.Format(ScopePanel.Properties.Resources.Exception_UnAuthorisedFileAccess, fileName));
-                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
             }
             catch
             {
                 errNotes = new List<string>();
                 errNotes.Add(ScopePanel.Properties.Resources.Exception_SaveConfig_Failed);
-                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
             }
             try
             {
@@ -1520,13 +1518,13 @@ namespace ScopePanel
             {
                 errNotes = new List<string>();
                 errNotes.Add(string.Format(ScopePanel.Properties.Resources.Exception_UnAuthorisedFileAccess, traceFile));
-                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
             }
             catch
             {
                 errNotes = new List<string>();
                 errNotes.Add(ScopePanel.Properties.Resources.Exception_ExportTrace_Failed);
-                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
             }
         }
 
@@ -1650,7 +1648,7 @@ namespace ScopePanel
             {
                 List<string> errNotes = new List<string>();
                 errNotes.Add(e.Message);                
-                ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.STOP, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
+                ScopeGUI.Services.DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Error, MsgStyle.Modal, MsgBt.OK, ScopePanel.Properties.Resources.Message_Title_Error), kernel, errNotes);
 
             }
 

@@ -134,25 +134,25 @@ namespace ScopePanel
             // first and ToggleWidget receives the new state. For example, a checked button becomes
             // unchecked and the widget is hidden.
             channel.Checked = !channel.Checked;
-            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.Channel, channel.Checked);
+            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.ChannelWidgetType, channel.Checked);
         }
 
         private void trigger_Click(object sender, EventArgs e)
         {
             trigger.Checked = !trigger.Checked;
-            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.Trigger, trigger.Checked);
+            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.TriggerWidgetType, trigger.Checked);
         }
 
         private void settings_Click(object sender, EventArgs e)
         {
             settings.Checked = !settings.Checked;
-            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.Settings, settings.Checked);
+            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.SettingsWidgetType, settings.Checked);
         }
 
         private void capture_Click(object sender, EventArgs e)
         {
             capture.Checked = !capture.Checked;
-            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.Capture, capture.Checked);
+            ScopePanel.ToggleWidget(ScopeGUI.WidgetType.CaptureDataWidgetType, capture.Checked);
         }
 
         private void import_Click(object sender, EventArgs e)

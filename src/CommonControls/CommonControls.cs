@@ -141,16 +141,16 @@ namespace ScopePanel.CommonControls
             {
                 switch (widgetType)                
                 {
-                    case WidgetType.Channel:
+                    case WidgetType.ChannelWidgetType:
                         selectedParameters.Add(node.Tag as ChannelParameterInfo);
                         break;
-                    case WidgetType.CaptureData:
+                    case WidgetType.CaptureDataWidgetType:
                         selectedParameters.Add(node.Tag as CaptureDataParameterInfo);
                         break;
-                    case WidgetType.Setting:
+                    case WidgetType.SettingsWidgetType:
                         selectedParameters.Add(node.Tag as SettingParameterInfo);
                         break;
-                    case WidgetType.Trigger:
+                    case WidgetType.TriggerWidgetType:
                         selectedParameters.Add(node.Tag as TriggerParameterInfo);
                         break;
                 }

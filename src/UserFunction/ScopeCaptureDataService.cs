@@ -33,9 +33,9 @@ namespace ScopePanel.UserFunction
                 bool currentState;
                 if (ScopeGui.Controller.View != null)
                 {
-                    ICaptureView captureView = ScopeGui.Controller.View.GetWidget<ICaptureView>(WidgetType.Capture_View);
+                    ICaptureView captureView = ScopeGui.Controller.View.GetWidget<ICaptureView>(WidgetType.CaptureDataWidgetType);
                     currentState = captureView.IsVisible;
-                    ScopeGui.Controller.View.ToggleWidget(WidgetType.Capture_View, !currentState);
+                    ScopeGui.Controller.View.ToggleWidget(WidgetType.CaptureDataWidgetType, !currentState);
                 }
                 else
                 {

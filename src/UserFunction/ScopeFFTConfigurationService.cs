@@ -51,9 +51,9 @@ namespace ScopePanel.UserFunction
                         errors.Add(invalidOperationException.Message);
                         DialogService.DisplayMessageDialogBox(
                                    //Message Box Config
-                                   new MsgConf(MsgIco.Critical,
-                                               MsgStyle.Ok,
-                                               MsgBt.Ok,
+                                   new MsgConf(MsgIco.Error,
+                                               MsgStyle.OK,
+                                               MsgBt.OK,
                                                Properties.Resources.Message_Title_Error),
                                    kernel,
                                    errors);

@@ -23,7 +23,7 @@ namespace ScopePanel.UserFunction
             systemDevice = (IDeviceBrick) serviceOwner;
             // Takes the first ScopeGUIBrick found; an empty list throws here.
             scopeGui = systemDevice.Kernel.ElementsProvider.GetElements<ScopeGUIBrick>()[0];
-            functionManager = scopeGui.functionManager;
+            functionManager = scopeGui.FunctionManager;
         }
 
         public IFunctionsProvider FunctionManager
@@ -45,7 +45,7 @@ namespace ScopePanel.UserFunction
         {
             // Looked up again before every run because AfterRun clears both references.
             scopeGui = systemDevice.Kernel.ElementsProvider.GetElements<ScopeGUIBrick>()[0];
-            functionManager = scopeGui.functionManager;
+            functionManager = scopeGui.FunctionManager;
             base.BeforeRun(arguments);
             // Brings the scope tab forward before the service-specific work runs.
             kernel.ServicesManager.ExecuteInternalService("DeviceView.TabsPanel.ActivateTab", "System",
@@ -179,8 +179,8 @@ namespace ScopePanel.UserFunction
                 {
                     // With an open view the widget's visibility is the source of truth and is
                     // flipped; without one, the stored checked state is used.
-                    visibilityState = ScopeGui.Controller.View.GetWidget<IChannelView>(WidgetType.Channel).IsVisible;
-                    ScopeGui.Controller.View.ToggleWidget(WidgetType.Channel, !visibilityState);
+                    visibilityState = ScopeGui.Controller.View.GetWidget<IChannelView>(WidgetType.ChannelWidgetType).IsVisible;
+                    ScopeGui.Controller.View.ToggleWidget(WidgetType.ChannelWidgetType, !visibilityState);
                 }
                 else
                 {
@@ -218,8 +218,8 @@ namespace ScopePanel.UserFunction
                 bool visibilityState;
                 if (ScopeGui.Controller.View != null)
                 {
-                    visibilityState = ScopeGui.Controller.View.GetWidget<ITriggerView>(WidgetType.Trigger).IsVisible;
-                    ScopeGui.Controller.View.ToggleWidget(WidgetType.Trigger, !visibilityState);
+                    visibilityState = ScopeGui.Controller.View.GetWidget<ITriggerView>(WidgetType.TriggerWidgetType).IsVisible;
+                    ScopeGui.Controller.View.ToggleWidget(WidgetType.TriggerWidgetType, !visibilityState);
                 }
                 else
                 {
@@ -255,8 +255,8 @@ namespace ScopePanel.UserFunction
                 bool visibilityState;
                 if (ScopeGui.Controller.View != null)
                 {
-                    visibilityState = ScopeGui.Controller.View.GetWidget<ISettingsView>(WidgetType.Settings).IsVisible;
-                    ScopeGui.Controller.View.ToggleWidget(WidgetType.Settings, !visibilityState);
+                    visibilityState = ScopeGui.Controller.View.GetWidget<ISettingsView>(WidgetType.SettingsWidgetType).IsVisible;
+                    ScopeGui.Controller.View.ToggleWidget(WidgetType.SettingsWidgetType, !visibilityState);
                 }
                 else
                 {

@@ -51,9 +51,9 @@ namespace ScopePanel.UserFunction
                     errors.Add(Properties.Resources.Exception_OpenConfig_DeviceMisMatch);
                     DialogService.DisplayMessageDialogBox(
                                 //Message Box Config
-                                new MsgConf(MsgIco.Critical,
-                                            MsgStyle.Ok,
-                                            MsgBt.Ok,
+                                new MsgConf(MsgIco.Error,
+                                            MsgStyle.OK,
+                                            MsgBt.OK,
                                             Properties.Resources.Message_Title_Error),
                                 kernel,
                                 errors);
@@ -67,9 +67,9 @@ namespace ScopePanel.UserFunction
                     errors.Add(Properties.Resources.Exception_OpenConfig_InvalidFile);
                     DialogService.DisplayMessageDialogBox(
                                 //Message Box Config
-                                new MsgConf(MsgIco.Critical,
-                                            MsgStyle.Ok,
-                                            MsgBt.Ok,
+                                new MsgConf(MsgIco.Error,
+                                            MsgStyle.OK,
+                                            MsgBt.OK,
                                             Properties.Resources.Message_Title_Error),
                                 kernel,
                                 errors);

@@ -182,7 +182,7 @@ namespace ScopePanel.Widgets.CaptureData
 			TreeNode tree = presenter.GetParameterList();
 			var selectedParameters = presenter.GetSelectedParameters();
             
-            using (SelectParameter selectParameter = new SelectParameter(tree, selectedParameters, WidgetType.Capture, Kernel))
+            using (SelectParameter selectParameter = new SelectParameter(tree, selectedParameters, WidgetType.CaptureDataWidgetType, Kernel))
 			{
 				// The dialog may offer only the remaining free slots, e.g. a limit of 4 with 3
 				// rows allows 1 more.
@@ -237,7 +237,7 @@ namespace ScopePanel.Widgets.CaptureData
 		{
 			TreeNode tree = presenter.GetParameterList();
 			var selectedParameters = presenter.GetSelectedParameters();
-            using (SelectParameter selectParameter = new SelectParameter(tree, selectedParameters, WidgetType.Capture, Kernel))
+            using (SelectParameter selectParameter = new SelectParameter(tree, selectedParameters, WidgetType.CaptureDataWidgetType, Kernel))
             {
                 // Editing swaps exactly one parameter, so the dialog is limited to a single
                 // choice.

@@ -18,6 +18,7 @@ namespace ScopePanel.Widgets.Channels
     using ScopeGUI.IView;
     using ScopeGUI.ScopeData;
     using ScopeGUI.Services;
+    using ComboBox = ScopePanel.CommonControls.ComboBox;
 
     [ToolboxItem(false)]
     public sealed class ChannelWidget : WidgetBase, IChannelView, IUICulture
@@ -607,7 +608,7 @@ namespace ScopePanel.Widgets.Channels
         {
             TreeNode nodes = presenter.GetParameterList();
             List<ParameterInfo> parameters = presenter.GetSelectedParameters();
-            using (SelectParameter selectFm = new SelectParameter(nodes, parameters, WidgetType.Channel, Kernel))
+            using (SelectParameter selectFm = new SelectParameter(nodes, parameters, WidgetType.ChannelWidgetType, Kernel))
             {
                 selectFm.MaxParameterAllowed = maxChannelsAllowed - channelCount;
                 if (selectFm.ShowDialog() == DialogResult.OK)
@@ -776,7 +777,7 @@ namespace ScopePanel.Widgets.Channels
             this.btnEdit.Enabled = this.channelCount > 0 & !keepTraceActive;
             this.btnDelete.Enabled = this.channelCount > 0 & !keepTraceActive;
             this.btnAdd.Enabled = this.channelCount < this.maxChannelsAllowed & !keepTraceActive;
-            if (this.scopesStatusManagement == ScopeStates.EMPTY)
+            if (this.scopesStatusManagement == ScopeStates.READY)
             {
                 this.cmbSamplingRateLevel.Enabled = true;
                 this.cmbSamplingRate.Enabled = true;
@@ -790,7 +791,7 @@ namespace ScopePanel.Widgets.Channels
             ChannelRowControl row = null;
             TreeNode nodes = presenter.GetParameterList();
             List<ParameterInfo> parameters = presenter.GetSelectedParameters();
-            using (SelectParameter selectFm = new SelectParameter(nodes, parameters, WidgetType.Channel, Kernel))
+            using (SelectParameter selectFm = new SelectParameter(nodes, parameters, WidgetType.ChannelWidgetType, Kernel))
             {
                 selectFm.MaxParameterAllowed = 1;
                 if (selectFm.ShowDialog() == DialogResult.OK && selectFm.SelectedNodes.Count == 1)

@@ -388,7 +388,7 @@ namespace ScopePanel.Widgets.Settings
             var sourceTree = presenter.GetParameterList();
             var selectedParameter = presenter.GetSelectedParameters();
 
-            using (var selectParameterDialog = new ScopePanel.CommonControls.SelectParameter(sourceTree, selectedParameter, ScopeGUI.WidgetType.Settings, Kernel))
+            using (var selectParameterDialog = new ScopePanel.CommonControls.SelectParameter(sourceTree, selectedParameter, ScopeGUI.WidgetType.SettingsWidgetType, Kernel))
             {
                 selectParameterDialog.MaxParameterAllowed = -1;
                 if (selectParameterDialog.ShowDialog() == DialogResult.OK)
@@ -456,7 +456,7 @@ namespace ScopePanel.Widgets.Settings
             var sourceTree = presenter.GetParameterList();
             var selectedParameter = presenter.GetSelectedParameters();
 
-            using (var selectParameterDialog = new ScopePanel.CommonControls.SelectParameter(sourceTree, selectedParameter, ScopeGUI.WidgetType.Settings, Kernel))
+            using (var selectParameterDialog = new ScopePanel.CommonControls.SelectParameter(sourceTree, selectedParameter, ScopeGUI.WidgetType.SettingsWidgetType, Kernel))
             {
                 // Editing replaces one parameter, so the dialog allows a single choice and only
                 // entry 0 is used.
@@ -498,7 +498,7 @@ namespace ScopePanel.Widgets.Settings
                     editControl.SettingsParameterInfo = newParameter;
                     editControl.ParameterPath = newParameter.Path;
                     editControl.DeviceName = newParameter.DeviceName;
-                    editControl.Tooltip = newParameter.Tooltip;
+                    editControl.Tooltip = newParameter.GetTooltip();
                 }
             }
         }
@@ -523,7 +523,7 @@ namespace ScopePanel.Widgets.Settings
 
             newSettingRow.ParameterPath = parameter.Path;
             newSettingRow.DeviceName = parameter.DeviceName;
-            newSettingRow.Tooltip = parameter.Tooltip;
+            newSettingRow.Tooltip = parameter.GetTooltip();
             // A new row takes the current KeepTrace state, matching what the KeepTrace setter
             // gives existing rows.
             newSettingRow.KeepTraceLabelVisible = KeepTrace;
@@ -579,14 +579,14 @@ namespace ScopePanel.Widgets.Settings
         {
             // Add needs KeepTrace off, the scope Idle and settingCount below the maximum. With a
             // maximum of 8 and 8 rows, Add is disabled.
-            btnAdd.Enabled = !KeepTrace & ScopesStatusManagement == ScopeStates.Idle && settingCount < maxSettingsAllowed;
-            btnEdit.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.Idle && settingCount < maxSettingsAllowed;
+            btnAdd.Enabled = !KeepTrace & ScopesStatusManagement == ScopeStates.READY && settingCount < maxSettingsAllowed;
+            btnEdit.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY && settingCount < maxSettingsAllowed;
             // Delete needs at least one row. Unlike Add, it does not depend on the maximum.
-            btnDelete.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.Idle;
+            btnDelete.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY;
             btnApplyOnKeepTrace.Visible = keepTrace;
             // Apply is shown whenever KeepTrace is on, but enabled only when the scope is Idle and
             // at least one row differs from its trace value.
-            btnApplyOnKeepTrace.Enabled = keepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.Idle && GetApplyButtonStatus();
+            btnApplyOnKeepTrace.Enabled = keepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY && GetApplyButtonStatus();
         }
 
         private bool GetApplyButtonStatus()

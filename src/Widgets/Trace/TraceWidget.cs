@@ -14,7 +14,6 @@ using Oscilloscope.Graph.Components;
 using ScopeGUI.Architecture.ScopeModel;
 using ScopeGUI.Controller;
 using ScopeGUI.IView;
-using Properties = ScopePanel.Properties.Resources;
 using ScopeGUI.Services;
 using DD.FM;
 using GUILibraryInterfaces.Architecture;
@@ -28,6 +27,8 @@ using ScopePanel.CommonControls;
 
 namespace ScopePanel.Widgets.Trace
 {
+    using Properties = ScopePanel.Properties.Resources;
+
     /// <summary>
     /// Trace display widget: a toolbar panel with start, stop, force trigger, keep trace, grid,
     /// multi-view, full screen and help buttons, and a chart panel that hosts the ScopeControl. It
@@ -182,7 +183,7 @@ namespace ScopePanel.Widgets.Trace
                         msgParam.Add(string.Format(Properties.Exception_DialogPanelNotDefined, "AddTraceComment"));
 
                         DialogService.DisplayMessageDialogBox(
-                            new MsgConf(MsgIco.Error, MsgStyle.Ok, MsgBt.Ok, Properties.Message_Title_Error), kernel, msgParam);
+                            new MsgConf(MsgIco.Error, MsgStyle.OK, MsgBt.OK, Properties.Message_Title_Error), kernel, msgParam);
 
                         return;
                     }
@@ -750,7 +751,7 @@ namespace ScopePanel.Widgets.Trace
             msgParam.Add(msg);  
 
             DialogService.DisplayMessageDialogBox(
-                new MsgConf(MsgIco.Warning, MsgStyle.Ok, MsgBt.Ok, Properties.CANNOT_DELETE_PRIMARY_TRACE_TITLE), kernel, msgParam);
+                new MsgConf(MsgIco.Warning, MsgStyle.OK, MsgBt.OK, Properties.CANNOT_DELETE_PRIMARY_TRACE_TITLE), kernel, msgParam);
         }
 
         private void scopeTrace_TraceSelected(object sender, TraceEventArgs args)
@@ -1216,18 +1217,15 @@ namespace ScopePanel.Widgets.Trace
         private void UpdateButtonStatus()
         {
             // Keep trace, multi-view and the cursor tools are enabled only while the scope is
-            // Stopped. This prevents the layout or trace history from changing during a run.
-            this.btnKeepTrace.Enabled = scopesStatusManagement == ScopeStates.Stopped;
-            this.btnMultiView.Enabled = scopesStatusManagement == ScopeStates.Stopped;
-            this.Toolbar.CursorEnabled = scopesStatusManagement == ScopeStates.Stopped;            
+            // READY (not acquiring). This prevents the layout or trace history from changing during a run.
+            this.btnKeepTrace.Enabled = scopesStatusManagement == ScopeStates.READY;
+            this.btnMultiView.Enabled = scopesStatusManagement == ScopeStates.READY;
+            this.Toolbar.CursorEnabled = scopesStatusManagement == ScopeStates.READY;            
             switch (scopesStatusManagement)
             {
                 // States not listed here leave the remaining-time bar as it is. The bar is shown
                 // only for TimedRun and TimedRunCompleted.
-                case ScopeStates.Idle:
-                    RemainingRecordingTimeVisible = false;
-                    break;
-                case ScopeStates.Stopped:
+                case ScopeStates.READY:
                     RemainingRecordingTimeVisible = false;
                     scopeControl.RefreshScopeControl();
                     break;
@@ -1356,7 +1354,7 @@ namespace ScopePanel.Widgets.Trace
                         msgParam.Add(string.Format(Properties.Exception_DialogPanelNotDefined, "AddTraceComment"));
 
                         DialogService.DisplayMessageDialogBox(
-                            new MsgConf(MsgIco.Error, MsgStyle.Ok, MsgBt.Ok, Properties.Message_Title_Error), kernel, msgParam);
+                            new MsgConf(MsgIco.Error, MsgStyle.OK, MsgBt.OK, Properties.Message_Title_Error), kernel, msgParam);
 
                         return;
                     }
@@ -1549,7 +1547,7 @@ namespace ScopePanel.Widgets.Trace
             this.scopeControl.LegendsVisible = false;
             this.scopeControl.Name = "scopeControl";
             this.scopeControl.PanChecked = false;
-            this.scopeControl.ScopesStatusManagement = ScopeStates.Stopped;
+            this.scopeControl.ScopesStatusManagement = ScopeStates.READY;
             this.scopeControl.ShowGridlines = false;
             this.scopeControl.ShowLegendChecked = false;
             this.scopeControl.ZoomAreaChecked = false;

@@ -722,7 +722,7 @@ namespace ScopePanel.Widgets.Trigger
         {
             // The caption, followed by " : " and the second caption only when the second caption
             // is not empty.
-            TriggerName = triggerParameter.ParameterCaption() + (string.IsNullOrEmpty(triggerParameter.ParameterCaption(1)) ? "" : " : " + triggerParameter.ParameterCaption(1));
+            TriggerName = triggerParameter.ParameterCaption(0) + (string.IsNullOrEmpty(triggerParameter.ParameterCaption(1)) ? "" : " : " + triggerParameter.ParameterCaption(1));
             Tooltip = triggerParameter.GetTooltip();
         }
 

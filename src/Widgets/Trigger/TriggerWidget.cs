@@ -192,7 +192,7 @@ namespace ScopePanel.Widgets.Trigger
             // presenter accepts it.
             TreeNode rootTreeNode = presenter.GetParameterList();
             List<ParameterInfo> selectedParameters = presenter.GetSelectedParameters();
-            using (CommonControls.SelectParameter frmParam = new CommonControls.SelectParameter(rootTreeNode, selectedParameters, WidgetType.Trigger, Kernel))
+            using (CommonControls.SelectParameter frmParam = new CommonControls.SelectParameter(rootTreeNode, selectedParameters, WidgetType.TriggerWidgetType, Kernel))
             {
 
                 frmParam.MaxParameterAllowed = 1;
@@ -291,7 +291,7 @@ namespace ScopePanel.Widgets.Trigger
 
                 // In start/stop mode the dialog gets no list of selected parameters, so its choice
                 // is not limited by the triggers already chosen.
-                using (CommonControls.SelectParameter frmParam = new CommonControls.SelectParameter(presenter.GetParameterList(), null, WidgetType.Trigger, Kernel))
+                using (CommonControls.SelectParameter frmParam = new CommonControls.SelectParameter(presenter.GetParameterList(), null, WidgetType.TriggerWidgetType, Kernel))
                 {
                     // internal trigger edition regardless the selected parmaters
                     frmParam.MaxParameterAllowed = 1;
@@ -342,7 +342,7 @@ namespace ScopePanel.Widgets.Trigger
                 }
                 TreeNode rootTreeNode = presenter.GetParameterList();
                 selectedParameters = presenter.GetSelectedParameters();
-                using (CommonControls.SelectParameter frmParam = new CommonControls.SelectParameter(rootTreeNode, selectedParameters, WidgetType.Trigger, Kernel))
+                using (CommonControls.SelectParameter frmParam = new CommonControls.SelectParameter(rootTreeNode, selectedParameters, WidgetType.TriggerWidgetType, Kernel))
                 {
                     frmParam.MaxParameterAllowed = 1;
                     if (frmParam.ShowDialog() == DialogResult.OK)
@@ -795,7 +795,7 @@ namespace ScopePanel.Widgets.Trigger
             }
             List<TriggerParameterInfo> triggerParameters = presenter.GetStartStopTriggerParameter();
             TriggerCondition startCondition = scopeConfiguration.ActiveScope.Triggers.ActiveTrigger.TriggerList[0].Conditions[0];
-            TriggerCondition stopCondition = scopeConfiguration.ActiveScope.Triggers.ActiveTrigger.TriggerList[0].Conditions[1];
+            TriggerCondition stopCondition = scopeConfiguration.ActiveScope.Triggers.ActiveTrigger.TriggerList[1].Conditions[0];
             // A stored condition replaces a default only if it has both a device name and a path,
             // and only if the default list is long enough to hold that slot.
             if (!String.IsNullOrEmpty(startCondition.ParameterDeviceName) && !String.IsNullOrEmpty(startCondition.ParameterPath) && triggerParameters.Count > 0)
@@ -1114,9 +1114,9 @@ namespace ScopePanel.Widgets.Trigger
                 // modeDelayControl is always the first child of flpWorkspace, so a count of 2
                 // means exactly one trigger is shown. The standard view allows one trigger, and
                 // every button works only while the scope is in Standby.
-                btnAdd.Enabled = !(flpWorkspace.Controls.Count == 2) && scopesStatusManagement == ScopeStates.Standby;
-                btnDelete.Enabled = ((flpWorkspace.Controls.Count == 2) && scopesStatusManagement == ScopeStates.Standby);
-                btnEdit.Enabled = (flpWorkspace.Controls.Count == 2) && scopesStatusManagement == ScopeStates.Standby;
+                btnAdd.Enabled = !(flpWorkspace.Controls.Count == 2) && scopesStatusManagement == ScopeStates.READY;
+                btnDelete.Enabled = ((flpWorkspace.Controls.Count == 2) && scopesStatusManagement == ScopeStates.READY);
+                btnEdit.Enabled = (flpWorkspace.Controls.Count == 2) && scopesStatusManagement == ScopeStates.READY;
             }
             else
             {
@@ -1126,15 +1126,15 @@ namespace ScopePanel.Widgets.Trigger
                 {
                     btnAdd.Enabled = false;
                     btnDelete.Enabled = false;
-                    btnEdit.Enabled = scopesStatusManagement == ScopeStates.Standby;
+                    btnEdit.Enabled = scopesStatusManagement == ScopeStates.READY;
                     return;
                 }
 
                 // With modeDelayControl counted, fewer than 11 controls allows up to 10 triggers
                 // when multi-trigger is supported. Without that support, fewer than 2 allows only
                 // a single trigger.
-                if ((multiTriggerSupported && scopesStatusManagement == ScopeStates.Standby && flpWorkspace.Controls.Count < 11) ||
-                    (!multiTriggerSupported && scopesStatusManagement == ScopeStates.Standby && flpWorkspace.Controls.Count < 2))
+                if ((multiTriggerSupported && scopesStatusManagement == ScopeStates.READY && flpWorkspace.Controls.Count < 11) ||
+                    (!multiTriggerSupported && scopesStatusManagement == ScopeStates.READY && flpWorkspace.Controls.Count < 2))
                 {
                     btnAdd.Enabled = true;
                 }
@@ -1142,8 +1142,8 @@ namespace ScopePanel.Widgets.Trigger
                 {
                     btnAdd.Enabled = false;
                 }
-                btnDelete.Enabled = (flpWorkspace.Controls.Count >= 2) && scopesStatusManagement == ScopeStates.Standby;
-                btnEdit.Enabled = (flpWorkspace.Controls.Count >= 2) && scopesStatusManagement == ScopeStates.Standby;
+                btnDelete.Enabled = (flpWorkspace.Controls.Count >= 2) && scopesStatusManagement == ScopeStates.READY;
+                btnEdit.Enabled = (flpWorkspace.Controls.Count >= 2) && scopesStatusManagement == ScopeStates.READY;
             }
         }
 

@@ -1,0 +1,11 @@
+using System.Windows.Forms;
+
+namespace ScopePanel.CommonControls
+{
+    /// <summary>
+    /// The remaining-time bar of the trace widget.
+    /// </summary>
+    public class PSProgressBar : ProgressBar
+    {
+    }
+}
