@@ -48,9 +48,6 @@ namespace ScopeHost
             Panel = new ScopePanelContainer { Dock = DockStyle.Fill };
             Controls.Add(Panel);
             Controls.Add(CreateMenu());
-            Panel.SetKernel(Kernel);
-            Panel.SetPropertyValue("ScopeController", Brick.Controller);
-            Panel.BuildLayout("Scope");
         }
 
         public Kernel Kernel { get; private set; }
@@ -62,6 +59,17 @@ namespace ScopeHost
         public ScopeGUIBrick Brick { get; private set; }
 
         public ScopePanelContainer Panel { get; private set; }
+
+        /// <summary>
+        /// Sets the panel up in the host's order once the window has its size.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            Panel.SetKernel(Kernel);
+            Panel.SetPropertyValue("ScopeController", Brick.Controller);
+            Panel.BuildLayout("Scope");
+        }
 
         /// <summary>
         /// Runs a menu function as the host does: BeforeRun, ExecuteFunction, AfterRun.

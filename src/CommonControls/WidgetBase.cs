@@ -59,7 +59,7 @@ namespace ScopePanel.CommonControls
             picIcon = new PictureBox { Dock = DockStyle.Left, Width = HeaderHeight, SizeMode = PictureBoxSizeMode.CenterImage, BackColor = Color.Transparent };
             btnCloseWindow = CreateButton(Properties.Resources.close_button);
             btnCloseWindow.Dock = DockStyle.Right;
-            pnlHeader = new GradientPanel { Dock = DockStyle.Top, Height = HeaderHeight, BackgroundColor = new BrushInfo(GradientStyle.BackwardDiagonal, Color.FromArgb(237, 240, 247), Color.White) };
+            pnlHeader = new GradientPanel { BorderStyle = BorderStyle.None, Dock = DockStyle.Top, Height = HeaderHeight, BackgroundColor = new BrushInfo(GradientStyle.BackwardDiagonal, Color.FromArgb(237, 240, 247), Color.White) };
             pnlHeader.Controls.Add(lblTitle);
             pnlHeader.Controls.Add(picIcon);
             pnlHeader.Controls.Add(btnCloseWindow);

@@ -23,9 +23,9 @@ namespace ScopeGUI.IView
     /// </summary>
     public interface IScopeView
     {
-        ScopeStates ScopesStatusManagement { get; set; }
+        ScopeStates ScopesStatusManagement { set; }
 
-        int SettingPanelWidth { get; set; }
+        int SettingPanelWidth { get; }
 
         T GetWidget<T>(WidgetType widgetType);
 
@@ -67,13 +67,17 @@ namespace ScopeGUI.IView
 
         TraceDisplayType DisplayType { get; set; }
 
-        ScopeStates ScopesStatusManagement { get; set; }
+        ScopeStates ScopesStatusManagement { set; }
 
         void LoadData(IScopeConfiguration iScopeConfiguration);
 
         void AddChannel(ChannelData channelData);
 
         void AddChannel(TraceData traceData);
+
+        void UpdateChannel(ChannelData channelData, bool keepTraceActive);
+
+        void ResetTraceAge(ChannelData channelData);
 
         void RemoveChannel(ChannelData channelData);
 
@@ -105,13 +109,15 @@ namespace ScopeGUI.IView
     /// </summary>
     public interface IChannelView : IWidgetBase
     {
-        ChannelController Presenter { get; set; }
+        ChannelController Presenter { set; }
 
-        ScopeStates ScopesStatusManagement { get; set; }
+        ScopeStates ScopesStatusManagement { set; }
 
         void LoadData(ChannelData channelData, IScopeConfiguration iScopeConfiguration);
 
         void SelectTrace(string path, string deviceName, string traceId);
+
+        void ChangeDisplayMode(bool timeDisplayMode);
     }
 
     /// <summary>
@@ -119,9 +125,9 @@ namespace ScopeGUI.IView
     /// </summary>
     public interface ITriggerView : IWidgetBase
     {
-        TriggerController Presenter { get; set; }
+        TriggerController Presenter { set; }
 
-        ScopeStates ScopesStatusManagement { get; set; }
+        ScopeStates ScopesStatusManagement { set; }
 
         void LoadData(TriggerData triggerData, IScopeConfiguration iScopeConfiguration);
     }
@@ -131,9 +137,9 @@ namespace ScopeGUI.IView
     /// </summary>
     public interface ISettingsView : IWidgetBase
     {
-        SettingsController Presenter { get; set; }
+        SettingsController Presenter { set; }
 
-        ScopeStates ScopesStatusManagement { get; set; }
+        ScopeStates ScopesStatusManagement { set; }
 
         void LoadData(SettingsData settingsData, IScopeConfiguration iScopeConfiguration, DeviceScopeAttributeMapping scopeAttribMapping);
     }
@@ -143,9 +149,9 @@ namespace ScopeGUI.IView
     /// </summary>
     public interface ICaptureView : IWidgetBase
     {
-        CaptureDataController Presenter { get; set; }
+        CaptureDataController Presenter { set; }
 
-        ScopeStates ScopesStatusManagement { get; set; }
+        ScopeStates ScopesStatusManagement { set; }
 
         void LoadData(CaptureData captureData, IScopeConfiguration iScopeConfiguration);
     }

@@ -207,6 +207,11 @@ namespace ScopeGUI.Services.PluginSerialization
             root.SetAttribute("Version", "1");
             root.SetAttribute("Device", configuration.DeviceName);
             root.SetAttribute("SelectedScope", configuration.SelectedScopeType.ToString());
+            XmlElement fft = document.CreateElement("Fft");
+            root.AppendChild(fft);
+            fft.SetAttribute("StartingPoint", configuration.FftSettings.StartingPoint.ToString(CultureInfo.InvariantCulture));
+            fft.SetAttribute("NumberOfPoints", configuration.FftSettings.NumberOfPoints.ToString(CultureInfo.InvariantCulture));
+            fft.SetAttribute("Mode", configuration.FftSettings.FftDisplayMode.ToString());
             foreach (ScopeType type in new[] { ScopeType.SlowScope, ScopeType.FastScope })
             {
                 root.AppendChild(SaveScope(document, configuration.GetScope(type)));
@@ -247,9 +252,17 @@ namespace ScopeGUI.Services.PluginSerialization
 
             Dictionary<ScopeType, ScopeModel> loaded = new Dictionary<ScopeType, ScopeModel>();
             ScopeType selected;
+            FftSettings fft = null;
             try
             {
                 selected = ParseEnum<ScopeType>(root.GetAttribute("SelectedScope"));
+                XmlElement fftElement = root.SelectSingleNode("Fft") as XmlElement;
+                if (fftElement != null)
+                {
+                    fft = new FftSettings(int.Parse(fftElement.GetAttribute("StartingPoint"), CultureInfo.InvariantCulture),
+                        int.Parse(fftElement.GetAttribute("NumberOfPoints"), CultureInfo.InvariantCulture),
+                        ParseEnum<FftDisplayMode>(fftElement.GetAttribute("Mode")));
+                }
                 foreach (XmlElement scopeElement in root.SelectNodes("Scope"))
                 {
                     ScopeType type = ParseEnum<ScopeType>(scopeElement.GetAttribute("Type"));
@@ -270,6 +283,12 @@ namespace ScopeGUI.Services.PluginSerialization
             foreach (KeyValuePair<ScopeType, ScopeModel> pair in loaded)
             {
                 Copy(pair.Value, configuration.GetScope(pair.Key), configuration);
+            }
+            if (fft != null)
+            {
+                configuration.FftSettings.StartingPoint = fft.StartingPoint;
+                configuration.FftSettings.NumberOfPoints = fft.NumberOfPoints;
+                configuration.FftSettings.FftDisplayMode = fft.FftDisplayMode;
             }
             if (selected == ScopeType.SlowScope || selected == ScopeType.FastScope)
             {

@@ -55,6 +55,7 @@ namespace ScopeGUI.Architecture.ScopeModel
         private bool raisedStopEnable;
         private bool raisedForceEnable;
         private bool raisedForceStopEnable;
+        private bool hasEnabledChannel;
         private List<ChannelData> recordingChannels = new List<ChannelData>();
 
         /// <summary>
@@ -236,7 +237,23 @@ namespace ScopeGUI.Architecture.ScopeModel
 
         private bool ComputeStartEnable()
         {
-            return state == ScopeStates.READY && worker == null && configuration.ActiveScope.EnabledChannels.Count > 0;
+            return state == ScopeStates.READY && worker == null && HasEnabledChannel();
+        }
+
+        /// <summary>
+        /// Whether the active scope has a channel switched on; the last answer when the channel list is being changed
+        /// by another thread.
+        /// </summary>
+        private bool HasEnabledChannel()
+        {
+            try
+            {
+                hasEnabledChannel = configuration.ActiveScope.EnabledChannels.Count > 0;
+            }
+            catch (InvalidOperationException)
+            {
+            }
+            return hasEnabledChannel;
         }
 
         private bool ComputeStopEnable()
@@ -254,16 +271,21 @@ namespace ScopeGUI.Architecture.ScopeModel
             plan.Mode = trigger.Mode == null ? "Single" : trigger.Mode.Id;
             TriggerEntry startEntry = trigger.TriggerList[0];
             plan.StartDelay = Math.Max(0, startEntry.Delay);
-            plan.Start = new TriggerEvaluator(startEntry.SetConditions, startEntry.Filter, ReadRaw);
             if (trigger.IsStartStop)
             {
+                // StartStop uses the first condition of the Start and of the Stop trigger.
                 TriggerEntry stopEntry = trigger.TriggerList[1];
+                plan.Start = new TriggerEvaluator(FirstCondition(startEntry), startEntry.Filter, ReadRaw);
                 plan.StopDelay = Math.Max(0, stopEntry.Delay);
-                plan.Stop = new TriggerEvaluator(stopEntry.SetConditions, stopEntry.Filter, ReadRaw);
+                plan.Stop = new TriggerEvaluator(FirstCondition(stopEntry), stopEntry.Filter, ReadRaw);
                 if (!plan.Stop.HasConditions)
                 {
                     plan.Stop = null;
                 }
+            }
+            else
+            {
+                plan.Start = new TriggerEvaluator(startEntry.SetConditions, startEntry.Filter, ReadRaw);
             }
 
             scope.SettingsData.UpdateParameterSettingsModel();
@@ -286,6 +308,16 @@ namespace ScopeGUI.Architecture.ScopeModel
                 plan.Paths.Add(parameter.Path);
             }
             return plan;
+        }
+
+        private static List<TriggerParameterInfo> FirstCondition(TriggerEntry entry)
+        {
+            List<TriggerParameterInfo> list = new List<TriggerParameterInfo>();
+            if (entry.Conditions[0].IsSet)
+            {
+                list.Add(entry.Conditions[0].TriggerParameter);
+            }
+            return list;
         }
 
         private long ReadRaw(string path)
@@ -492,52 +524,76 @@ namespace ScopeGUI.Architecture.ScopeModel
 
         private void Finish(Plan plan, bool completed, Exception failure)
         {
-            bool timed = plan.Duration > 0;
-            if (completed && timed)
+            try
+            {
+                if (completed && plan.Duration > 0)
+                {
+                    lock (sync)
+                    {
+                        state = ScopeStates.TimedRunCompleted;
+                        status = StatusCompleted;
+                        remainingTime = 0;
+                        waitingForTrigger = false;
+                        recordingStartStop = false;
+                    }
+                    Raise(ScopeStateCurrentChanged);
+                    Raise(StatusChange);
+                    Raise(RemainingTimeChange);
+                    RaiseEnables();
+                }
+
+                try
+                {
+                    configuration.PersistTraces();
+                }
+                catch (Exception e)
+                {
+                    Debug.WriteLine("Persisting the traces failed: " + e.Message);
+                }
+                EventHandler<AcquisitionCompletedEventArgs> completedHandler = AcquisitionCompleted;
+                if (completedHandler != null)
+                {
+                    completedHandler(this, new AcquisitionCompletedEventArgs(!completed, failure));
+                }
+            }
+            finally
             {
                 lock (sync)
                 {
-                    state = ScopeStates.TimedRunCompleted;
-                    status = StatusCompleted;
-                    remainingTime = 0;
+                    state = ScopeStates.READY;
+                    status = failure != null ? StatusStopped + ": " + failure.Message : completed ? StatusCompleted : StatusStopped;
                     waitingForTrigger = false;
                     recordingStartStop = false;
+                    worker = null;
                 }
-                Raise(ScopeStateCurrentChanged);
-                Raise(StatusChange);
-                Raise(RemainingTimeChange);
-                RaiseEnables();
+                try
+                {
+                    Raise(StatusChange);
+                    Raise(RunChange);
+                    RaiseEnables();
+                    Raise(ScopeStateCurrentChanged);
+                }
+                catch (Exception e)
+                {
+                    // The acquisition thread ends here; an error of a subscriber must not end the program.
+                    Debug.WriteLine("A subscriber of the acquisition failed: " + e);
+                }
             }
-
-            configuration.PersistTraces();
-            EventHandler<AcquisitionCompletedEventArgs> completedHandler = AcquisitionCompleted;
-            if (completedHandler != null)
-            {
-                completedHandler(this, new AcquisitionCompletedEventArgs(!completed, failure));
-            }
-
-            lock (sync)
-            {
-                state = ScopeStates.READY;
-                status = failure != null ? StatusStopped + ": " + failure.Message : completed ? StatusCompleted : StatusStopped;
-                waitingForTrigger = false;
-                recordingStartStop = false;
-                worker = null;
-            }
-            Raise(ScopeStateCurrentChanged);
-            Raise(RunChange);
-            Raise(StatusChange);
-            RaiseEnables();
         }
 
         private void SetWaiting(bool waiting, string newStatus)
         {
+            bool statusChanged;
             lock (sync)
             {
                 waitingForTrigger = waiting;
+                statusChanged = status != newStatus;
                 status = newStatus;
             }
-            Raise(StatusChange);
+            if (statusChanged)
+            {
+                Raise(StatusChange);
+            }
             RaiseEnables();
         }
 

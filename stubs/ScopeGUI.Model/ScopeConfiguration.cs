@@ -79,6 +79,7 @@ namespace ScopeGUI.Architecture.ScopeModel
         private readonly List<EnumDataObject> triggerViews;
         private ScopeType selectedScopeType;
         private bool keepTrace;
+        private readonly FftSettings fftSettings = new FftSettings(0, 128, FftDisplayMode.Power);
 
         /// <summary>
         /// The configuration of the drive with default capabilities.
@@ -287,6 +288,19 @@ namespace ScopeGUI.Architecture.ScopeModel
         {
             get { return triggerViews; }
         }
+
+        /// <summary>
+        /// The FFT view's settings (start 0, 128 points, Power at first), edited in place by the FFT dialog.
+        /// </summary>
+        public FftSettings FftSettings
+        {
+            get { return fftSettings; }
+        }
+
+        /// <summary>
+        /// The chart's display mode chosen in the channel widget (Scope at first).
+        /// </summary>
+        public TraceDisplayType DisplayType { get; set; }
 
         /// <summary>
         /// The channel with traces of the parameter at path of the device, or null.

@@ -235,7 +235,7 @@ namespace Syncfusion.Windows.Forms.Tools
             }
             else if (borderStyle == BorderStyle.Fixed3D)
             {
-                ControlPaint.DrawBorder3D(g, bounds, Border3DStyle.Sunken);
+                ControlPaint.DrawBorder3D(g, bounds, Border3DStyle.Sunken, Border3DSide.Left | Border3DSide.Top | Border3DSide.Right | Border3DSide.Bottom);
             }
         }
 

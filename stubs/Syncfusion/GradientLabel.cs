@@ -38,7 +38,7 @@ namespace Syncfusion.Windows.Forms.Tools
         }
 
         /// <summary>
-        /// The sides on which the border is drawn.
+        /// The sides on which the border is drawn (Middle has no effect).
         /// </summary>
         public Border3DSide BorderSides
         {
@@ -89,7 +89,8 @@ namespace Syncfusion.Windows.Forms.Tools
                 }
             }
             TextRenderer.DrawText(e.Graphics, Text, Font, content, Enabled ? ForeColor : SystemColors.GrayText, PaintUtils.TextFlags(TextAlign));
-            ControlPaint.DrawBorder3D(e.Graphics, bounds, borderStyle, borderSides);
+            // Middle is left out: DrawBorder3D would fill the inside and paint over the background and text.
+            ControlPaint.DrawBorder3D(e.Graphics, bounds, borderStyle, borderSides & ~Border3DSide.Middle);
         }
     }
 }

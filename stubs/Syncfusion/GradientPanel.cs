@@ -109,7 +109,7 @@ namespace Syncfusion.Windows.Forms.Tools
             }
             else if (borderStyle == BorderStyle.Fixed3D)
             {
-                ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, border3DStyle);
+                ControlPaint.DrawBorder3D(e.Graphics, ClientRectangle, border3DStyle, Border3DSide.Left | Border3DSide.Top | Border3DSide.Right | Border3DSide.Bottom);
             }
         }
     }
