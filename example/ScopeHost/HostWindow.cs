@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Windows.Forms;
 using ArchitectureLayer.Architecture;
+using DD.FM;
 using DD.FM.Architecture;
 using DD.SysDev.Device;
 using GUILibraryInterfaces.Architecture;
+using GUILibraryInterfaces.DialogBox;
 using ScopeGUI;
 using ScopePanel;
 using ScopePanel.CommonControls;
@@ -43,7 +45,7 @@ namespace ScopeHost
             Kernel.RegisterDialogPanel("AddTraceComment", () => new PSTraceComments());
             Kernel.RegisterDialogPanel("FftConfiguration", () => new PSFftConfiguration());
             Kernel.ServicesManager.RegisterInternalService("DeviceView.TabsPanel.ActivateTab", (group, tab) => Activate());
-            Kernel.HelpRequested += helpId => MessageBox.Show(this, helpId, "Help");
+            Kernel.HelpRequested += helpId => DialogHost.ShowMessage(new MsgConf(MsgIco.Information, MsgStyle.OK, MsgBt.OK, "Help"), new List<string> { helpId });
 
             Panel = new ScopePanelContainer { Dock = DockStyle.Fill };
             Controls.Add(Panel);

@@ -1,0 +1,83 @@
+using System.Globalization;
+using System.Windows.Forms;
+using GUILibraryInterfaces.Architecture;
+using ScopeGUI.Architecture.ScopeModel;
+using ScopePanel.CommonControls;
+using ScopePanel.Widgets.CaptureData;
+using ScopePanel.Widgets.Channels;
+using ScopePanel.Widgets.Settings;
+using ScopePanel.Widgets.Trigger;
+using Xunit;
+
+namespace ScopePanel.Tests
+{
+    public class PanelTests
+    {
+        [Fact]
+        public void OpeningThePanelShowsTheWidgetsOfTheStoredFunctionStates()
+        {
+            using (ScopeSession session = new ScopeSession())
+            {
+                Tools toolBar = session.Panel<Tools>("toolBar");
+                Assert.True(session.Panel<ChannelWidget>("channelWidget").IsVisible);
+                Assert.True(session.Panel<TriggerWidget>("triggerWidget").IsVisible);
+                Assert.True(session.Panel<ParameterSettingsWidget>("settingsWidget").IsVisible);
+                Assert.False(session.Panel<CaptureDataWidget>("captureDataWidget").IsVisible);
+                Assert.Equal(ScopeStates.READY, session.Window.Panel.ScopesStatusManagement);
+                Assert.True(toolBar.SlowScopeChecked || toolBar.FastScopeChecked);
+                Assert.True(toolBar.ExportEnabled && toolBar.OpenConfigEnabled && toolBar.SaveConfigEnabled);
+            }
+        }
+
+        [Fact]
+        public void ToolbarCloseButtonAndMenuShowAndHideTheSameWidget()
+        {
+            using (ScopeSession session = new ScopeSession())
+            {
+                TriggerWidget trigger = session.Panel<TriggerWidget>("triggerWidget");
+                Tools toolBar = session.Panel<Tools>("toolBar");
+
+                session.Tool("trigger").PerformClick();
+                Assert.False(trigger.IsVisible);
+                Assert.False(toolBar.TriggerChecked);
+                Assert.False(session.FunctionChecked("ScopeTriggerService"));
+
+                session.Window.RunFunction("ScopeTriggerService");
+                Assert.True(trigger.IsVisible);
+                Assert.True(toolBar.TriggerChecked);
+                Assert.True(session.FunctionChecked("ScopeTriggerService"));
+
+                ChannelWidget channel = session.Panel<ChannelWidget>("channelWidget");
+                ScopeSession.Get<Button>(channel, "btnCloseWindow").PerformClick();
+                Assert.False(channel.IsVisible);
+                Assert.False(toolBar.ChannelChecked);
+                Assert.False(session.FunctionChecked("ScopeChannelService"));
+            }
+        }
+
+        [Fact]
+        public void ChangingTheLanguageReappliesTheResources()
+        {
+            using (ScopeSession session = new ScopeSession())
+            {
+                ((IUICulture)session.Window.Panel).ChangeUICulture(new CultureInfo("fr-FR"));
+                session.Pump();
+                Assert.True(session.Panel<ChannelWidget>("channelWidget").IsVisible);
+            }
+        }
+
+        [Fact]
+        public void EachHelpButtonAsksTheHostForItsTopic()
+        {
+            using (ScopeSession session = new ScopeSession())
+            {
+                string topic = null;
+                session.Window.Kernel.HelpRequested += helpId => topic = helpId;
+                ScopeSession.Get<Button>(session.Panel<ChannelWidget>("channelWidget"), "btnHelp").PerformClick();
+                Assert.Contains("IDH_CHANNEL_WINDOW", topic);
+                ScopeSession.Get<Button>(session.Panel<TriggerWidget>("triggerWidget"), "btnHelp").PerformClick();
+                Assert.Contains("IDH_TRIGGER_WINDOW", topic);
+            }
+        }
+    }
+}
