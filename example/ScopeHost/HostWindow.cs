@@ -39,6 +39,8 @@ namespace ScopeHost
                 FunctionManager.ChangeFunctionState(Group, function, "Status.checked", "true");
             }
             Brick = new ScopeGUIBrick(Kernel, Drive, FunctionManager);
+            string scopeFunction = Brick.Controller.SelectedScopeType == ScopeType.SlowScope ? "ScopeSlowService" : "ScopeFastService";
+            FunctionManager.ChangeFunctionState(Group, scopeFunction, "Status.checked", "true");
             Kernel.ElementsProvider.Register(Drive);
             Kernel.ElementsProvider.Register(Brick);
             Kernel.RegisterDialogPanel("SelectScopeParameter", () => new PSSelectParameterDialog());
@@ -112,6 +114,7 @@ namespace ScopeHost
             {
                 string name = function;
                 ToolStripMenuItem item = new ToolStripMenuItem(name, null, (sender, e) => RunFunction(name));
+                item.Checked = (bool)FunctionManager.GetFunctionState(Group, name, "Status.checked");
                 functionItems.Add(name, item);
                 functions.DropDownItems.Add(item);
             }

@@ -32,7 +32,7 @@ namespace ScopeGUI.Controller
         private readonly IKernel kernel;
         private readonly ScopeConfiguration configuration;
         private readonly IFunctionsProvider functionManager;
-        private readonly FftSettings fftSettings = new FftSettings(0, 128, FftDisplayMode.Power);
+        private readonly FftSettings fftSettings;
         private readonly TraceController trace;
         private readonly ChannelController channel;
         private readonly TriggerController trigger;
@@ -45,6 +45,7 @@ namespace ScopeGUI.Controller
             this.kernel = kernel;
             this.configuration = configuration;
             this.functionManager = functionManager;
+            fftSettings = configuration.FftSettings;
             trace = new TraceController(configuration, services, fftSettings);
             channel = new ChannelController(configuration, trace);
             trigger = new TriggerController(configuration);

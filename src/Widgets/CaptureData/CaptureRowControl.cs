@@ -157,8 +157,6 @@ namespace ScopePanel.Widgets.CaptureData
 				objGraph.DrawLine(penColor, 1, 1, Width - 1, 1);
 				objGraph.DrawLine(penColor, 1, Height - 1, Width - 1, Height - 1);
 			}
-
-			objGraph.Dispose();
 		}
 
 		private void OnParameterSelect()

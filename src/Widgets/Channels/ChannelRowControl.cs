@@ -131,9 +131,6 @@ namespace ScopePanel.Widgets.Channels
                 g.DrawLine(p, 1, 1, Width - 1, 1);
                 g.DrawLine(p, 1, Height - 1, Width - 1, Height - 1);
             }
-           
-			// The Graphics comes from PaintEventArgs and is disposed here after painting.
-			g.Dispose();
 		}
 		
 		/// <summary>
