@@ -76,7 +76,7 @@ namespace ScopePanel.Tests
             }
         }
 
-        [Fact(Skip = "Under Mono a picked item is committed after the selection changed; ChannelWidget applies a preset only when the commit came first, so the preset's rate and duration are not applied (reported to the lead)")]
+        [Fact]
         public void APickedPresetSetsItsRateAndDuration()
         {
             using (ScopeSession session = new ScopeSession())
@@ -113,6 +113,14 @@ namespace ScopePanel.Tests
                 Click(ScopeSession.Get<CheckBoxAdv>(speed, "cbChannelEnabled"));
                 Assert.True(speed.ChannelEnabled);
                 Assert.True(Channels(session)[0].ChannelEnabled);
+
+                session.Window.RunFunction("ScopeFastService");
+                Choose(session, null, "Torque");
+                Button(channels, "btnAdd").PerformClick();
+                ChannelRowControl torque = Rows(channels).Single();
+                Click(ScopeSession.Get<CheckBoxAdv>(torque, "cbChannelEnabled"));
+                Assert.True(torque.ChannelEnabled);
+                Assert.True(Channels(session).Single().ChannelEnabled);
             }
         }
 

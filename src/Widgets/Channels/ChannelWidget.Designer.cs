@@ -538,6 +538,8 @@ namespace ScopePanel.Widgets.Channels
             this.durationChanged = true;
             this.rateChanged = false;
             this.presetLevelChanged = false;
+            // Mono commits after the value has changed, so the change is applied again here.
+            cmbSamplingDuration_SelectedValueChanged(sender, e);
         }
 
         private void cmbSamplingRate_SelectionChangeCommitted(object sender, EventArgs e)
@@ -545,6 +547,8 @@ namespace ScopePanel.Widgets.Channels
             this.rateChanged = true;
             this.durationChanged = false;
             this.presetLevelChanged = false;
+            // Mono commits after the value has changed, so the change is applied again here.
+            cmbSamplingRate_SelectedValueChanged(sender, e);
         }
 
         private void cmbSamplingRateLevel_SelectionChangeCommitted(object sender, EventArgs e)
@@ -552,6 +556,8 @@ namespace ScopePanel.Widgets.Channels
             this.presetLevelChanged = true;
             this.rateChanged = false;
             this.durationChanged = false;
+            // Mono commits after the value has changed, so the change is applied again here.
+            cmbSamplingRateLevel_SelectedValueChanged(sender, e);
         }
 
         public bool EnableButtons
@@ -760,6 +766,7 @@ namespace ScopePanel.Widgets.Channels
                                 this.colorManager.SetColorAsUnUsed(selectedController.ChannelColor);
                             }
                             this.flpWorkspace.Controls.Remove(control);
+                            this.channelRowControls.Remove(control);
                             control.Dispose();
                             ChangeControlSelection(num);
                             this.channelCount--;
@@ -959,6 +966,7 @@ namespace ScopePanel.Widgets.Channels
                 if (control != null)
                 {
                     flpWorkspace.Controls.Remove(control);
+                    channelRowControls.Remove(control);
                     control.Dispose();
                     channelCount--;
                 }
@@ -1023,6 +1031,7 @@ namespace ScopePanel.Widgets.Channels
                     {
                         this.colorManager.SetColorAsUnUsed(control.ChannelColor);
                         this.flpWorkspace.Controls.Remove(control);
+                        this.channelRowControls.Remove(control);
                         control.Dispose();
                         ChangeControlSelection(index);
                         this.channelCount--;
