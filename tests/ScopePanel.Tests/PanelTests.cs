@@ -6,6 +6,7 @@ using ScopePanel.CommonControls;
 using ScopePanel.Widgets.CaptureData;
 using ScopePanel.Widgets.Channels;
 using ScopePanel.Widgets.Settings;
+using ScopePanel.Widgets.Trace;
 using ScopePanel.Widgets.Trigger;
 using Xunit;
 
@@ -52,6 +53,13 @@ namespace ScopePanel.Tests
                 Assert.False(channel.IsVisible);
                 Assert.False(toolBar.ChannelChecked);
                 Assert.False(session.FunctionChecked("ScopeChannelService"));
+
+                SplitContainer column = session.Panel<SplitContainer>("scopeSplitContainer");
+                ToggleButton fullTrace = ScopeSession.Get<ToggleButton>(session.Panel<TraceWidget>("traceWidget"), "btnFullScreen");
+                ScopeSession.Click(fullTrace);
+                Assert.True(column.Panel1Collapsed);
+                ScopeSession.Click(fullTrace);
+                Assert.False(column.Panel1Collapsed);
             }
         }
 

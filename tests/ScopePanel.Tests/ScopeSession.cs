@@ -99,6 +99,14 @@ namespace ScopePanel.Tests
         }
 
         /// <summary>
+        /// Clicks a control as a person does, also one that has no PerformClick (a toggle button or check box).
+        /// </summary>
+        public static void Click(Control control)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+        }
+
+        /// <summary>
         /// A control of the panel by its field name.
         /// </summary>
         public T Panel<T>(string name)

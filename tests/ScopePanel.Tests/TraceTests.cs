@@ -313,7 +313,7 @@ namespace ScopePanel.Tests
         {
             ButtonBase control = ScopeSession.Get<ButtonBase>(owner, button);
             Assert.True(control.Enabled, button + " is disabled");
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
+            ScopeSession.Click(control);
         }
 
         /// <summary>

@@ -39,7 +39,7 @@ namespace ScopePanel.Tests
                 Assert.Equal(new[] { "Motor/Speed", "Motor/Current" }, Channels(session).Select(c => c.Path));
                 Assert.Equal(channels.ChannelRowControls[1].ChannelColor, Channels(session)[1].ChannelColor);
 
-                Click(ScopeSession.Get<Label>(channels.ChannelRowControls[1], "lblChannelText"));
+                ScopeSession.Click(ScopeSession.Get<Label>(channels.ChannelRowControls[1], "lblChannelText"));
                 Choose(session, null, "Torque");
                 Button(channels, "btnEdit").PerformClick();
                 Assert.Equal("Channel-2 : Torque : Nm", Caption(channels.ChannelRowControls[1]));
@@ -108,9 +108,9 @@ namespace ScopePanel.Tests
                 Assert.Equal(Color.FromArgb(10, 20, 30), Channels(session)[1].ChannelColor);
                 Assert.Single(session.Messages);
 
-                Click(ScopeSession.Get<CheckBoxAdv>(current, "cbChannelEnabled"));
+                ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(current, "cbChannelEnabled"));
                 Assert.False(Channels(session)[1].ChannelEnabled);
-                Click(ScopeSession.Get<CheckBoxAdv>(speed, "cbChannelEnabled"));
+                ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(speed, "cbChannelEnabled"));
                 Assert.True(speed.ChannelEnabled);
                 Assert.True(Channels(session)[0].ChannelEnabled);
 
@@ -118,7 +118,7 @@ namespace ScopePanel.Tests
                 Choose(session, null, "Torque");
                 Button(channels, "btnAdd").PerformClick();
                 ChannelRowControl torque = Rows(channels).Single();
-                Click(ScopeSession.Get<CheckBoxAdv>(torque, "cbChannelEnabled"));
+                ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(torque, "cbChannelEnabled"));
                 Assert.True(torque.ChannelEnabled);
                 Assert.True(Channels(session).Single().ChannelEnabled);
             }
@@ -142,10 +142,10 @@ namespace ScopePanel.Tests
 
                 TriggerControl current = TriggerRows(triggers)[1];
                 PickById(ScopeSession.Get<ComboBox>(current, "cmbTriggerType"), "FallingEdge");
-                Click(ScopeSession.Get<CheckBoxAdv>(current, "cbEnable"));
+                ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(current, "cbEnable"));
                 Label link = ScopeSession.Get<Label>(TriggerRows(triggers)[0], "lblCondition");
-                Click(link);
-                Click(link);
+                ScopeSession.Click(link);
+                ScopeSession.Click(link);
                 Assert.Equal("Or", link.Text);
                 Pick(ScopeSession.Get<ComboBox>(modeDelay, "cmbDelay"), 2);
                 Pick(ScopeSession.Get<ComboBox>(modeDelay, "cmbFilter"), 1);
@@ -223,7 +223,7 @@ namespace ScopePanel.Tests
                 Assert.Equal("12345", session.Window.Drive.ReadRaw("Control/SpeedReference"));
                 Assert.Equal("12345", Scope(session).SettingsData.ParameterValues[0]);
 
-                Click(ScopeSession.Get<Label>(SettingsRows(settings)[0], "lblTitle"));
+                ScopeSession.Click(ScopeSession.Get<Label>(SettingsRows(settings)[0], "lblTitle"));
                 Choose(session, null, "SerialNumber");
                 Button(settings, "btnEdit").PerformClick();
                 Assert.Equal(new[] { "Info/SerialNumber", "Control/AccelerationRamp" }, Scope(session).SettingsData.ParameterList.Select(p => p.Path));
@@ -251,7 +251,7 @@ namespace ScopePanel.Tests
                 TypeValue(Editor(row), "42");
                 Assert.Equal("420", session.Window.Drive.ReadRaw("Control/SpeedReference"));
 
-                Click(ScopeSession.Get<Control>(trace, "btnKeepTrace"));
+                ScopeSession.Click(ScopeSession.Get<Control>(trace, "btnKeepTrace"));
                 ClickTheTrace(session);
                 Assert.Equal("1500.0 rpm", row.KeepTraceParameterValue);
                 Button apply = Button(settings, "btnApplyOnKeepTrace");
@@ -279,7 +279,7 @@ namespace ScopePanel.Tests
                 session.Pump();
                 Assert.Equal(new[] { "99.0 rpm", "" }, CaptureRows(capture).Select(CapturedValue));
 
-                Click(ScopeSession.Get<Label>(CaptureRows(capture)[0], "lblTitle"));
+                ScopeSession.Click(ScopeSession.Get<Label>(CaptureRows(capture)[0], "lblTitle"));
                 Choose(session, null, "OperatingMode");
                 Button(capture, "btnEdit").PerformClick();
                 Assert.Equal(new[] { "Control/OperatingMode", "Control/AccelerationRamp" }, Scope(session).Capture.ParametersList.Select(p => p.Path));
@@ -384,11 +384,6 @@ namespace ScopePanel.Tests
             Button(session.Panel<TriggerWidget>("triggerWidget"), "btnAdd").PerformClick();
         }
 
-        private static void Click(Control control)
-        {
-            Raise(control, typeof(Control), "OnClick", EventArgs.Empty);
-        }
-
         private static void Raise(Control control, Type type, string method, EventArgs args)
         {
             type.GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { args });
@@ -435,7 +430,7 @@ namespace ScopePanel.Tests
                     }
                 };
                 timer.Start();
-                Click(ScopeSession.Get<Panel>(row, "pnlChannelColor"));
+                ScopeSession.Click(ScopeSession.Get<Panel>(row, "pnlChannelColor"));
             }
         }
 
