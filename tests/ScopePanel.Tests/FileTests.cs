@@ -42,7 +42,7 @@ namespace ScopePanel.Tests
             List<double> recorded;
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, session.Panel<ChannelWidget>("channelWidget"), "Speed");
+                session.AddRow("channelWidget", "Speed");
                 Acquire(session);
                 TraceData trace = Configuration(session).TraceDataList.Single(t => t.Data.Count > 0);
                 recorded = trace.Data.OrderBy(p => p.Key).Select(p => p.Value).ToList();
@@ -94,15 +94,15 @@ namespace ScopePanel.Tests
             string preset;
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, session.Panel<ChannelWidget>("channelWidget"), "Speed");
+                session.AddRow("channelWidget", "Speed");
                 ComboBox presets = ScopeSession.Get<ComboBox>(session.Panel<ChannelWidget>("channelWidget"), "cmbSamplingRateLevel");
                 typeof(ComboBox).GetMethod("OnSelectionChangeCommitted", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(presets, new object[] { EventArgs.Empty });
                 presets.SelectedIndex = 1;
                 preset = presets.Text;
-                AddRow(session, session.Panel<TriggerWidget>("triggerWidget"), "Speed");
-                AddRow(session, session.Panel<ParameterSettingsWidget>("settingsWidget"), "SpeedReference");
+                session.AddRow("triggerWidget", "Speed");
+                session.AddRow("settingsWidget", "SpeedReference");
                 session.Tool("capture").PerformClick();
-                AddRow(session, session.Panel<CaptureDataWidget>("captureDataWidget"), "Temperature");
+                session.AddRow("captureDataWidget", "Temperature");
                 session.File = file;
                 session.Tool("saveConfig").PerformClick();
                 Assert.Empty(session.Messages);
@@ -130,7 +130,7 @@ namespace ScopePanel.Tests
             string damaged = Path.Combine(folder, "damaged.ps3sconfig");
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, session.Panel<ChannelWidget>("channelWidget"), "Speed");
+                session.AddRow("channelWidget", "Speed");
                 session.File = saved;
                 session.Window.RunFunction("ScopeSaveConfigurationService");
                 string text = File.ReadAllText(saved);
@@ -163,7 +163,7 @@ namespace ScopePanel.Tests
             {
                 using (ScopeSession session = new ScopeSession())
                 {
-                    AddRow(session, session.Panel<ChannelWidget>("channelWidget"), "Speed");
+                    session.AddRow("channelWidget", "Speed");
                     Acquire(session);
                     session.Tool("saveAll").PerformClick();
                     string[] files = Directory.GetFiles(desktop).OrderBy(f => f).ToArray();
@@ -186,7 +186,7 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, session.Panel<ChannelWidget>("channelWidget"), "Speed");
+                session.AddRow("channelWidget", "Speed");
                 Acquire(session);
                 Dictionary<string, byte[]> formats = new Dictionary<string, byte[]>
                 {
@@ -227,7 +227,7 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, session.Panel<ChannelWidget>("channelWidget"), "Speed");
+                session.AddRow("channelWidget", "Speed");
                 Acquire(session);
                 session.PanelAnswer = panel =>
                 {
@@ -268,7 +268,7 @@ namespace ScopePanel.Tests
                 Tools toolBar = session.Panel<Tools>("toolBar");
                 ChannelWidget channels = session.Panel<ChannelWidget>("channelWidget");
                 Assert.True(toolBar.SlowScopeChecked);
-                AddRow(session, channels, "Speed");
+                session.AddRow("channelWidget", "Speed");
                 System.Drawing.Color first = Rows<ChannelRowControl>(channels).Single().ChannelColor;
                 Acquire(session);
 
@@ -285,7 +285,7 @@ namespace ScopePanel.Tests
                 Assert.True(session.FunctionChecked("ScopeFastService") && !session.FunctionChecked("ScopeSlowService"));
                 Assert.Empty(Rows<ChannelRowControl>(channels));
                 Assert.All(ChartPoints(session).Values, Assert.Empty);
-                AddRow(session, channels, "Current");
+                session.AddRow("channelWidget", "Current");
                 Assert.Equal(first, Rows<ChannelRowControl>(channels).Single().ChannelColor);
 
                 session.Window.RunFunction("ScopeSlowService");
@@ -308,38 +308,6 @@ namespace ScopePanel.Tests
         private static ScopeConfiguration Configuration(ScopeSession session)
         {
             return (ScopeConfiguration)session.Window.Brick.ServicesManager.GetService<IScopeConfiguration>();
-        }
-
-        /// <summary>
-        /// Adds a row to a widget through its Add button, choosing the parameter in the SelectScopeParameter dialog.
-        /// </summary>
-        private static void AddRow(ScopeSession session, WidgetBase widget, string parameter)
-        {
-            session.PanelAnswer = panel =>
-            {
-                PSTreeViewAdv tree = ScopeSession.Get<PSTreeViewAdv>(panel, "tVParameter");
-                tree.SelectedNode = Find(tree.Nodes, parameter);
-                ScopeSession.Get<Button>(panel, "btnAddOrSelect").PerformClick();
-            };
-            ScopeSession.Get<Button>(widget, "btnAdd").PerformClick();
-            session.Pump();
-        }
-
-        private static TreeNodeAdv Find(TreeNodeAdvCollection nodes, string text)
-        {
-            foreach (TreeNodeAdv node in nodes)
-            {
-                if (node.Text == text && node.Tag != null)
-                {
-                    return node;
-                }
-                TreeNodeAdv found = Find(node.Nodes, text);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
 
         /// <summary>

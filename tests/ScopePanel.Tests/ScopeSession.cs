@@ -1,11 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DD.FM;
 using GUILibraryInterfaces.DialogBox;
 using ScopeHost;
+using ScopePanel.CommonControls;
+using Syncfusion.Windows.Forms.Tools;
 
 namespace ScopePanel.Tests
 {
@@ -120,6 +123,52 @@ namespace ScopePanel.Tests
         public ToolStripItem Tool(string name)
         {
             return Get<ToolStripItem>(Panel<Tools>("toolBar"), name);
+        }
+
+        /// <summary>
+        /// The person picks the named parameters in the SelectScopeParameter dialog (Ctrl+click for
+        /// the others) and presses Add or Select; look sees the dialog first.
+        /// </summary>
+        public void Choose(Action<PSDialogBoxGeneric> look, params string[] names)
+        {
+            PanelAnswer = panel =>
+            {
+                look?.Invoke(panel);
+                PSTreeViewAdv tree = Get<PSTreeViewAdv>(panel, "tVParameter");
+                tree.SelectedNode = FindNode(tree.Nodes, names[0]);
+                foreach (string name in names.Skip(1))
+                {
+                    typeof(TreeViewAdv).GetMethod("SelectByUser", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(tree, new object[] { FindNode(tree.Nodes, name), Keys.Control });
+                }
+                Get<Button>(panel, "btnAddOrSelect").PerformClick();
+            };
+        }
+
+        /// <summary>
+        /// Adds a row to the widget of the panel's field through its Add button, choosing the parameter.
+        /// </summary>
+        public void AddRow(string widget, string parameter)
+        {
+            Choose(null, parameter);
+            Get<Button>(Panel<WidgetBase>(widget), "btnAdd").PerformClick();
+            Pump();
+        }
+
+        /// <summary>
+        /// The parameter node of that name in the tree.
+        /// </summary>
+        public static TreeNodeAdv FindNode(TreeNodeAdvCollection nodes, string name)
+        {
+            foreach (TreeNodeAdv node in nodes)
+            {
+                TreeNodeAdv found = node.Tag != null && node.Text == name ? node : FindNode(node.Nodes, name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
         }
 
         public bool FunctionChecked(string function)

@@ -26,8 +26,8 @@ namespace ScopePanel.Tests
             using (ScopeSession session = new ScopeSession())
             {
                 session.Window.RunFunction("ScopeFastService");
-                AddRow(session, "channelWidget", "Speed");
-                AddRow(session, "channelWidget", "Current");
+                session.AddRow("channelWidget", "Speed");
+                session.AddRow("channelWidget", "Current");
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
                 Label status = ScopeSession.Get<Label>(trace, "lblRecordingStatus");
                 ProgressBar bar = ScopeSession.Get<ProgressBar>(trace, "pbRemainingTime");
@@ -68,8 +68,8 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, "channelWidget", "Speed");
-                AddRow(session, "triggerWidget", "Temperature");
+                session.AddRow("channelWidget", "Speed");
+                session.AddRow("triggerWidget", "Temperature");
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
 
                 Click(trace, "btnStartTrace");
@@ -95,7 +95,7 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, "channelWidget", "Speed");
+                session.AddRow("channelWidget", "Speed");
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
                 Click(trace, "btnKeepTrace");
                 Assert.True(trace.KeepTrace);
@@ -119,8 +119,8 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, "channelWidget", "Speed");
-                AddRow(session, "channelWidget", "Current");
+                session.AddRow("channelWidget", "Speed");
+                session.AddRow("channelWidget", "Current");
                 Record(session);
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
                 ScopeControl chart = Chart(session);
@@ -147,7 +147,7 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, "channelWidget", "Speed");
+                session.AddRow("channelWidget", "Speed");
                 Record(session);
                 ScopeControl chart = Chart(session);
                 Tools toolBar = session.Panel<Tools>("toolBar");
@@ -181,8 +181,8 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, "channelWidget", "Speed");
-                AddRow(session, "channelWidget", "Current");
+                session.AddRow("channelWidget", "Speed");
+                session.AddRow("channelWidget", "Current");
                 Record(session);
                 ScopeControl chart = Chart(session);
                 TraceData current = Model(session).ChannelLinkList[1].ActiveTraceData;
@@ -226,8 +226,8 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, "channelWidget", "Speed");
-                AddRow(session, "settingsWidget", "SpeedReference");
+                session.AddRow("channelWidget", "Speed");
+                session.AddRow("settingsWidget", "SpeedReference");
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
                 Click(trace, "btnKeepTrace");
                 Record(session);
@@ -276,7 +276,7 @@ namespace ScopePanel.Tests
         {
             using (ScopeSession session = new ScopeSession())
             {
-                AddRow(session, "channelWidget", "Speed");
+                session.AddRow("channelWidget", "Speed");
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
                 Tools toolBar = session.Panel<Tools>("toolBar");
                 Button add = ScopeSession.Get<Button>(session.Panel<ChannelWidget>("channelWidget"), "btnAdd");
@@ -419,34 +419,6 @@ namespace ScopePanel.Tests
                 }
             }
             return count;
-        }
-
-        /// <summary>
-        /// Adds the parameter through the widget's Add button, choosing it in the SelectScopeParameter dialog.
-        /// </summary>
-        private static void AddRow(ScopeSession session, string widget, string parameter)
-        {
-            session.PanelAnswer = panel =>
-            {
-                PSTreeViewAdv tree = ScopeSession.Get<PSTreeViewAdv>(panel, "tVParameter");
-                tree.SelectedNode = FindNode(tree.Nodes, parameter);
-                ScopeSession.Get<Button>(panel, "btnAddOrSelect").PerformClick();
-            };
-            Click(session.Panel<WidgetBase>(widget), "btnAdd");
-            session.Pump();
-        }
-
-        private static TreeNodeAdv FindNode(TreeNodeAdvCollection nodes, string text)
-        {
-            foreach (TreeNodeAdv node in nodes)
-            {
-                TreeNodeAdv found = node.Tag != null && node.Text == text ? node : FindNode(node.Nodes, text);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
     }
 }

@@ -30,7 +30,7 @@ namespace ScopePanel.Tests
             {
                 ChannelWidget channels = session.Panel<ChannelWidget>("channelWidget");
                 List<string> listed = null;
-                Choose(session, panel => listed = Names(Tree(panel).Nodes).ToList(), "Speed", "Current");
+                session.Choose(panel => listed = Names(Tree(panel).Nodes).ToList(), "Speed", "Current");
                 Button(channels, "btnAdd").PerformClick();
 
                 Assert.Subset(new HashSet<string>(listed), new HashSet<string>(session.Window.Drive.Parameters.Select(p => p.Name)));
@@ -40,7 +40,7 @@ namespace ScopePanel.Tests
                 Assert.Equal(channels.ChannelRowControls[1].ChannelColor, Channels(session)[1].ChannelColor);
 
                 ScopeSession.Click(ScopeSession.Get<Label>(channels.ChannelRowControls[1], "lblChannelText"));
-                Choose(session, null, "Torque");
+                session.Choose(null, "Torque");
                 Button(channels, "btnEdit").PerformClick();
                 Assert.Equal("Channel-2 : Torque : Nm", Caption(channels.ChannelRowControls[1]));
                 Assert.Equal(new[] { "Motor/Speed", "Motor/Torque" }, Channels(session).Select(c => c.Path));
@@ -93,7 +93,7 @@ namespace ScopePanel.Tests
             using (ScopeSession session = new ScopeSession())
             {
                 ChannelWidget channels = session.Panel<ChannelWidget>("channelWidget");
-                Choose(session, null, "Speed", "Current");
+                session.Choose(null, "Speed", "Current");
                 Button(channels, "btnAdd").PerformClick();
                 ChannelRowControl speed = channels.ChannelRowControls[0];
                 ChannelRowControl current = channels.ChannelRowControls[1];
@@ -115,7 +115,7 @@ namespace ScopePanel.Tests
                 Assert.True(Channels(session)[0].ChannelEnabled);
 
                 session.Window.RunFunction("ScopeFastService");
-                Choose(session, null, "Torque");
+                session.Choose(null, "Torque");
                 Button(channels, "btnAdd").PerformClick();
                 ChannelRowControl torque = Rows(channels).Single();
                 ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(torque, "cbChannelEnabled"));
@@ -159,7 +159,7 @@ namespace ScopePanel.Tests
                 Assert.Equal("FallingEdge", Conditions(session, 0)[1].Type.Id);
                 Assert.False(Conditions(session, 0)[1].Enabled);
 
-                Choose(session, null, "Torque");
+                session.Choose(null, "Torque");
                 Button(triggers, "btnEdit").PerformClick();
                 Assert.Equal(new[] { "Motor/Speed", "Motor/Torque" }, Conditions(session, 0).Select(p => p.Path));
                 Button(triggers, "btnDelete").PerformClick();
@@ -214,7 +214,7 @@ namespace ScopePanel.Tests
             using (ScopeSession session = new ScopeSession())
             {
                 ParameterSettingsWidget settings = session.Panel<ParameterSettingsWidget>("settingsWidget");
-                Choose(session, null, "SpeedReference", "AccelerationRamp");
+                session.Choose(null, "SpeedReference", "AccelerationRamp");
                 Button(settings, "btnAdd").PerformClick();
                 Assert.Equal(new[] { "1500.0 rpm", "500 ms" }, SettingsRows(settings).Select(r => Editor(r).Text));
                 Assert.Equal(new[] { "Control/SpeedReference", "Control/AccelerationRamp" }, Scope(session).SettingsData.ParameterList.Select(p => p.Path));
@@ -224,7 +224,7 @@ namespace ScopePanel.Tests
                 Assert.Equal("12345", Scope(session).SettingsData.ParameterValues[0]);
 
                 ScopeSession.Click(ScopeSession.Get<Label>(SettingsRows(settings)[0], "lblTitle"));
-                Choose(session, null, "SerialNumber");
+                session.Choose(null, "SerialNumber");
                 Button(settings, "btnEdit").PerformClick();
                 Assert.Equal(new[] { "Info/SerialNumber", "Control/AccelerationRamp" }, Scope(session).SettingsData.ParameterList.Select(p => p.Path));
                 Assert.Equal("Info/SerialNumber", SettingsRows(settings)[0].ParameterPath);
@@ -242,9 +242,9 @@ namespace ScopePanel.Tests
             {
                 ParameterSettingsWidget settings = session.Panel<ParameterSettingsWidget>("settingsWidget");
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
-                Choose(session, null, "SpeedReference");
+                session.Choose(null, "SpeedReference");
                 Button(settings, "btnAdd").PerformClick();
-                Choose(session, null, "Speed");
+                session.Choose(null, "Speed");
                 Button(session.Panel<ChannelWidget>("channelWidget"), "btnAdd").PerformClick();
                 Record(session);
                 SettingsRow row = SettingsRows(settings)[0];
@@ -270,7 +270,7 @@ namespace ScopePanel.Tests
                 CaptureDataWidget capture = session.Panel<CaptureDataWidget>("captureDataWidget");
                 session.Tool("capture").PerformClick();
                 Assert.True(capture.IsVisible);
-                Choose(session, null, "SpeedReference", "AccelerationRamp");
+                session.Choose(null, "SpeedReference", "AccelerationRamp");
                 Button(capture, "btnAdd").PerformClick();
                 Assert.Equal(new[] { "Control/SpeedReference", "Control/AccelerationRamp" }, CaptureRows(capture).Select(r => r.ParameterPath));
                 Assert.Equal(new[] { "", "" }, CaptureRows(capture).Select(CapturedValue));
@@ -280,7 +280,7 @@ namespace ScopePanel.Tests
                 Assert.Equal(new[] { "99.0 rpm", "" }, CaptureRows(capture).Select(CapturedValue));
 
                 ScopeSession.Click(ScopeSession.Get<Label>(CaptureRows(capture)[0], "lblTitle"));
-                Choose(session, null, "OperatingMode");
+                session.Choose(null, "OperatingMode");
                 Button(capture, "btnEdit").PerformClick();
                 Assert.Equal(new[] { "Control/OperatingMode", "Control/AccelerationRamp" }, Scope(session).Capture.ParametersList.Select(p => p.Path));
                 session.Window.Drive.WriteRaw("Control/OperatingMode", "2");
@@ -358,29 +358,9 @@ namespace ScopePanel.Tests
             return ScopeSession.Get<PSTreeViewAdv>(panel, "tVParameter");
         }
 
-        /// <summary>
-        /// The person picks the named parameters in the SelectScopeParameter dialog (Ctrl+click for
-        /// the others) and presses Add or Select; look sees the dialog first.
-        /// </summary>
-        private static void Choose(ScopeSession session, Action<PSDialogBoxGeneric> look, params string[] names)
-        {
-            session.PanelAnswer = panel =>
-            {
-                look?.Invoke(panel);
-                PSTreeViewAdv tree = Tree(panel);
-                tree.SelectedNode = FindNode(tree.Nodes, names[0]);
-                foreach (string name in names.Skip(1))
-                {
-                    typeof(TreeViewAdv).GetMethod("SelectByUser", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .Invoke(tree, new object[] { FindNode(tree.Nodes, name), Keys.Control });
-                }
-                ScopeSession.Get<Button>(panel, "btnAddOrSelect").PerformClick();
-            };
-        }
-
         private static void AddTrigger(ScopeSession session, string name)
         {
-            Choose(session, null, name);
+            session.Choose(null, name);
             Button(session.Panel<TriggerWidget>("triggerWidget"), "btnAdd").PerformClick();
         }
 
@@ -488,23 +468,6 @@ namespace ScopePanel.Tests
                     yield return name;
                 }
             }
-        }
-
-        private static TreeNodeAdv FindNode(TreeNodeAdvCollection nodes, string name)
-        {
-            foreach (TreeNodeAdv node in nodes)
-            {
-                if (node.Tag != null && node.Text == name)
-                {
-                    return node;
-                }
-                TreeNodeAdv found = FindNode(node.Nodes, name);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
     }
 }
