@@ -331,12 +331,14 @@ namespace ScopePanel.Tests
         }
 
         /// <summary>
-        /// Clicks with the mouse on the middle of the trace's drawn line.
+        /// Clicks with the mouse on the point of the trace's drawn line farthest from the other lines.
         /// </summary>
         private static void ClickTrace(ScopeSession session, string traceId, MouseButtons button)
         {
-            PointF[] line = DrawnLines(session).Single(l => l.Key.Id == traceId).Value;
-            PointF point = line[line.Length / 2];
+            var lines = DrawnLines(session);
+            PointF[] line = lines.Single(l => l.Key.Id == traceId).Value;
+            List<PointF> others = lines.Where(l => l.Key.Id != traceId).SelectMany(l => l.Value).ToList();
+            PointF point = line.OrderByDescending(p => others.Select(o => Math.Abs(o.X - p.X) + Math.Abs(o.Y - p.Y)).DefaultIfEmpty(0).Min()).First();
             MouseEventArgs args = new MouseEventArgs(button, 1, (int)Math.Round(point.X), (int)Math.Round(point.Y), 0);
             foreach (string method in new[] { "OnMouseDown", "OnMouseUp" })
             {
