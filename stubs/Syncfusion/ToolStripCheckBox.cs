@@ -1,6 +1,5 @@
 // Stand-in for the Syncfusion control library (a paid library): Syncfusion.Windows.Forms.Tools.ToolStripCheckBox.
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Syncfusion.Windows.Forms.Tools
@@ -17,7 +16,6 @@ namespace Syncfusion.Windows.Forms.Tools
             : base(new CheckBox())
         {
             CheckBox.AutoSize = true;
-            CheckBox.BackColor = Color.Transparent;
             CheckBox.CheckedChanged += (sender, e) => CheckedChanged?.Invoke(this, e);
         }
 
