@@ -76,7 +76,7 @@ namespace ScopePanel.CommonControls
             }
 
             pnlWidgetSpecificControls = new Panel { Dock = DockStyle.Bottom, Height = 0 };
-            flpWorkspace = new DBFlowLayout { Dock = DockStyle.Top, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.TopDown, WrapContents = false };
+            flpWorkspace = new DBFlowLayout { Dock = DockStyle.Fill, AutoScroll = true, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.TopDown, WrapContents = false };
             pnlflpWorkspaceContainer = new Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.White };
             pnlflpWorkspaceContainer.Controls.Add(flpWorkspace);
 
