@@ -194,6 +194,11 @@ namespace ScopeGUI.Controller
             ChannelData channel = trace.FindShownChannel(path, deviceName);
             if (channel != null)
             {
+                if (channel.FindTrace(trace.SelectedTraceId) == null)
+                {
+                    // The selected trace is another channel's: the chart now selects this channel's current trace.
+                    trace.SelectedTraceId = null;
+                }
                 trace.TraceView.ChangeTraceSelection(channel.Id, selected);
             }
         }
@@ -212,12 +217,12 @@ namespace ScopeGUI.Controller
         }
 
         /// <summary>
-        /// The channel's current trace, or null.
+        /// The channel's trace selected in the chart, else its current trace; null for no channel.
         /// </summary>
         public TraceData GetTraceData(string path, string deviceName)
         {
             ChannelData channel = configuration.FindChannelData(path, deviceName);
-            return channel == null ? null : channel.ActiveTraceData;
+            return channel == null ? null : channel.FindTrace(trace.SelectedTraceId) ?? channel.ActiveTraceData;
         }
     }
 }

@@ -70,6 +70,11 @@ namespace ScopeGUI.Controller
         internal IChannelView ChannelView { get; set; }
 
         /// <summary>
+        /// The id of the trace last selected in the chart, or null.
+        /// </summary>
+        internal string SelectedTraceId { get; set; }
+
+        /// <summary>
         /// Deletes every trace: the imported ones leave the chart, the channels' traces lose their data.
         /// </summary>
         public void DeleteAllTrace()
@@ -112,10 +117,12 @@ namespace ScopeGUI.Controller
         }
 
         /// <summary>
-        /// The user selected a trace in the chart: its channel row is selected (none for an imported trace).
+        /// The user selected a trace in the chart: it is remembered and its channel row is selected (none for an
+        /// imported trace).
         /// </summary>
         public void SelectTrace(string channelId, string traceId)
         {
+            SelectedTraceId = traceId;
             if (ChannelView == null)
             {
                 return;

@@ -183,9 +183,13 @@ namespace ScopePanel.Tests
             {
                 session.AddRow("channelWidget", "Speed");
                 session.AddRow("channelWidget", "Current");
+                Click(session.Panel<TraceWidget>("traceWidget"), "btnKeepTrace");
+                Record(session);
                 Record(session);
                 ScopeControl chart = Chart(session);
-                TraceData current = Model(session).ChannelLinkList[1].ActiveTraceData;
+                ChannelData channel = Model(session).ChannelLinkList[1];
+                TraceData current = channel.ActiveTraceData;
+                TraceData older = channel.Traces.Single(t => t != current && t.Data.Count > 0);
                 IList<ChannelRowControl> rows = session.Panel<ChannelWidget>("channelWidget").ChannelRowControls;
                 Assert.True(rows[0].IsSelected);
                 int blue = Pixels(session, Color.Blue);
@@ -210,14 +214,25 @@ namespace ScopePanel.Tests
                 Assert.Equal("ramp", shown);
                 Assert.Equal("ramp up", current.Comments);
 
-                session.PanelAnswer = panel => AnswerComment(panel, "dropped", false);
-                session.Window.RunFunction("ScopeAddTraceCommentService");
+                ClickTrace(session, older.Id, MouseButtons.Left);
+                session.PanelAnswer = panel => AnswerComment(panel, "older", true);
+                session.Tool("addComment").PerformClick();
+                Assert.Equal("older", older.Comments);
                 Assert.Equal("ramp up", current.Comments);
+
+                session.PanelAnswer = panel =>
+                {
+                    shown = ScopeSession.Get<RichTextBox>(panel, "txtComment").Text;
+                    AnswerComment(panel, "dropped", false);
+                };
+                session.Window.RunFunction("ScopeAddTraceCommentService");
+                Assert.Equal("older", shown);
+                Assert.Equal("older", older.Comments);
 
                 ScopeSession.Get<ToolStripMenuItem>(chart, "deleteTraceItem").PerformClick();
                 session.Pump();
-                Assert.Empty(current.Data);
-                Assert.Single(DrawnLines(session));
+                Assert.Empty(older.Data);
+                Assert.Equal(3, DrawnLines(session).Count);
             }
         }
 

@@ -93,9 +93,10 @@ namespace Oscilloscope.Graph.Components
                 TraceGraphInfo trace;
                 ChannelGraphInfo axisChannel;
                 GetChannelAndTraceSelected(out trace, out axisChannel);
-                if (axisChannel == null || !axisChannel.Visible)
+                ChannelGraphInfo dataChannel = visible.Find(c => c.Traces.Exists(t => t.Count > 0));
+                if (axisChannel == null || !axisChannel.Visible || (dataChannel != null && !axisChannel.Traces.Exists(t => t.Count > 0)))
                 {
-                    axisChannel = visible.Find(c => c.Traces.Exists(t => t.Count > 0));
+                    axisChannel = dataChannel;
                     if (axisChannel == null && visible.Count > 0)
                     {
                         axisChannel = visible[0];
