@@ -942,8 +942,9 @@ namespace ScopePanel
             if (visibleWidgetsCount != 0)
             {
                 // Integer division drops the remainder; with a 301-pixel panel and two visible
-                // widgets each gets 150.
-                int height = scopeSplitContainer.Panel1.Height / visibleWidgetsCount; // Find the Height in each widget
+                // widgets each gets 150. The column is as high as the split container, also while
+                // Panel1 is collapsed (under Mono it is then 0 high).
+                int height = scopeSplitContainer.Height / visibleWidgetsCount; // Find the Height in each widget
 
                 foreach (Control controlObj in scopeSplitContainer.Panel1.Controls)
                 {

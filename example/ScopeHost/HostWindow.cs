@@ -136,6 +136,12 @@ namespace ScopeHost
 
         private void FunctionManager_FunctionStateChanged(string group, string function, string key, string value)
         {
+            // The panel changes some states on the acquisition's thread; the menu takes them on its own.
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action(() => FunctionManager_FunctionStateChanged(group, function, key, value)));
+                return;
+            }
             ToolStripMenuItem item;
             if (group != Group || !functionItems.TryGetValue(function, out item))
             {

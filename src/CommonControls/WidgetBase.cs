@@ -160,6 +160,16 @@ namespace ScopePanel.CommonControls
         {
         }
 
+        /// <summary>
+        /// Lays the frame out again: under Mono a widget docked anew takes its last set height
+        /// without laying out its title bar, workspace and buttons for it.
+        /// </summary>
+        protected override void OnDockChanged(EventArgs e)
+        {
+            base.OnDockChanged(e);
+            PerformLayout();
+        }
+
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);

@@ -58,8 +58,10 @@ namespace ScopePanel.Tests
                 ToggleButton fullTrace = ScopeSession.Get<ToggleButton>(session.Panel<TraceWidget>("traceWidget"), "btnFullScreen");
                 ScopeSession.Click(fullTrace);
                 Assert.True(column.Panel1Collapsed);
+                session.Tool("channel").PerformClick();
                 ScopeSession.Click(fullTrace);
                 Assert.False(column.Panel1Collapsed);
+                Assert.True(channel.Height > 0 && trigger.Height > 0);
             }
         }
 
