@@ -1,5 +1,5 @@
 // Stand-in for the ScopeGUI library (controllers): the presenter of the Capture Data widget. It keeps the active
-// scope's capture parameters, whose values the drive reports.
+// scope's capture parameters, whose values the drive and the acquisition report.
 using System.Collections.Generic;
 using System.Windows.Forms;
 using ScopeGUI.Architecture.ScopeModel;

@@ -1,6 +1,6 @@
 // Stand-in for the ScopeGUI library (acquisition): samples the enabled channels' parameters on the drive at the chosen
-// rate for the chosen duration on a background thread, waits for the trigger, moves through the scope states and hands
-// the samples on as traces.
+// rate for the chosen duration on a background thread, waits for the trigger, moves through the scope states, reports
+// the capture parameters' values at the trigger and hands the samples on as traces.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -12,7 +12,8 @@ namespace ScopeGUI.Architecture.ScopeModel
 {
     /// <summary>
     /// The acquisition state machine (IScopeConfiguration.Acquisition). Start runs it on a background thread; all its
-    /// events after Start are raised on that thread (a view marshals them with Invoke/BeginInvoke).
+    /// events after Start are raised on that thread (a view marshals them with Invoke/BeginInvoke); the capture values it
+    /// reports at the trigger reach the capture data on the thread that called Start.
     /// A run with a duration is TimedRun, then TimedRunCompleted, then READY; without one it is Run until Stop (or until
     /// the StartStop stop condition), keeping a rolling window of the last RollingWindowMs.
     /// </summary>
@@ -267,6 +268,8 @@ namespace ScopeGUI.Architecture.ScopeModel
             Plan plan = new Plan();
             plan.Rate = scope.Sampling.Rate > 0 ? scope.Sampling.Rate : 10;
             plan.Duration = scope.Sampling.Duration;
+            plan.Capture = scope.Capture;
+            plan.Context = SynchronizationContext.Current;
             TriggerSettings trigger = scope.Triggers.ActiveTrigger;
             plan.Mode = trigger.Mode == null ? "Single" : trigger.Mode.Id;
             TriggerEntry startEntry = trigger.TriggerList[0];
@@ -360,6 +363,10 @@ namespace ScopeGUI.Architecture.ScopeModel
             {
                 pending.Add(new Dictionary<double, double>());
             }
+            if (recording)
+            {
+                ReportCaptures(plan);
+            }
 
             while (!stopRequested)
             {
@@ -386,6 +393,7 @@ namespace ScopeGUI.Architecture.ScopeModel
                     }
                     if (fire)
                     {
+                        ReportCaptures(plan);
                         forceRequested = false;
                         waiting = false;
                         recordStart = fireAt + plan.StartDelay;
@@ -469,6 +477,31 @@ namespace ScopeGUI.Architecture.ScopeModel
 
             Flush(plan, pending, rolling);
             return false;
+        }
+
+        /// <summary>
+        /// Captures the shown value of each capture parameter now, when the run triggers (or starts without a trigger), and
+        /// reports them through the capture data on the thread that started the run.
+        /// </summary>
+        private static void ReportCaptures(Plan plan)
+        {
+            List<CaptureDataParameterInfo> parameters = new List<CaptureDataParameterInfo>(plan.Capture.ParametersList);
+            List<string> values = parameters.ConvertAll(CaptureData.ShownValue);
+            SendOrPostCallback report = state =>
+            {
+                for (int i = 0; i < parameters.Count; i++)
+                {
+                    plan.Capture.ReportValue(parameters[i].Path, parameters[i].DeviceName, values[i]);
+                }
+            };
+            if (plan.Context == null)
+            {
+                report(null);
+            }
+            else
+            {
+                plan.Context.Post(report, null);
+            }
         }
 
         /// <summary>
@@ -675,6 +708,8 @@ namespace ScopeGUI.Architecture.ScopeModel
             public double StopDelay;
             public TriggerEvaluator Start;
             public TriggerEvaluator Stop;
+            public CaptureData Capture;
+            public SynchronizationContext Context;
             public List<ChannelData> Channels;
             public List<TraceData> Traces;
             public List<string> Paths;

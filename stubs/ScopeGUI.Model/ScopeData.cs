@@ -121,7 +121,8 @@ namespace ScopeGUI.ScopeData
         public List<string> ParametersValues { get; private set; }
 
         /// <summary>
-        /// Raised when the drive reported a new value of a capture parameter (on the thread that wrote it).
+        /// Raised when a capture parameter got a new value: written to the drive (on the thread that wrote it), or captured
+        /// when a run triggered (on the thread that started the run).
         /// </summary>
         public event EventHandler<CaptureDataValueChangeEventArgs> CaptureDataValueChanged;
 
@@ -178,24 +179,32 @@ namespace ScopeGUI.ScopeData
         }
 
         /// <summary>
-        /// The device reported a value of the parameter at path: stores its shown text and raises CaptureDataValueChanged.
-        /// Does nothing for a parameter that is not captured.
+        /// A value of the parameter at path was written to the drive or captured by a run: stores its shown text (text, or
+        /// else that of its value now) and raises CaptureDataValueChanged. Does nothing for a parameter that is not captured.
         /// </summary>
-        public void ReportValue(string path, string deviceName)
+        public void ReportValue(string path, string deviceName, string text = null)
         {
             int index = ParameterListCommands.IndexOf(ParametersList, path, deviceName);
             if (index < 0)
             {
                 return;
             }
-            IExtendedAttribute display = ParametersList[index].Parameter.GetAttribute(DeviceScopeAttributeMapping.DisplayAttribute) as IExtendedAttribute;
-            string text = display == null ? string.Empty : display.DisplayValue();
+            text = text ?? ShownValue(ParametersList[index]);
             ParametersValues[index] = text;
             EventHandler<CaptureDataValueChangeEventArgs> handler = CaptureDataValueChanged;
             if (handler != null)
             {
                 handler(this, new CaptureDataValueChangeEventArgs(path, deviceName, text));
             }
+        }
+
+        /// <summary>
+        /// The shown text of the parameter's value now (empty when it has no display attribute).
+        /// </summary>
+        public static string ShownValue(CaptureDataParameterInfo parameter)
+        {
+            IExtendedAttribute display = parameter.Parameter.GetAttribute(DeviceScopeAttributeMapping.DisplayAttribute) as IExtendedAttribute;
+            return display == null ? string.Empty : display.DisplayValue();
         }
     }
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -173,6 +174,38 @@ namespace ScopePanel.Tests
         }
 
         [Fact]
+        public void AStartStopRunBeginsOnTheStartConditionAndEndsOnTheStopConditionItsRowShows()
+        {
+            using (ScopeSession session = new ScopeSession())
+            {
+                session.AddRow("channelWidget", "Speed");
+                session.Choose(null, "SpeedReference", "AccelerationRamp");
+                Button(session.Panel<ParameterSettingsWidget>("settingsWidget"), "btnAdd").PerformClick();
+                TriggerWidget triggers = session.Panel<TriggerWidget>("triggerWidget");
+                AddTrigger(session, "Speed");
+                TypeLevel(TriggerRows(triggers)[0], "dynamicEdit_ControlH", "1000");
+                Pick(ScopeSession.Get<ComboBox>(triggers, "cmbTriggerView"), 1);
+                PickById(ScopeSession.Get<ComboBox>(ScopeSession.Get<ModeDelay>(triggers, "modeDelayControl"), "cmbMode"), "StartStop");
+                TriggerControl stopRow = ScopeSession.Get<StartStopTrigger>(triggers, "startStopTriggerControl").StopTriggerControl;
+                TriggerParameterInfo stop = Conditions(session, 1).Single();
+                Assert.Equal(new[] { stopRow.SelectedType.Id, stopRow.HighLevel }, new[] { stop.Type?.Id, stop.HighLevel });
+
+                // The drive is stopped, then driven through the start level (1000 rpm) and on through the stop level.
+                List<SettingsRow> settings = SettingsRows(session.Panel<ParameterSettingsWidget>("settingsWidget"));
+                TypeValue(Editor(settings[0]), "0");
+                Assert.True(session.WaitFor(() => session.Window.Drive.ReadNumeric("Motor/Speed") == 0));
+                TypeValue(Editor(settings[1]), "2000");
+                TypeValue(Editor(settings[0]), "3000");
+                TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
+                Button(trace, "btnStartTrace").PerformClick();
+                Assert.True(session.WaitFor(() => trace.AcquisitionStatus == ScopeAcquisition.StatusCompleted && trace.StartEnable));
+                double stopLevel = int.Parse(stop.HighLevel) / 10.0;
+                Assert.InRange(Speeds(session).First(), 1000, 1200);
+                Assert.InRange(Speeds(session).Last(), stopLevel, stopLevel + 200);
+            }
+        }
+
+        [Fact]
         public void AWindowTriggerWithLowAboveHighWarnsAndLeavingExpertViewAsksFirst()
         {
             using (ScopeSession session = new ScopeSession())
@@ -279,23 +312,43 @@ namespace ScopePanel.Tests
                 session.Pump();
                 Assert.Equal(new[] { "99.0 rpm", "" }, CaptureRows(capture).Select(CapturedValue));
 
+                // A measured parameter shows its value where a run triggers: without a trigger, where the trace begins.
+                session.AddRow("captureDataWidget", "Speed");
+                session.AddRow("channelWidget", "Speed");
+                foreach (string reference in new[] { "990", "500" })
+                {
+                    session.Window.Drive.WriteRaw("Control/SpeedReference", reference);
+                    Assert.True(session.WaitFor(() => Math.Abs(session.Window.Drive.ReadNumeric("Motor/Speed") - int.Parse(reference) / 10.0) < 5));
+                    Record(session);
+                    double captured = double.Parse(CapturedValue(CaptureRows(capture)[2]).Replace(" rpm", ""), CultureInfo.InvariantCulture);
+                    Assert.InRange(captured, Speeds(session).First() - 1, Speeds(session).First() + 1);
+                }
+
                 ScopeSession.Click(ScopeSession.Get<Label>(CaptureRows(capture)[0], "lblTitle"));
                 session.Choose(null, "OperatingMode");
                 Button(capture, "btnEdit").PerformClick();
-                Assert.Equal(new[] { "Control/OperatingMode", "Control/AccelerationRamp" }, Scope(session).Capture.ParametersList.Select(p => p.Path));
+                Assert.Equal(new[] { "Control/OperatingMode", "Control/AccelerationRamp", "Motor/Speed" }, Scope(session).Capture.ParametersList.Select(p => p.Path));
                 session.Window.Drive.WriteRaw("Control/OperatingMode", "2");
                 session.Pump();
                 Assert.Equal("Jog", CapturedValue(CaptureRows(capture)[0]));
 
                 Button(capture, "btnDelete").PerformClick();
-                Assert.Single(CaptureRows(capture));
-                Assert.Single(Scope(session).Capture.ParametersList);
+                Assert.Equal(2, CaptureRows(capture).Count);
+                Assert.Equal(2, Scope(session).Capture.ParametersList.Count);
             }
         }
 
         private static ScopeModel Scope(ScopeSession session)
         {
             return session.Panel<IScopeConfiguration>("scopeConfiguration").ActiveScope;
+        }
+
+        /// <summary>
+        /// The samples of the first channel's trace, in time order.
+        /// </summary>
+        private static List<double> Speeds(ScopeSession session)
+        {
+            return session.Panel<IScopeConfiguration>("scopeConfiguration").ChannelLinkList[0].ActiveTraceData.Data.OrderBy(p => p.Key).Select(p => p.Value).ToList();
         }
 
         private static List<ChannelParameterInfo> Channels(ScopeSession session)

@@ -813,7 +813,8 @@ namespace ScopePanel.Widgets.Trigger
             if (triggerParameters.Count == 2)
             {
                 AddStartStopTrigger(triggerParameters[0], triggerParameters[1]);
-                presenter.AddParameter(triggerParameters[0], triggerParameters[1]);
+                // Read through the rows, so the presenter gets the type and levels they show.
+                presenter.AddParameter(startStopTriggerControl.StartTriggerControl.TriggerParameter, startStopTriggerControl.StopTriggerControl.TriggerParameter);
             }
         }
 

@@ -136,7 +136,7 @@ namespace DD.SysDev.Device
 
             lock (sync)
             {
-                if (path == SpeedReference || path == OperatingMode)
+                if (path == SpeedReference || path == OperatingMode || path == AccelerationRamp)
                 {
                     double now = Now();
                     rampStartSpeed = SpeedAt(now);
