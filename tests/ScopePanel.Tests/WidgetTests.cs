@@ -190,7 +190,8 @@ namespace ScopePanel.Tests
                 TriggerParameterInfo stop = Conditions(session, 1).Single();
                 Assert.Equal(new[] { stopRow.SelectedType.Id, stopRow.HighLevel }, new[] { stop.Type?.Id, stop.HighLevel });
 
-                // The drive is stopped, then driven through the start level (1000 rpm) and on through the stop level.
+                // The drive is stopped, then driven through the start level (1000 rpm) and on through the stop level (1500 rpm).
+                TypeLevel(stopRow, "dynamicEdit_ControlH", "1500");
                 List<SettingsRow> settings = SettingsRows(session.Panel<ParameterSettingsWidget>("settingsWidget"));
                 TypeValue(Editor(settings[0]), "0");
                 Assert.True(session.WaitFor(() => session.Window.Drive.ReadNumeric("Motor/Speed") == 0));
@@ -199,9 +200,8 @@ namespace ScopePanel.Tests
                 TraceWidget trace = session.Panel<TraceWidget>("traceWidget");
                 Button(trace, "btnStartTrace").PerformClick();
                 Assert.True(session.WaitFor(() => trace.AcquisitionStatus == ScopeAcquisition.StatusCompleted && trace.StartEnable));
-                double stopLevel = int.Parse(stop.HighLevel) / 10.0;
                 Assert.InRange(Speeds(session).First(), 1000, 1200);
-                Assert.InRange(Speeds(session).Last(), stopLevel, stopLevel + 200);
+                Assert.InRange(Speeds(session).Last(), 1500, 1700);
             }
         }
 
