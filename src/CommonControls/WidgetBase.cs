@@ -76,9 +76,13 @@ namespace ScopePanel.CommonControls
             }
 
             pnlWidgetSpecificControls = new Panel { Dock = DockStyle.Bottom, Height = 0 };
-            flpWorkspace = new DBFlowLayout { Dock = DockStyle.Fill, AutoScroll = true, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.TopDown, WrapContents = false };
+            flpWorkspace = new DBFlowLayout { Dock = DockStyle.Top, AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink, FlowDirection = FlowDirection.TopDown, WrapContents = false };
             pnlflpWorkspaceContainer = new Panel { Dock = DockStyle.Fill, AutoScroll = true, BackColor = Color.White };
             pnlflpWorkspaceContainer.Controls.Add(flpWorkspace);
+            // Under Mono the container sets its scroll bar from the workspace's height only after docking it, so the
+            // workspace takes its new height first; when its size changes, the widget fits its rows to it again.
+            flpWorkspace.Layout += (sender, e) => flpWorkspace.Height = flpWorkspace.PreferredSize.Height;
+            flpWorkspace.SizeChanged += (sender, e) => OnSizeChanged(e);
 
             pnlParent = new Panel { Dock = DockStyle.Fill };
             pnlParent.Controls.Add(pnlflpWorkspaceContainer);
@@ -86,6 +90,9 @@ namespace ScopePanel.CommonControls
             pnlParent.Controls.Add(pnlWidgetSpecificControls);
             pnlParent.Controls.Add(pnlHeader);
             Padding = new Padding(1);
+            // The widget's designed size (a 378-pixel-wide inner frame), so the bars have their width before the
+            // derived constructors place controls from it (the Settings widget's Apply button).
+            Size = new Size(380, 175);
             Controls.Add(pnlParent);
 
             btnAdd.Click += (sender, e) => AddItem();

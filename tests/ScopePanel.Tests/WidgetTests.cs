@@ -35,6 +35,7 @@ namespace ScopePanel.Tests
 
                 Assert.Subset(new HashSet<string>(listed), new HashSet<string>(session.Window.Drive.Parameters.Select(p => p.Name)));
                 Assert.Equal(new[] { "Channel-1 : Speed : rpm", "Channel-2 : Current : A" }, channels.ChannelRowControls.Select(Caption));
+                Assert.All(channels.ChannelRowControls, row => Assert.Equal(row.Parent.ClientSize.Width - 6, row.Width));
                 Assert.NotEqual(channels.ChannelRowControls[0].ChannelColor, channels.ChannelRowControls[1].ChannelColor);
                 Assert.Equal(new[] { "Motor/Speed", "Motor/Current" }, Channels(session).Select(c => c.Path));
                 Assert.Equal(channels.ChannelRowControls[1].ChannelColor, Channels(session)[1].ChannelColor);
@@ -99,7 +100,7 @@ namespace ScopePanel.Tests
                 ChannelRowControl current = channels.ChannelRowControls[1];
                 Color currentColor = current.ChannelColor;
 
-                PickColour(channels, current, speed.ChannelColor);
+                Assert.Equal(2, PickColour(channels, current, speed.ChannelColor));
                 Assert.Equal(new[] { "Please select a different color." }, session.Messages);
                 Assert.Equal(currentColor, current.ChannelColor);
                 Assert.Equal(currentColor, Channels(session)[1].ChannelColor);
@@ -137,10 +138,14 @@ namespace ScopePanel.Tests
 
                 Pick(ScopeSession.Get<ComboBox>(triggers, "cmbTriggerView"), 1);
                 Assert.Equal(TriggerType.Expert, Scope(session).Triggers.SelectedDisplay);
+                Panel workspace = ScopeSession.Get<Panel>(triggers, "pnlflpWorkspaceContainer");
+                Assert.True(modeDelay.Right <= workspace.DisplayRectangle.Width && modeDelay.ClientRectangle.Contains(ScopeSession.Get<ComboBox>(modeDelay, "cmbFilter").Bounds));
                 AddTrigger(session, "Current");
                 Assert.Equal(new[] { "Motor/Speed", "Motor/Current" }, TriggerRows(triggers).Select(r => r.ParameterPath));
 
                 TriggerControl current = TriggerRows(triggers)[1];
+                workspace.AutoScrollPosition = new Point(0, current.Bottom);
+                Assert.True(new Rectangle(0, 0, workspace.DisplayRectangle.Width, workspace.ClientSize.Height).Contains(workspace.RectangleToClient(current.RectangleToScreen(current.ClientRectangle))));
                 PickById(ScopeSession.Get<ComboBox>(current, "cmbTriggerType"), "FallingEdge");
                 ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(current, "cbEnable"));
                 Label link = ScopeSession.Get<Label>(TriggerRows(triggers)[0], "lblCondition");
@@ -256,6 +261,7 @@ namespace ScopePanel.Tests
                 Assert.Equal("1500.0 rpm", row.KeepTraceParameterValue);
                 Button apply = Button(settings, "btnApplyOnKeepTrace");
                 Assert.True(apply.Visible && apply.Enabled);
+                Assert.Equal(apply.Parent.ClientSize.Width - 10, apply.Right);
                 apply.PerformClick();
                 Assert.Equal("15000", session.Window.Drive.ReadRaw("Control/SpeedReference"));
                 Assert.Equal("1500.0 rpm", Editor(row).Text);
@@ -393,10 +399,12 @@ namespace ScopePanel.Tests
         }
 
         /// <summary>
-        /// Clicks a row's colour swatch and picks the colour in the colour dialog, pressing OK.
+        /// Clicks a row's colour swatch; each time the colour dialog opens, picks the next colour and presses OK,
+        /// or Cancel when none is left. Returns how often the dialog opened.
         /// </summary>
-        private static void PickColour(ChannelWidget channels, ChannelRowControl row, Color colour)
+        private static int PickColour(ChannelWidget channels, ChannelRowControl row, params Color[] colours)
         {
+            int opened = 0;
             using (Timer timer = new Timer { Interval = 50 })
             {
                 timer.Tick += (sender, e) =>
@@ -404,14 +412,19 @@ namespace ScopePanel.Tests
                     ColorDialog dialog = ScopeSession.Get<ColorDialog>(channels, "colorDlg");
                     if (dialog != null)
                     {
-                        timer.Stop();
-                        dialog.Color = colour;
-                        ScopeSession.Get<Button>(dialog, "okButton").PerformClick();
+                        bool pick = opened < colours.Length;
+                        if (pick)
+                        {
+                            dialog.Color = colours[opened];
+                        }
+                        opened++;
+                        ScopeSession.Get<Button>(dialog, pick ? "okButton" : "cancelButton").PerformClick();
                     }
                 };
                 timer.Start();
                 ScopeSession.Click(ScopeSession.Get<Panel>(row, "pnlChannelColor"));
             }
+            return opened;
         }
 
         /// <summary>

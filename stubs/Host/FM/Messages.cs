@@ -13,7 +13,7 @@ namespace DD.FM
     }
 
     /// <summary>
-    /// Style of a host message box; YesNo shows Yes and No buttons.
+    /// Style of a host message box; YesNo shows Yes and No buttons, unless the Btn3 button set is asked for.
     /// </summary>
     public enum MsgStyle
     {
@@ -26,7 +26,8 @@ namespace DD.FM
     }
 
     /// <summary>
-    /// Buttons of a host message box and the button pressed; YesNo shows Yes and No, the others one OK button.
+    /// Buttons of a host message box and the button pressed; YesNo shows Yes and No, the others one OK button, which
+    /// answers Btn3 in the Btn3 button set.
     /// </summary>
     public enum MsgBt
     {

@@ -28,16 +28,17 @@ namespace GUILibraryInterfaces.DialogBox
         public static Action<PSDialogBoxGeneric> PanelAnswer;
 
         /// <summary>
-        /// Shows the lines in a message box; the answer is Yes, No or OK.
+        /// Shows the lines in a message box; the answer is Yes, No or OK, and Btn3 for the one button of the Btn3 button set.
         /// </summary>
         public static MsgBt ShowMessage(MsgConf conf, IList<string> lines)
         {
             if (MessageAnswer != null)
             {
-                return MessageAnswer(conf, lines);
+                MsgBt pressed = MessageAnswer(conf, lines);
+                return conf.Buttons == MsgBt.Btn3 ? MsgBt.Btn3 : pressed;
             }
 
-            bool yesNo = conf.Style == MsgStyle.YesNo || conf.Buttons == MsgBt.YesNo;
+            bool yesNo = conf.Buttons == MsgBt.YesNo || conf.Style == MsgStyle.YesNo && conf.Buttons != MsgBt.Btn3;
             string text = lines == null ? string.Empty : string.Join(Environment.NewLine, lines);
             DialogResult answer = MessageBox.Show(text, conf.Title, yesNo ? MessageBoxButtons.YesNo : MessageBoxButtons.OK, ToIcon(conf.Icon));
             if (answer == DialogResult.Yes)
@@ -48,7 +49,7 @@ namespace GUILibraryInterfaces.DialogBox
             {
                 return MsgBt.No;
             }
-            return MsgBt.OK;
+            return conf.Buttons == MsgBt.Btn3 ? MsgBt.Btn3 : MsgBt.OK;
         }
 
         /// <summary>
