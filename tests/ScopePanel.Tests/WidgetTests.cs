@@ -327,7 +327,8 @@ namespace ScopePanel.Tests
                     Assert.True(session.WaitFor(() => Math.Abs(session.Window.Drive.ReadNumeric("Motor/Speed") - int.Parse(reference) / 10.0) < 5));
                     Record(session);
                     double captured = double.Parse(CapturedValue(CaptureRows(capture)[2]).Replace(" rpm", ""), CultureInfo.InvariantCulture);
-                    Assert.InRange(captured, Speeds(session).First() - 1, Speeds(session).First() + 1);
+                    double first = Speeds(session).First();
+                    Assert.InRange(captured, first - 1, first + 1);
                 }
 
                 ScopeSession.Click(ScopeSession.Get<Label>(CaptureRows(capture)[0], "lblTitle"));
@@ -452,10 +453,10 @@ namespace ScopePanel.Tests
         }
 
         /// <summary>
-        /// Clicks a row's colour swatch; each time the colour dialog opens, picks the next colour and presses OK,
-        /// or Cancel when none is left. Returns how often the dialog opened.
+        /// Clicks a row's colour swatch; the first time the colour dialog opens, picks the colour and presses OK,
+        /// any later time Cancel. Returns how often the dialog opened.
         /// </summary>
-        private static int PickColour(ChannelWidget channels, ChannelRowControl row, params Color[] colours)
+        private static int PickColour(ChannelWidget channels, ChannelRowControl row, Color colour)
         {
             int opened = 0;
             using (Timer timer = new Timer { Interval = 50 })
@@ -465,10 +466,10 @@ namespace ScopePanel.Tests
                     ColorDialog dialog = ScopeSession.Get<ColorDialog>(channels, "colorDlg");
                     if (dialog != null)
                     {
-                        bool pick = opened < colours.Length;
+                        bool pick = opened == 0;
                         if (pick)
                         {
-                            dialog.Color = colours[opened];
+                            dialog.Color = colour;
                         }
                         opened++;
                         ScopeSession.Get<Button>(dialog, pick ? "okButton" : "cancelButton").PerformClick();
