@@ -270,7 +270,10 @@ namespace ScopePanel.Tests
                 Assert.True(toolBar.SlowScopeChecked);
                 session.AddRow("channelWidget", "Speed");
                 System.Drawing.Color first = Rows<ChannelRowControl>(channels).Single().ChannelColor;
+                TriggerWidget triggers = session.Panel<TriggerWidget>("triggerWidget");
                 Acquire(session);
+                session.AddRow("triggerWidget", "Speed");
+                string slowLevel = Configuration(session).ActiveScope.Triggers.ActiveTrigger.TriggerList[0].SetConditions.Single().HighLevel;
 
                 session.Answer = DD.FM.MsgBt.No;
                 session.Tool("fastScopeToolStripMenuItem").PerformClick();
@@ -287,6 +290,11 @@ namespace ScopePanel.Tests
                 Assert.All(ChartPoints(session).Values, Assert.Empty);
                 session.AddRow("channelWidget", "Current");
                 Assert.Equal(first, Rows<ChannelRowControl>(channels).Single().ChannelColor);
+                Assert.Empty(Rows<TriggerControl>(triggers));
+                session.AddRow("triggerWidget", "Speed");
+                WidgetTests.TypeLevel(Rows<TriggerControl>(triggers).Single(), "dynamicEdit_ControlH", "2000");
+                WidgetTests.Pick(ScopeSession.Get<ComboBox>(triggers, "cmbTriggerView"), 1);
+                WidgetTests.PickById(ScopeSession.Get<ComboBox>(ScopeSession.Get<ModeDelay>(triggers, "modeDelayControl"), "cmbMode"), "StartStop");
 
                 session.Window.RunFunction("ScopeSlowService");
                 session.Pump();
@@ -294,6 +302,24 @@ namespace ScopePanel.Tests
                 Assert.True(toolBar.SlowScopeChecked && !toolBar.FastScopeChecked);
                 Assert.True(session.FunctionChecked("ScopeSlowService") && !session.FunctionChecked("ScopeFastService"));
                 Assert.Equal("Motor/Speed", Rows<ChannelRowControl>(channels).Single().ParameterPath);
+                Assert.Equal("Motor/Speed", Rows<TriggerControl>(triggers).Single().ParameterPath);
+                Assert.Equal(slowLevel, Configuration(session).ActiveScope.Triggers.ActiveTrigger.TriggerList[0].SetConditions.Single().HighLevel);
+
+                // Each switch shows the rows of the type switched to, and both types keep their conditions.
+                session.Window.RunFunction("ScopeFastService");
+                session.Pump();
+                Assert.Single(Rows<StartStopTrigger>(triggers));
+                Assert.Equal(2, Rows<TriggerControl>(triggers).Count);
+                session.Window.RunFunction("ScopeSlowService");
+                session.Pump();
+                session.Window.RunFunction("ScopeFastService");
+                session.Pump();
+                Assert.Equal(2, Rows<TriggerControl>(triggers).Count);
+                foreach (ScopeType type in new[] { ScopeType.SlowScope, ScopeType.FastScope })
+                {
+                    List<TriggerEntry> lists = Configuration(session).GetScope(type).Triggers.ActiveTrigger.TriggerList;
+                    Assert.All(lists.Take(type == ScopeType.FastScope ? 2 : 1), list => Assert.Equal("Motor/Speed", list.SetConditions.Single().Path));
+                }
             }
         }
 

@@ -432,13 +432,13 @@ namespace ScopePanel.Tests
         /// <summary>
         /// The person picks an item of a drop-down list: the selection changes, then it is committed.
         /// </summary>
-        private static void Pick(ComboBox combo, int index)
+        internal static void Pick(ComboBox combo, int index)
         {
             combo.SelectedIndex = index;
             Raise(combo, typeof(ComboBox), "OnSelectionChangeCommitted", EventArgs.Empty);
         }
 
-        private static void PickById(ComboBox combo, string id)
+        internal static void PickById(ComboBox combo, string id)
         {
             Pick(combo, combo.Items.Cast<EnumDataObject>().ToList().FindIndex(item => item.Id == id));
         }
@@ -484,7 +484,7 @@ namespace ScopePanel.Tests
         /// <summary>
         /// Enters a level editor of a trigger row, types the text and leaves it.
         /// </summary>
-        private static void TypeLevel(TriggerControl row, string editorName, string text)
+        internal static void TypeLevel(TriggerControl row, string editorName, string text)
         {
             TypeValue(row.Controls.Find(editorName, true)[0], text);
         }

@@ -1243,9 +1243,13 @@ namespace ScopePanel.Widgets.Trigger
         /// <param name="type"></param>
         public void ScopeTypeChanged(ScopeType type)
         {
-            // Controls are removed with delete set, which also clears their keys in
-            // selectedTriggersList before the presenter reloads the data.
+            // The controls and every row kept for another view belong to the previous scope type,
+            // whose conditions stay: as in LoadData the presenter is not told, and selectedTriggersList
+            // is emptied so that the presenter reloads the data into new rows.
+            loading = true;
             ClearHMI(true);
+            loading = false;
+            selectedTriggersList.Clear();
             presenter.ReloadData();
         }
 
