@@ -168,12 +168,16 @@ namespace ScopePanel.CommonControls
         }
 
         /// <summary>
-        /// Lays the frame out again: under Mono a widget docked anew takes its last set height
-        /// without laying out its title bar, workspace and buttons for it.
+        /// Moves the window to the bounds the new docking gave and lays the frame out again: under Mono a widget
+        /// docked anew takes its last set bounds without moving its window or laying out its title bar, workspace
+        /// and buttons, and the window, still as high as it was docked before (Fill), later brings that height back.
         /// </summary>
         protected override void OnDockChanged(EventArgs e)
         {
             base.OnDockChanged(e);
+            Rectangle docked = Bounds;
+            UpdateBounds();
+            SetBoundsCore(docked.X, docked.Y, docked.Width, docked.Height, BoundsSpecified.None);
             PerformLayout();
         }
 

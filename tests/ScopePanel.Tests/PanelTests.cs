@@ -1,4 +1,6 @@
+using System.Drawing;
 using System.Globalization;
+using System.Linq;
 using System.Windows.Forms;
 using GUILibraryInterfaces.Architecture;
 using ScopeGUI.Architecture.ScopeModel;
@@ -62,6 +64,26 @@ namespace ScopePanel.Tests
                 ScopeSession.Click(fullTrace);
                 Assert.False(column.Panel1Collapsed);
                 Assert.True(channel.Height > 0 && trigger.Height > 0);
+
+                // From an empty column each of two widgets shown has its share, its buttons inside it and uncovered.
+                foreach (string[] pair in new[] { new[] { "channel", "trigger" }, new[] { "trigger", "settings" } })
+                {
+                    foreach (WidgetBase widget in column.Panel1.Controls.OfType<WidgetBase>().Where(w => w.IsVisible).ToList())
+                    {
+                        ScopeSession.Get<Button>(widget, "btnCloseWindow").PerformClick();
+                    }
+                    session.Tool(pair[0]).PerformClick();
+                    session.Tool(pair[1]).PerformClick();
+                    session.Pump();
+                    foreach (WidgetBase widget in column.Panel1.Controls.OfType<WidgetBase>().Where(w => w.IsVisible))
+                    {
+                        Panel buttons = ScopeSession.Get<Panel>(widget, "pnlButtonsContainer");
+                        foreach (Point corner in new[] { new Point(1, 1), new Point(buttons.Width - 2, buttons.Height - 2) })
+                        {
+                            Assert.Same(widget, column.Panel1.GetChildAtPoint(column.Panel1.PointToClient(buttons.PointToScreen(corner)), GetChildAtPointSkip.Invisible));
+                        }
+                    }
+                }
             }
         }
 

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using DD.FM;
+using GUILibraryInterfaces.Architecture;
 using GUILibraryInterfaces.DialogBox;
 using Oscilloscope.Graph.Data;
 using ScopeGUI;
@@ -136,10 +137,15 @@ namespace ScopePanel.Tests
                 AddTrigger(session, "Speed");
                 Assert.Equal(new[] { "Motor/Speed" }, Conditions(session, 0).Select(p => p.Path));
                 Assert.False(Button(triggers, "btnAdd").Enabled);
+                // A language change leaves the Mode/Delay/Filter strip as the widget fitted it.
+                Action relabel = () => Array.ForEach(new[] { "fr-FR", "en-US" }, name => ((IUICulture)session.Window.Panel).ChangeUICulture(new CultureInfo(name)));
+                relabel();
+                Assert.True(modeDelay.Height == 27 && modeDelay.ClientRectangle.Contains(ScopeSession.Get<ComboBox>(modeDelay, "cmbMode").Bounds));
 
                 Pick(ScopeSession.Get<ComboBox>(triggers, "cmbTriggerView"), 1);
                 Assert.Equal(TriggerType.Expert, Scope(session).Triggers.SelectedDisplay);
                 Panel workspace = ScopeSession.Get<Panel>(triggers, "pnlflpWorkspaceContainer");
+                relabel();
                 Assert.True(modeDelay.Right <= workspace.DisplayRectangle.Width && modeDelay.ClientRectangle.Contains(ScopeSession.Get<ComboBox>(modeDelay, "cmbFilter").Bounds));
                 AddTrigger(session, "Current");
                 Assert.Equal(new[] { "Motor/Speed", "Motor/Current" }, TriggerRows(triggers).Select(r => r.ParameterPath));

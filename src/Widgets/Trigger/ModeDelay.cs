@@ -327,13 +327,17 @@ namespace ScopePanel.Widgets.Trigger
 
         /// <summary>
         /// Each direct child gets its named resources first, then its own ChangeUICulture if it has
-        /// one, then the recursive pass over its children. The control's own '$this' resources are
-        /// applied last.
+        /// one, then the recursive pass over its children. The control takes its designed width
+        /// before them, so their designed bounds fit it (only the width: a new height would let
+        /// the widget fit the width again first). The control's own '$this' resources are applied
+        /// last, and then it takes back the size its widget gave it.
         /// </summary>
         public void ChangeUICulture(CultureInfo newCulture)
         {
+            Size fitted = this.Size;
             var resources =
                         new System.ComponentModel.ComponentResourceManager(this.GetType());
+            this.Width = ((Size)resources.GetObject("$this.Size", newCulture)).Width;
             foreach (Control control1 in this.Controls)
             {
                 resources.ApplyResources(control1, control1.Name, newCulture);
@@ -346,6 +350,7 @@ namespace ScopePanel.Widgets.Trigger
             }
 
             resources.ApplyResources(this, "$this", newCulture);
+            this.Size = fitted;
         }
 
         private void ChangeCulture(Control control1,
