@@ -273,7 +273,7 @@ namespace ScopePanel.Tests
                 TriggerWidget triggers = session.Panel<TriggerWidget>("triggerWidget");
                 Acquire(session);
                 session.AddRow("triggerWidget", "Speed");
-                string slowLevel = Configuration(session).ActiveScope.Triggers.ActiveTrigger.TriggerList[0].SetConditions.Single().HighLevel;
+                string slowLevel = WidgetTests.Conditions(session, 0).Single().HighLevel;
 
                 session.Answer = DD.FM.MsgBt.No;
                 session.Tool("fastScopeToolStripMenuItem").PerformClick();
@@ -303,7 +303,7 @@ namespace ScopePanel.Tests
                 Assert.True(session.FunctionChecked("ScopeSlowService") && !session.FunctionChecked("ScopeFastService"));
                 Assert.Equal("Motor/Speed", Rows<ChannelRowControl>(channels).Single().ParameterPath);
                 Assert.Equal("Motor/Speed", Rows<TriggerControl>(triggers).Single().ParameterPath);
-                Assert.Equal(slowLevel, Configuration(session).ActiveScope.Triggers.ActiveTrigger.TriggerList[0].SetConditions.Single().HighLevel);
+                Assert.Equal(slowLevel, WidgetTests.Conditions(session, 0).Single().HighLevel);
 
                 // Each switch shows the rows of the type switched to, and both types keep their conditions.
                 session.Window.RunFunction("ScopeFastService");
@@ -315,11 +315,8 @@ namespace ScopePanel.Tests
                 session.Window.RunFunction("ScopeFastService");
                 session.Pump();
                 Assert.Equal(2, Rows<TriggerControl>(triggers).Count);
-                foreach (ScopeType type in new[] { ScopeType.SlowScope, ScopeType.FastScope })
-                {
-                    List<TriggerEntry> lists = Configuration(session).GetScope(type).Triggers.ActiveTrigger.TriggerList;
-                    Assert.All(lists.Take(type == ScopeType.FastScope ? 2 : 1), list => Assert.Equal("Motor/Speed", list.SetConditions.Single().Path));
-                }
+                Assert.Equal("Motor/Speed", Configuration(session).GetScope(ScopeType.SlowScope).Triggers.ActiveTrigger.TriggerList[0].SetConditions.Single().Path);
+                Assert.All(Configuration(session).GetScope(ScopeType.FastScope).Triggers.ActiveTrigger.TriggerList, list => Assert.Equal("Motor/Speed", list.SetConditions.Single().Path));
             }
         }
 

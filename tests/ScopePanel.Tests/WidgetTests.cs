@@ -369,7 +369,7 @@ namespace ScopePanel.Tests
             return Scope(session).Channels.Where(c => c.ChannelParamInfo != null).Select(c => c.ChannelParamInfo).ToList();
         }
 
-        private static List<TriggerParameterInfo> Conditions(ScopeSession session, int list)
+        internal static List<TriggerParameterInfo> Conditions(ScopeSession session, int list)
         {
             return Scope(session).Triggers.ActiveTrigger.TriggerList[list].SetConditions;
         }
