@@ -109,10 +109,12 @@ namespace ScopePanel.Tests
             }
             using (ScopeSession session = new ScopeSession())
             {
+                session.Tool("fastScopeToolStripMenuItem").PerformClick();
                 session.File = file;
                 session.Window.RunFunction("ScopeOpenConfigurationService");
                 session.Pump();
                 Assert.Equal(new[] { Text("Message_ConfigOverwrite") }, session.Messages);
+                Assert.True(session.FunctionChecked("ScopeSlowService") && !session.FunctionChecked("ScopeFastService"));
                 Assert.Equal("Motor/Speed", Rows<ChannelRowControl>(session.Panel<ChannelWidget>("channelWidget")).Single().ParameterPath);
                 Assert.Equal(preset, ScopeSession.Get<ComboBox>(session.Panel<ChannelWidget>("channelWidget"), "cmbSamplingRateLevel").Text);
                 Assert.Single(Rows<TriggerControl>(session.Panel<TriggerWidget>("triggerWidget")));

@@ -181,6 +181,14 @@ namespace ScopePanel.Tests
                 Assert.Equal("StartStop", trigger.Mode.Id);
                 Assert.Equal(new[] { "Motor/Speed" }, Conditions(session, 0).Select(p => p.Path));
                 Assert.Single(Conditions(session, 1));
+
+                // Back to Single, the strip shows the delay and filter the start row gave the first entry.
+                TriggerControl start = ScopeSession.Get<StartStopTrigger>(triggers, "startStopTriggerControl").StartTriggerControl;
+                Pick(ScopeSession.Get<ComboBox>(start, "cmbDelay"), 3);
+                Pick(ScopeSession.Get<ComboBox>(start, "cmbFilter"), 2);
+                PickById(ScopeSession.Get<ComboBox>(modeDelay, "cmbMode"), "Single");
+                Assert.Equal(new[] { start.SelectedDelay, start.SelectedFilter }, new[] { trigger.TriggerList[0].Delay, trigger.TriggerList[0].Filter });
+                Assert.Equal(new[] { start.SelectedDelay, start.SelectedFilter }, new[] { modeDelay.SelectedTriggerDelay, modeDelay.SelectedTriggerFilter });
             }
         }
 

@@ -642,6 +642,8 @@ namespace ScopePanel.Widgets.Trigger
 
             if (modeDelayControl.SelectedTriggerMode.Id == "Single" || modeDelayControl.SelectedTriggerMode.Id == "Auto")
             {
+                modeDelayControl.SelectedTriggerDelay = scopeConfiguration.ActiveScope.Triggers.ActiveTrigger.TriggerList[0].Delay;
+                modeDelayControl.SelectedTriggerFilter = scopeConfiguration.ActiveScope.Triggers.ActiveTrigger.TriggerList[0].Filter;
                 RestoreTheLastParametersInSingleAutoModes();
             }
 
