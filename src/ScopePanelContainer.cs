@@ -517,20 +517,16 @@ namespace ScopePanel
         /// </summary>
         public void ReloadData()
         {
-            // A type other than SLOW or FAST leaves both toolbar items and menu states as they were.
+            // A type other than SLOW or FAST leaves both toolbar items as they were.
             if (scopeController.SelectedScopeType == ScopeType.SlowScope)
             {
                 toolBar.SlowScopeChecked = true;
                 toolBar.FastScopeChecked = false;
-                functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "true");
-                functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "false");
             }
             else if (scopeController.SelectedScopeType == ScopeType.FastScope)
             {
                 toolBar.SlowScopeChecked = false;
                 toolBar.FastScopeChecked = true;
-                functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "true");
-                functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "false");
             }
             // Stray channels are removed before the presenters reload so they do not reload traces
             // for channels whose configuration is gone.
@@ -1366,10 +1362,10 @@ namespace ScopePanel
                     // The controller type is changed before the function states so listeners see
                     // the new type.
                     scopeController.SelectedScopeType = ScopeType.SlowScope;
-                    functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "true");
-                    functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "false");
                     
                 }
+                functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "true");
+                functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "false");
 
             }
         }
@@ -1384,9 +1380,9 @@ namespace ScopePanel
                     channelWidget.ColorManager = traceColorManager;
                     traceWidget.ColorManager = traceColorManager;
                     scopeController.SelectedScopeType = ScopeType.FastScope;
-                    functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "true");
-                    functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "false");
                 }
+                functionManager.ChangeFunctionState("SystemFunctions", "ScopeFastService", "Status.checked", "true");
+                functionManager.ChangeFunctionState("SystemFunctions", "ScopeSlowService", "Status.checked", "false");
             }
         }
 
