@@ -168,6 +168,8 @@ namespace ScopePanel
             // Unload.
             widgets = null;
             scopeController = null;
+            if (scopeConfiguration != null)
+                scopeConfiguration.Acquisition.ScopeStateCurrentChanged -= Acquisition_ScopeStateCurrentChanged;
             scopeConfiguration = null;
             base.Unload();
         }
@@ -566,11 +568,8 @@ namespace ScopePanel
                     {
                         for (int traceIndex = 0; traceIndex < scopeConfiguration.ChannelLinkList[channelIdx].Traces.Count; traceIndex++)
                         {
-                            // The empty-data check reads Traces[0], not the current trace, so
-                            // every trace of the channel is judged by the first trace's data
-                            // count.
                             if ((scopeConfiguration.ChannelLinkList[channelIdx].Traces[traceIndex] != null)
-                                && (scopeConfiguration.ChannelLinkList[channelIdx].Traces[0].Data.Count == 0)
+                                && (scopeConfiguration.ChannelLinkList[channelIdx].Traces[traceIndex].Data.Count == 0)
                                 && (scopeConfiguration.ChannelLinkList[channelIdx].Traces[traceIndex].Type == TraceType.Intern))
                             {
                                 // The trace type is changed to Extern before RemoveChannel is
@@ -744,8 +743,7 @@ namespace ScopePanel
 
             if (scopeConfiguration != null)
             {
-                // The handler is added with no matching removal in Unload, so the acquisition
-                // keeps a reference to this panel after Unload.
+                // Unload removes the handler again.
                 scopeConfiguration.Acquisition.ScopeStateCurrentChanged += new EventHandler(Acquisition_ScopeStateCurrentChanged);
             }
 
@@ -1480,7 +1478,7 @@ namespace ScopePanel
 
             // The time stamp goes into both file names, so a config and its trace share one
             // suffix; two saves in the same second use the same names.
-            string strDate = DateTime.Now.ToString("dd-MM-yy-Hmms");
+            string strDate = DateTime.Now.ToString("dd-MM-yy-HHmmss");
             string desktopPath = Environment.GetFolderPath(Environment.SpecialFolder.Desktop);
             string fileName = string.Format("scopeconfig_{0}.ps3sconfig", strDate);
             string traceFile = string.Format("scopetrace_{0}.ps3trace", strDate);

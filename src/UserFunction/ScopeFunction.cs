@@ -151,8 +151,9 @@ namespace ScopePanel.UserFunction
             if (ScopeGui != null && ScopeGui.Controller.View != null)
             {
                 ScopeGui.Controller.View.ExportScopeTrace();
+                return true;
             }
-            // Returns false whether or not the export ran.
+            // False when no view is open and nothing is exported.
             return false;
         }
     }

@@ -111,9 +111,14 @@ namespace ScopePanel.Tests
             {
                 session.Tool("fastScopeToolStripMenuItem").PerformClick();
                 session.File = file;
+                session.Answer = DD.FM.MsgBt.No;
                 session.Window.RunFunction("ScopeOpenConfigurationService");
                 session.Pump();
-                Assert.Equal(new[] { Text("Message_ConfigOverwrite") }, session.Messages);
+                Assert.Empty(Rows<ChannelRowControl>(session.Panel<ChannelWidget>("channelWidget")));
+                session.Answer = DD.FM.MsgBt.Yes;
+                session.Window.RunFunction("ScopeOpenConfigurationService");
+                session.Pump();
+                Assert.Equal(new[] { Text("Message_ConfigOverwrite"), Text("Message_ConfigOverwrite") }, session.Messages);
                 Assert.True(session.FunctionChecked("ScopeSlowService") && !session.FunctionChecked("ScopeFastService"));
                 Assert.Equal("Motor/Speed", Rows<ChannelRowControl>(session.Panel<ChannelWidget>("channelWidget")).Single().ParameterPath);
                 Assert.Equal(preset, ScopeSession.Get<ComboBox>(session.Panel<ChannelWidget>("channelWidget"), "cmbSamplingRateLevel").Text);

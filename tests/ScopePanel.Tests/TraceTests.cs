@@ -318,6 +318,13 @@ namespace ScopePanel.Tests
                 Assert.False(session.Window.Panel.Enabled);
                 editing.PerformClick();
                 Assert.True(session.Window.Panel.Enabled);
+
+                // The host unloads the panel while the acquisition lives on.
+                IScopeConfiguration configuration = ScopeSession.Get<IScopeConfiguration>(session.Window.Panel, "scopeConfiguration");
+                session.Window.Panel.Unload();
+                Assert.True(configuration.Acquisition.Start());
+                configuration.Acquisition.Stop();
+                Assert.True(session.WaitFor(() => configuration.Acquisition.ScopeStateCurrent == ScopeStates.READY));
             }
         }
 
