@@ -157,7 +157,6 @@ namespace ScopePanel.Tests
                 ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(current, "cbEnable"));
                 Label link = ScopeSession.Get<Label>(TriggerRows(triggers)[0], "lblCondition");
                 ScopeSession.Click(link);
-                ScopeSession.Click(link);
                 Assert.Equal("Or", link.Text);
                 Pick(ScopeSession.Get<ComboBox>(modeDelay, "cmbDelay"), 2);
                 Pick(ScopeSession.Get<ComboBox>(modeDelay, "cmbFilter"), 1);
@@ -189,6 +188,10 @@ namespace ScopePanel.Tests
                 PickById(ScopeSession.Get<ComboBox>(modeDelay, "cmbMode"), "Single");
                 Assert.Equal(new[] { start.SelectedDelay, start.SelectedFilter }, new[] { trigger.TriggerList[0].Delay, trigger.TriggerList[0].Filter });
                 Assert.Equal(new[] { start.SelectedDelay, start.SelectedFilter }, new[] { modeDelay.SelectedTriggerDelay, modeDelay.SelectedTriggerFilter });
+
+                // Closing the scope takes the rows with the widget; their conditions stay in the configuration.
+                session.Window.Panel.Unload();
+                Assert.Equal(new[] { "Motor/Speed" }, trigger.TriggerList[0].SetConditions.Select(p => p.Path));
             }
         }
 

@@ -141,6 +141,9 @@ namespace ScopePanel.Widgets.Trigger
                 this.cmbMode.DisplayMember = "Label";
                 this.cmbMode.ValueMember = "Id";
 
+                // The selected mode is the entry the rebound combo box shows.
+                this.selectedTriggerMode = this.cmbMode.SelectedItem as EnumDataObject;
+
                 this.Refresh();
             }
         }

@@ -56,7 +56,8 @@ namespace ScopePanel.Widgets.Trigger
 
         /// <summary>
         /// True until the first LoadParameterInfo run. The first run only adds the value editors;
-        /// later runs remove the previous editors from Controls before adding the new ones.
+        /// later runs remove the previous editors from Controls and dispose them before adding the
+        /// new ones.
         /// </summary>
         bool newControl = false;
         Control controlH, controlL;
@@ -70,8 +71,9 @@ namespace ScopePanel.Widgets.Trigger
         bool binaryTextBoxEnable = false;
         private List<EnumDataObject> supportedTriggerLinks;
         /// <summary>
-        /// Index of the link the next click on lblCondition will apply. It goes back to 0 once it
-        /// reaches the list count, so clicks cycle through the links in order.
+        /// Index of the link a click on lblCondition applies, taken at the click as the one after
+        /// the link shown. It goes back to 0 once it reaches the list count, so clicks cycle
+        /// through the links in order.
         /// </summary>
         int selectedLinkIndex = 0;
 
@@ -120,7 +122,7 @@ namespace ScopePanel.Widgets.Trigger
             if (triggerParameter != null)
             {
                 // Keeps references to the previous editors so they can be removed from Controls
-                // after controlH and controlL are replaced.
+                // and disposed after controlH and controlL are replaced.
                 Control tempControlH = controlH; Control tempControlL = controlL;
                 ConditionWithNext = triggerParameter.ConditionLinkWithNext;
                 Enable = triggerParameter.Enabled;
@@ -154,6 +156,7 @@ namespace ScopePanel.Widgets.Trigger
                 else
                 {
                     Controls.Remove(tempControlH); Controls.Remove(tempControlL);
+                    tempControlH.Dispose(); tempControlL.Dispose();
                     Controls.Add(controlH); Controls.Add(controlL);
                 }
 
@@ -538,6 +541,7 @@ namespace ScopePanel.Widgets.Trigger
                             controlL.Visible = false;
                             txtLevelH.Visible = true;
                             txtLevelL.Visible = true;
+                            txtLevelH.Enabled = binaryTextBoxEnable;
                             tableLayoutPanel1.Controls.Add(txtLevelH, 3, 2); tableLayoutPanel1.Controls.Add(txtLevelL, 3, 3);
                             break;
                     }
@@ -658,22 +662,14 @@ namespace ScopePanel.Widgets.Trigger
         {
             set
             {
-                // Does nothing when SelectedType is null, and the value is then not stored. Only
-                // the value box (txtLevelH) is enabled or disabled, and only while a binary type
-                // is selected.
-                if (binaryTextBoxEnable != value)
+                // The value is stored also while SelectedType is null; the SelectedType setter
+                // applies it when a binary type is chosen. Only the value box (txtLevelH) is
+                // enabled or disabled, and only while a binary type is selected.
+                binaryTextBoxEnable = value;
+
+                if (SelectedType != null && (SelectedType.Id.Equals("BinaryAnd") || SelectedType.Id.Equals("BinaryOr")))
                 {
-                    if (SelectedType == null)
-                    {
-                        return;
-                    }
-
-                    binaryTextBoxEnable = value;
-
-                    if (SelectedType.Id.Equals("BinaryAnd") || SelectedType.Id.Equals("BinaryOr"))
-                    {
-                        txtLevelH.Enabled = binaryTextBoxEnable;
-                    }
+                    txtLevelH.Enabled = binaryTextBoxEnable;
                 }
             }
         }
@@ -839,7 +835,9 @@ namespace ScopePanel.Widgets.Trigger
             if (supportedTriggerLinks == null || supportedTriggerLinks.Count == 0)
                 return;
             
-            // Wraps around, for example with 3 links the clicks apply indices 0, 1, 2, 0.
+            // The click applies the link after the one shown, and wraps around: for example with 3
+            // links and the first shown, the clicks apply indices 1, 2, 0.
+            selectedLinkIndex = supportedTriggerLinks.IndexOf(conditionWithNext) + 1;
             if (selectedLinkIndex >= supportedTriggerLinks.Count)
             {
                 selectedLinkIndex = 0;
@@ -947,15 +945,18 @@ namespace ScopePanel.Widgets.Trigger
                 // A source draws a line from the right edge to the centre and then down. A
                 // destination draws the same line to the centre and then up to the top, so linked
                 // controls appear connected.
-                if (source)
+                using (Pen pen = new Pen(Color.DarkGray, (float)0.1))
                 {
-                    e.Graphics.DrawLine(new Pen(Color.DarkGray, (float)0.1), left.X, left.Y, center.X, left.Y);
-                    e.Graphics.DrawLine(new Pen(Color.DarkGray, (float)0.1), center.X, left.Y, center.X, center.Y);
-                }
-                if (destination)
-                {
-                    e.Graphics.DrawLine(new Pen(Color.DarkGray, (float)0.1), left.X, left.Y, center.X, left.Y);
-                    e.Graphics.DrawLine(new Pen(Color.DarkGray, (float)0.1), center.X, left.Y, center.X, 0);
+                    if (source)
+                    {
+                        e.Graphics.DrawLine(pen, left.X, left.Y, center.X, left.Y);
+                        e.Graphics.DrawLine(pen, center.X, left.Y, center.X, center.Y);
+                    }
+                    if (destination)
+                    {
+                        e.Graphics.DrawLine(pen, left.X, left.Y, center.X, left.Y);
+                        e.Graphics.DrawLine(pen, center.X, left.Y, center.X, 0);
+                    }
                 }
             }
         }

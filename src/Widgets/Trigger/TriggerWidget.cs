@@ -84,12 +84,15 @@ namespace ScopePanel.Widgets.Trigger
         {
             // RemoveTriggerControl with toDelete set removes entries from selectedTriggersList, so
             // the loop runs over a copy; enumerating the live dictionary while it changes would
-            // throw.
+            // throw. The rows go with the window but their conditions stay in the configuration:
+            // as in LoadData, the presenter is not told.
             Dictionary<string, TriggerControl> copyselectedTriggersList = new Dictionary<string, TriggerControl>(selectedTriggersList);
+            loading = true;
             foreach (KeyValuePair<string, TriggerControl> item in copyselectedTriggersList)
             {
                 RemoveTriggerControl(item.Value, true);
             }
+            loading = false;
             copyselectedTriggersList.Clear();
             selectedTriggersList.Clear();
             modeDelayControl.TriggerModeChanged -= modeDelayControl_TriggerModeChanged;
@@ -353,13 +356,15 @@ namespace ScopePanel.Widgets.Trigger
                         parameterInfo.Type = tmpParameterInfo.Type;
                         parameterInfo.ConditionLinkWithNext = tmpParameterInfo.ConditionLinkWithNext;
 
-                        // multiple parameter selection fix
+                        if (!presenter.ModifyParameter(tmpParameterInfo, parameterInfo))
+                            return;
+                        // multiple parameter selection fix: the row is registered under its new
+                        // parameter, so a restore reuses it.
                         if (selectedTriggersList.ContainsKey(selectedTriggerType + 124 + tmpParameterInfo.DeviceName + "|" + tmpParameterInfo.Id))
                         {
                             selectedTriggersList.Remove(selectedTriggerType + 124 + tmpParameterInfo.DeviceName + "|" + tmpParameterInfo.Id);
                         }
-                        if (!presenter.ModifyParameter(tmpParameterInfo, parameterInfo))
-                            return;
+                        selectedTriggersList[selectedTriggerType + 124 + parameterInfo.DeviceName + "|" + parameterInfo.Id] = selectedTriggerControl;
                         //Trigger Delay / Trigger Filter
                         parameterInfo.Delay = selectedTriggerType == TriggerType.Standard ? 0.0 : modeDelayControl.SelectedTriggerDelay;
                         parameterInfo.Filter = selectedTriggerType == TriggerType.Standard ? 0.0 : modeDelayControl.SelectedTriggerFilter;
@@ -432,10 +437,11 @@ namespace ScopePanel.Widgets.Trigger
             scopeAttributeMapping = servicesManager.GetService<DeviceScopeAttributeMapping>();
 
             // With no view list configured, the combo is bound to the raw TriggerType values and
-            // triggerViews stays null. This null is what later code checks to choose how the
-            // selected view is found.
+            // triggerViews is null, also after a configuration that had a list. This null is what
+            // later code checks to choose how the selected view is found.
             if (scopeConfiguration.FmkTriggerViewsList == null)
             {
+                triggerViews = null;
                 cmbTriggerView.DataSource = null;
                 cmbTriggerView.DataSource = Enum.GetValues(typeof(TriggerType));
             }
