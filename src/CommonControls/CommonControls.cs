@@ -454,6 +454,11 @@ namespace ScopePanel.CommonControls
             {
                 components.Dispose();
             }
+            // The tool tip is not held in components, so it is disposed on its own.
+            if (disposing)
+            {
+                toolTip.Dispose();
+            }
             base.Dispose(disposing);
         }
 
@@ -707,7 +712,7 @@ namespace ScopePanel.CommonControls
                 return;
             }
 
-            string comment = userData[0] as string;
+            string comment = (userData.Length > 0 ? userData[0] : null) as string;
             Comment = !string.IsNullOrEmpty(comment) ? comment : string.Empty;
         }
 
@@ -1002,7 +1007,7 @@ namespace ScopePanel.CommonControls
                 this.RecreateHandle();
             }
         }
-        [Browsable(true), Category("Appearance"), DefaultValue(true)]
+        [Browsable(true), Category("Appearance"), DefaultValue(false)]
         public override bool AutoSize
         {
             get

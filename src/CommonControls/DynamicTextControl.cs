@@ -205,16 +205,16 @@ namespace ScopePanel.CommonControls
                 lock (this.m_editAttribSyncObject)
                 {
                     String lastValidValue = m_editAttribValue;
-                    // The incoming value is treated as display text. It goes to raw through the
-                    // display attribute, then to the edit form with no previous edit value.
-                    string rawValue = parameterManagerService.GetRawValueFromDisplayModeValue(m_displayAttrib, value);
+                    // The incoming value is edit text. It goes to raw through the edit attribute,
+                    // then back to the edit form with no previous edit value.
+                    string rawValue = parameterManagerService.GetRawValueFromEditModeValue(m_editAttrib, value);
                     string newValue = parameterManagerService.GetEditModeValueFromRawValue(m_editAttrib, "", rawValue);
                     m_editAttribValue = newValue;
                     try
                     {
                         // Range fallback, for example last valid "A" and new "B". If "B" is out of
                         // range, the value goes back to "A". If "A" is no longer in range either,
-                        // it takes the edit attribute's current string.
+                        // it takes the edit attribute's current edit value and writes it back.
                         if (!parameterManagerService.IsValueInRangeOfEditionAttribute(m_editAttrib, m_editAttribValue))
                         {
                             m_editAttribValue = lastValidValue;
@@ -224,7 +224,7 @@ namespace ScopePanel.CommonControls
                             if (!parameterManagerService.IsValueInRangeOfEditionAttribute(m_editAttrib, m_editAttribValue))
                             {
                                 //need reset to default
-                                m_editAttribValue = m_editAttrib.AsString();
+                                m_editAttribValue = parameterManagerService.GetEditModeValueOfEditionAttribute(m_editAttrib);
                                 // Setting Editing to true first makes the editing test below
                                 // always pass, so the write depends only on bParameterSynchonized.
                                 // Any ValueChanged the store raises during the write is ignored by
@@ -233,7 +233,7 @@ namespace ScopePanel.CommonControls
                                 //update parameter
                                 if (bParameterSynchonized && editing)
                                 {
-                                    parameterManagerService.WriteEditModeValueOfEditionAttribute(m_editAttrib, newValue);
+                                    parameterManagerService.WriteEditModeValueOfEditionAttribute(m_editAttrib, m_editAttribValue);
                                 }
                                 // Ends the edit state, notifying the editing attribute when
                                 // synchronised.
@@ -426,9 +426,9 @@ namespace ScopePanel.CommonControls
 
         private void DynamicControl_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
         {
-            // Integer division by 120: a Delta of 120 gives 1 and increments, -120 gives -1 and
-            // decrements, and 60 gives 0, which also decrements.
-            if (e.Delta / 120 > 0)
+            // Any upward Delta increments, including those below 120 from fine-grained wheels;
+            // a downward Delta decrements.
+            if (e.Delta > 0)
             {
                 IncrementDecrement(true);
                 this.editing = true;
@@ -465,9 +465,9 @@ namespace ScopePanel.CommonControls
             // changes nothing.
             if (editing)
             {
-                // The child's text is converted through the display attribute to raw, then to the
-                // edit form, before committing.
-                string rawValue = parameterManagerService.GetRawValueFromDisplayModeValue(m_displayAttrib, childControl.Text);
+                // The child's text is the edit form while focused; it is converted through the edit
+                // attribute to raw, then to the edit form, before committing.
+                string rawValue = parameterManagerService.GetRawValueFromEditModeValue(m_editAttrib, childControl.Text);
                 string newValue = parameterManagerService.GetEditModeValueFromRawValue(m_editAttrib, m_editAttribValue, rawValue);
                 this.EditValue = newValue;
 

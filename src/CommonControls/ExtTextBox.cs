@@ -326,12 +326,16 @@ namespace ScopePanel.CommonControls
 		{
 			// WParam holds the key code. Keys in alphaList or numericList are swallowed here,
 			// before KeyPress, so only the codes left out of both lists ever reach the blocks.
-			if (alphaList.Contains(msg.WParam))
+			// Function keys and Ctrl or Alt combinations are left to the form, so its shortcuts,
+			// help and close keys still work.
+			Keys keyCode = keyData & Keys.KeyCode;
+			bool formKey = (keyData & (Keys.Control | Keys.Alt)) != Keys.None || (keyCode >= Keys.F1 && keyCode <= Keys.F24);
+			if (alphaList.Contains(msg.WParam) && !formKey)
 			{
 				return true;
 			}
 
-			if (numericList.Contains(msg.WParam))
+			if (numericList.Contains(msg.WParam) && !formKey)
 			{
 				return true;
 			}

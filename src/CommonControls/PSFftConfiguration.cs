@@ -89,7 +89,7 @@ namespace ScopePanel.CommonControls
 
             // Only the first user data item is read; if it is missing or of another type, defaults
             // of start 0, 128 points and Power mode are used.
-            fftSettings = userData[0] as FftSettings ??
+            fftSettings = (userData.Length > 0 ? userData[0] : null) as FftSettings ??
                           new FftSettings(0, 128, FftDisplayMode.Power);
         }
 
@@ -243,8 +243,9 @@ namespace ScopePanel.CommonControls
             // Reset on every key so that a rejected key does not also block the next digit.
             nonNumberEntered = false;
 
-            // Determine whether the keystroke is a number from the top of the keyboard.
-            if ((e.KeyCode < Keys.D0 || e.KeyCode > Keys.D9) &&
+            // Determine whether the keystroke is an unshifted number from the top of the keyboard;
+            // with Shift those keys give symbols.
+            if ((e.KeyCode < Keys.D0 || e.KeyCode > Keys.D9 || e.Shift) &&
                 // Determine whether the keystroke is a number from the keypad.
                 (e.KeyCode < Keys.NumPad0 || e.KeyCode > Keys.NumPad9) &&
                 // Determine whether the keystroke is a backspace.

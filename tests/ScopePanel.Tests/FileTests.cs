@@ -246,6 +246,11 @@ namespace ScopePanel.Tests
                 Assert.Equal(129, ChartPoints(session)["Speed"].Count);
                 FftSettings settings = Configuration(session).FftSettings;
                 Assert.Equal(new object[] { 5, 256, FftDisplayMode.Amplitude }, new object[] { settings.StartingPoint, settings.NumberOfPoints, settings.FftDisplayMode });
+
+                // Opened with no settings, the dialog offers and returns the defaults.
+                session.PanelAnswer = panel => ScopeSession.Get<Button>(ScopeSession.Get<Control>(panel, "commandBar"), "okButton").PerformClick();
+                FftSettings defaults = (FftSettings)((object[])ScopeGUI.Services.DialogService.ShowDialog("FftConfiguration", session.Window.Kernel)[0])[1];
+                Assert.Equal(new object[] { 0, 128, FftDisplayMode.Power }, new object[] { defaults.StartingPoint, defaults.NumberOfPoints, defaults.FftDisplayMode });
             }
         }
 

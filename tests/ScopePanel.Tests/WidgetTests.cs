@@ -274,6 +274,9 @@ namespace ScopePanel.Tests
                 TypeValue(Editor(SettingsRows(settings)[0]), "1234.5");
                 Assert.Equal("12345", session.Window.Drive.ReadRaw("Control/SpeedReference"));
                 Assert.Equal("12345", Scope(session).SettingsData.ParameterValues[0]);
+                // A fine-grained wheel's small upward step raises the value by one step.
+                Raise(Editor(SettingsRows(settings)[0]), typeof(Control), "OnMouseWheel", new MouseEventArgs(MouseButtons.None, 0, 0, 0, 60));
+                Assert.Equal("12346", session.Window.Drive.ReadRaw("Control/SpeedReference"));
 
                 ScopeSession.Click(ScopeSession.Get<Label>(SettingsRows(settings)[0], "lblTitle"));
                 session.Choose(null, "SerialNumber");

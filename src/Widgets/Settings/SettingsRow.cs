@@ -536,9 +536,10 @@ namespace ScopePanel.Widgets.Settings
 
         public void ApplyKeepTrace()
         {
-            // The label holds the display-form text set through KeepTraceParameterValue, and that
-            // text becomes the editor's value.
-            dynamicControl.EditValue = KeepTraceParameterValue;
+            // The label holds the display-form text set through KeepTraceParameterValue; it goes
+            // through raw to the edit form, which becomes the editor's value.
+            var attrib = settingsParameterInfo.Parameter.GetAttribute(scopeAttributeMapping.EditParamAttribName);
+            dynamicControl.EditValue = parameterManagerService.GetEditModeValueFromRawValue(attrib, "", parameterManagerService.GetRawValueFromDisplayModeValue(attrib, KeepTraceParameterValue));
         }
 
         public void SetDisplayedValue(string value)
