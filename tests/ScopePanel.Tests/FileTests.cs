@@ -110,6 +110,10 @@ namespace ScopePanel.Tests
             using (ScopeSession session = new ScopeSession())
             {
                 session.Tool("fastScopeToolStripMenuItem").PerformClick();
+                ChannelWidget channels = session.Panel<ChannelWidget>("channelWidget");
+                session.AddRow("channelWidget", "Current");
+                session.AddRow("channelWidget", "Torque");
+                System.Drawing.Color replaced = Rows<ChannelRowControl>(channels).Last().ChannelColor;
                 session.File = file;
                 session.Window.RunFunction("ScopeOpenConfigurationService");
                 session.Pump();
@@ -120,6 +124,10 @@ namespace ScopePanel.Tests
                 Assert.Single(Rows<TriggerControl>(session.Panel<TriggerWidget>("triggerWidget")));
                 Assert.Single(Rows<SettingsRow>(session.Panel<ParameterSettingsWidget>("settingsWidget")));
                 Assert.Single(Rows<CaptureRowControl>(session.Panel<CaptureDataWidget>("captureDataWidget")));
+
+                // The rows the opened configuration replaced give their colours back.
+                session.AddRow("channelWidget", "Current");
+                Assert.Equal(replaced, Rows<ChannelRowControl>(channels).Last().ChannelColor);
             }
         }
 

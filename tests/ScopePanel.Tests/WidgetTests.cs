@@ -51,6 +51,15 @@ namespace ScopePanel.Tests
                 Button(channels, "btnDelete").PerformClick();
                 Assert.Equal(new[] { "Channel-1 : Speed : rpm" }, Rows(channels).Select(Caption));
                 Assert.Equal(new[] { "Motor/Speed" }, Channels(session).Select(c => c.Path));
+
+                // A channel removed through its closed trace or by its parameter leaves the rows the widget lists.
+                session.Choose(null, "Current", "Torque");
+                Button(channels, "btnAdd").PerformClick();
+                channels.RemoveTrace(Channels(session)[1], null);
+                Assert.Equal(Rows(channels), channels.ChannelRowControls);
+                channels.RemoveChannel(Channels(session)[1]);
+                Assert.Equal(Rows(channels), channels.ChannelRowControls);
+                Assert.Equal(new[] { "Motor/Speed" }, Channels(session).Select(c => c.Path));
             }
         }
 
@@ -116,6 +125,13 @@ namespace ScopePanel.Tests
                 ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(speed, "cbChannelEnabled"));
                 Assert.True(speed.ChannelEnabled);
                 Assert.True(Channels(session)[0].ChannelEnabled);
+
+                // A parameter given to a row shows its enabled state, also on the last enabled row.
+                ChannelParameterInfo model = speed.ChannelParameter;
+                speed.ChannelParameter = new ChannelParameterInfo(model.Parameter, model.DeviceName) { ChannelColor = model.ChannelColor, ChannelEnabled = false };
+                Assert.False(speed.ChannelEnabled);
+                speed.ChannelParameter = model;
+                Assert.True(speed.ChannelEnabled);
 
                 session.Window.RunFunction("ScopeFastService");
                 session.Choose(null, "Torque");

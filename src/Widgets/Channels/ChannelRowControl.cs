@@ -75,6 +75,8 @@ namespace ScopePanel.Widgets.Channels
 			// The Disposer is added to components so that Dispose(true) runs OnDispose and drops
 			// the parent, the parameter and every event subscriber.
 			components.Add(new ScopeGUI.Disposer(OnDispose));
+			// The tooltip is disposed with the row as well.
+			components.Add(tooltip);
 			
 			loading = false;
 		}
@@ -302,8 +304,11 @@ namespace ScopePanel.Widgets.Channels
 			set { 
 				channelParameter = value;
 				// Reloading refreshes the id, path, colour, enabled state, device name, caption
-				// and tooltip; the loading flag is not set here.
+				// and tooltip; as in the constructor, loading keeps the enabled state from raising
+				// ChannelEnableChanged or selecting the row.
+				loading = true;
 				LoadParameterInfo();
+				loading = false;
 			}
 		}
 		
@@ -317,9 +322,7 @@ namespace ScopePanel.Widgets.Channels
             set
             {
                 color = value;
-                // Bounds is in parent coordinates while Invalidate takes client coordinates, so
-                // this call names the row's area by its parent position.
-                Invalidate(Bounds);
+                Invalidate();
             }
         }
 		#endregion

@@ -627,6 +627,11 @@ namespace ScopePanel.Widgets.Channels
                         {
                             AddParameter(p);
                         }
+                        else
+                        {
+                            // A parameter the presenter rejects gives its colour back.
+                            colorManager.SetColorAsUnUsed(p.ChannelColor);
+                        }
                     }
                     
                     // Updates the Channel number label
@@ -965,6 +970,7 @@ namespace ScopePanel.Widgets.Channels
                 ChannelRowControl control = flpWorkspace.Controls[i] as ChannelRowControl;
                 if (control != null)
                 {
+                    colorManager.SetColorAsUnUsed(control.ChannelColor);
                     flpWorkspace.Controls.Remove(control);
                     channelRowControls.Remove(control);
                     control.Dispose();
@@ -1105,6 +1111,15 @@ namespace ScopePanel.Widgets.Channels
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            // The tooltip and the colour dialog are created outside components.
+            if (disposing)
+            {
+                toopTip.Dispose();
+                if (colorDlg != null)
+                {
+                    colorDlg.Dispose();
+                }
             }
             base.Dispose(disposing);
         }
