@@ -28,14 +28,15 @@ namespace ScopePanel.Widgets.CaptureData
 			get { return isCaptureSupported; }
 			set
 			{
-				// Support is only recorded while the widget is visible; otherwise the widget is
-				// hidden and the flag keeps its old value.
+				// The flag takes the value; a widget that is not visible, or whose scope has no
+				// capture support, is hidden.
 				if (value && IsVisible)
 				{
 					isCaptureSupported = true;
 				}
 				else
 				{
+					isCaptureSupported = value;
 					IsVisible = false;
 				}
 			}

@@ -17,6 +17,11 @@ namespace ScopePanel.Widgets.CaptureData
 			{
 				components.Dispose();
 			}
+			// The tooltip is created outside components.
+			if (disposing)
+			{
+				tooltip.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -580,8 +580,9 @@ namespace ScopePanel.Widgets.Settings
             // Add needs KeepTrace off, the scope Idle and settingCount below the maximum. With a
             // maximum of 8 and 8 rows, Add is disabled.
             btnAdd.Enabled = !KeepTrace & ScopesStatusManagement == ScopeStates.READY && settingCount < maxSettingsAllowed;
-            btnEdit.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY && settingCount < maxSettingsAllowed;
-            // Delete needs at least one row. Unlike Add, it does not depend on the maximum.
+            // Edit and Delete need at least one row. Unlike Add, they do not depend on the
+            // maximum, as editing replaces a row.
+            btnEdit.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY;
             btnDelete.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY;
             btnApplyOnKeepTrace.Visible = keepTrace;
             // Apply is shown whenever KeepTrace is on, but enabled only when the scope is Idle and

@@ -171,9 +171,10 @@ namespace ScopePanel.Widgets.Settings
         {
             SetLanguage();
 
-            // The old editor is remembered before editingControl is overwritten, so the else
-            // branch below can remove it from the layout.
+            // The old editor and its DynamicControl are remembered before they are overwritten, so
+            // the else branch below can remove and dispose them.
             Control controlToBeReplaced = editingControl;
+            DynamicControl dynamicControlToBeReplaced = dynamicControl;
             // Preparing a new control with the new transfer function instance
 
             if (dynamicControl != null)
@@ -199,8 +200,11 @@ namespace ScopePanel.Widgets.Settings
             else
             {
                 // On reloads triggered by the SettingsParameterInfo setter, the previous editor is
-                // removed before the new one is added to the same cell.
+                // removed and disposed, with its DynamicControl, before the new one is added to the
+                // same cell.
                 dbTableLayout1.Controls.Remove(controlToBeReplaced);
+                controlToBeReplaced.Dispose();
+                dynamicControlToBeReplaced.Dispose();
                 dbTableLayout1.Controls.Add(editingControl, 0, 0);
             }
 
@@ -227,7 +231,7 @@ namespace ScopePanel.Widgets.Settings
             set
             {
                 color = value;
-                Invalidate(Bounds);
+                Invalidate();
             }
         }
 

@@ -307,8 +307,9 @@ namespace ScopePanel.Widgets.Trace
 
             scopeControl.RefreshScopeControl();
             scopeControl.AutoScale();
-            // Each call subscribes again, so adding the same ChannelData twice makes unit changes
-            // be handled twice.
+            // Unsubscribing before subscribing keeps a single handler when the same ChannelData is
+            // added again.
+            channelData.ChannelParamInfo.UnitChanged -= ChannelParamInfo_UnitChanged;
             channelData.ChannelParamInfo.UnitChanged += ChannelParamInfo_UnitChanged;
         }
 
@@ -768,7 +769,10 @@ namespace ScopePanel.Widgets.Trace
             {
                 // The rectangle is drawn one pixel inside Width and Height, so the right and
                 // bottom edges are not clipped. It is not drawn in the designer.
-                DrawRoundRect(e.Graphics, new Pen(Color.Gray, 1), 0, 0, Width - 1, Height - 1, 5);
+                using (Pen pen = new Pen(Color.Gray, 1))
+                {
+                    DrawRoundRect(e.Graphics, pen, 0, 0, Width - 1, Height - 1, 5);
+                }
             }
         }
 
@@ -1396,10 +1400,14 @@ namespace ScopePanel.Widgets.Trace
         protected override void Dispose(bool disposing)
         {
             // Designer-created components are disposed here. The tooltip created in the
-            // constructor is not part of components.
+            // constructor is not part of components, so it is disposed on its own.
             if (disposing && components != null)
             {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                toolTip.Dispose();
             }
             base.Dispose(disposing);
         }
