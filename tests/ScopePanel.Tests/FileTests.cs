@@ -118,7 +118,7 @@ namespace ScopePanel.Tests
                 session.Answer = DD.FM.MsgBt.No;
                 session.Window.RunFunction("ScopeOpenConfigurationService");
                 session.Pump();
-                Assert.Empty(Rows<ChannelRowControl>(session.Panel<ChannelWidget>("channelWidget")));
+                Assert.Equal(2, Rows<ChannelRowControl>(channels).Count);
                 session.Answer = DD.FM.MsgBt.Yes;
                 session.Window.RunFunction("ScopeOpenConfigurationService");
                 session.Pump();
