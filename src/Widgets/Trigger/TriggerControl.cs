@@ -71,9 +71,9 @@ namespace ScopePanel.Widgets.Trigger
         bool binaryTextBoxEnable = false;
         private List<EnumDataObject> supportedTriggerLinks;
         /// <summary>
-        /// Index of the link a click on lblCondition applies, taken at the click as the one after
-        /// the link shown. It goes back to 0 once it reaches the list count, so clicks cycle
-        /// through the links in order.
+        /// Index of the link the next click on lblCondition will apply, the one after the link the
+        /// ConditionWithNext setter shows. It goes back to 0 once it reaches the list count, so
+        /// clicks cycle through the links in order.
         /// </summary>
         int selectedLinkIndex = 0;
 
@@ -573,6 +573,7 @@ namespace ScopePanel.Widgets.Trigger
                 if (conditionWithNext != null && supportedTriggerLinks!=null && supportedTriggerLinks.Count>0)
                 {
                     lblCondition.Text = conditionWithNext.Label;
+                    selectedLinkIndex = supportedTriggerLinks.IndexOf(conditionWithNext) + 1;
                 }
                 else
                 {
@@ -835,9 +836,7 @@ namespace ScopePanel.Widgets.Trigger
             if (supportedTriggerLinks == null || supportedTriggerLinks.Count == 0)
                 return;
             
-            // The click applies the link after the one shown, and wraps around: for example with 3
-            // links and the first shown, the clicks apply indices 1, 2, 0.
-            selectedLinkIndex = supportedTriggerLinks.IndexOf(conditionWithNext) + 1;
+            // Wraps around, for example with 3 links the clicks apply indices 0, 1, 2, 0.
             if (selectedLinkIndex >= supportedTriggerLinks.Count)
             {
                 selectedLinkIndex = 0;
