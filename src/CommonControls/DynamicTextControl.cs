@@ -473,9 +473,14 @@ namespace ScopePanel.CommonControls
 
                 childControl.Text = DisplayValue;
                 // Listeners hear of the change only after the value has been committed and shown.
-                this.InvokeValueChanged( EventArgs.Empty );
-                // EditValue has normally cleared editing already; this covers the empty-value and
-                // exception paths, which leave it set.
+                // The empty-value, range-fallback and failed-write paths leave editing set: they
+                // committed nothing, so nothing is announced.
+                if (!editing)
+                {
+                    this.InvokeValueChanged( EventArgs.Empty );
+                }
+                // EditValue has normally cleared editing already; this covers the paths above,
+                // which leave it set.
                 Editing = false;
             }
         }

@@ -773,7 +773,9 @@ namespace ScopePanel.Widgets.Channels
                             this.flpWorkspace.Controls.Remove(control);
                             this.channelRowControls.Remove(control);
                             control.Dispose();
-                            ChangeControlSelection(num);
+                            // Only a removed selected row hands its selection on; -1 matches no row,
+                            // so the other rows are just renumbered.
+                            ChangeControlSelection(control.IsSelected ? num : -1);
                             this.channelCount--;
                             break;
                         }
@@ -1039,7 +1041,7 @@ namespace ScopePanel.Widgets.Channels
                         this.flpWorkspace.Controls.Remove(control);
                         this.channelRowControls.Remove(control);
                         control.Dispose();
-                        ChangeControlSelection(index);
+                        ChangeControlSelection(control.IsSelected ? index : -1);
                         this.channelCount--;
                         this.UpdateButtonStatus();
                         return;
