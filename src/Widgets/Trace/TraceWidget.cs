@@ -401,7 +401,7 @@ namespace ScopePanel.Widgets.Trace
 
         private bool IsTracePresentInKeepTrace()
         {
-            bool flag = false;
+            bool traceWithDataFound = false;
 
             // Only channels of the active scope that have parameter info are kept for matching.
             List<ChannelInfo> channelInfoOfActiveScope = this.scopeConfiguration.ActiveScope.Channels
@@ -423,15 +423,15 @@ namespace ScopePanel.Widgets.Trace
                         if (this.scopeConfiguration.ChannelLinkList[channelIdx].Traces[i] != null
                             && this.scopeConfiguration.ChannelLinkList[channelIdx].Traces[i].Data.Count != 0)
                         {
-                            flag = true;
+                            traceWithDataFound = true;
                             break;
                         }
                     }
-                    if (flag)
+                    if (traceWithDataFound)
                         break;
                 }
             }
-            return flag;
+            return traceWithDataFound;
         }
 
         /// <summary>
