@@ -812,7 +812,7 @@ namespace ScopePanel.Widgets.Trace
             // multi-view layout is rebuilt. The saved states are then restored rather than forced
             // to true, so buttons disabled by the scope state stay disabled.
             bool multiViewButtonEnabled = this.btnMultiView.Enabled;
-            bool keepTraceButtonEnbaled = this.btnKeepTrace.Enabled;
+            bool keepTraceButtonEnabled = this.btnKeepTrace.Enabled;
             bool fullScreenButtonEnabled = this.btnFullScreen.Enabled;
             bool showGridButtonEnabled = this.btnShowGrid.Enabled;
 
@@ -830,7 +830,7 @@ namespace ScopePanel.Widgets.Trace
             }
 
             btnMultiView.Enabled = multiViewButtonEnabled;
-            btnKeepTrace.Enabled = keepTraceButtonEnbaled;
+            btnKeepTrace.Enabled = keepTraceButtonEnabled;
             btnFullScreen.Enabled = fullScreenButtonEnabled;
             btnShowGrid.Enabled = showGridButtonEnabled;
         }
