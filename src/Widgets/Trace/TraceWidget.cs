@@ -570,14 +570,14 @@ namespace ScopePanel.Widgets.Trace
                 }
                 else if (scopeConfiguration.ActiveScopeType == ScopeType.GenericTrace)
                 {
-                    UpdateTrace1(traceId, data);
+                    UpdateGenericTrace(traceId, data);
                 }
             }
 
 
         }
 
-        public void UpdateTrace1(string traceId, Dictionary<double, double> data)
+        public void UpdateGenericTrace(string traceId, Dictionary<double, double> data)
         {
             scopeControl.UpdateTrace(traceId, data);
             scopeControl.UpdateLegends();
