@@ -341,46 +341,46 @@ namespace ScopePanel.Widgets.Trigger
             var resources =
                         new System.ComponentModel.ComponentResourceManager(this.GetType());
             this.Width = ((Size)resources.GetObject("$this.Size", newCulture)).Width;
-            foreach (Control control1 in this.Controls)
+            foreach (Control control in this.Controls)
             {
-                resources.ApplyResources(control1, control1.Name, newCulture);
-                if (control1 is IUICulture)
+                resources.ApplyResources(control, control.Name, newCulture);
+                if (control is IUICulture)
                 {
-                    (control1 as IUICulture).ChangeUICulture(newCulture);
+                    (control as IUICulture).ChangeUICulture(newCulture);
                 }
 
-                this.ChangeCulture(control1, resources, newCulture);
+                this.ChangeCulture(control, resources, newCulture);
             }
 
             resources.ApplyResources(this, "$this", newCulture);
             this.Size = fitted;
         }
 
-        private void ChangeCulture(Control control1,
+        private void ChangeCulture(Control parent,
             ComponentResourceManager resources, CultureInfo newCulture)
         {
             // Children that handle culture themselves are left to do so, and the others get
             // resources by Name. A failure for one child is ignored so the rest are still updated,
             // and the recursion continues into every child either way.
-            foreach (Control control2 in control1.Controls)
+            foreach (Control child in parent.Controls)
             {
-                if (control2 is IUICulture)
+                if (child is IUICulture)
                 {
-                    (control2 as IUICulture).ChangeUICulture(newCulture);
+                    (child as IUICulture).ChangeUICulture(newCulture);
                 }
                 else
                 {
                     try
                     {
                         resources.ApplyResources(
-                                   control2, control2.Name, newCulture);
+                                   child, child.Name, newCulture);
                     }
                     catch
                     {
                     }
                 }
 
-                this.ChangeCulture(control2, resources, newCulture);
+                this.ChangeCulture(child, resources, newCulture);
             }
         }
 

@@ -524,44 +524,44 @@ namespace ScopePanel.Widgets.Trigger
                         new System.ComponentModel.ComponentResourceManager(this.GetType());
             // The editors sit inside group boxes inside the table, so they are reached only
             // through the recursive ChangeCulture pass.
-            foreach (Control control1 in this.Controls)
+            foreach (Control control in this.Controls)
             {
-                resources.ApplyResources(control1, control1.Name, newCulture);
-                if (control1 is IUICulture)
+                resources.ApplyResources(control, control.Name, newCulture);
+                if (control is IUICulture)
                 {
-                    (control1 as IUICulture).ChangeUICulture(newCulture);
+                    (control as IUICulture).ChangeUICulture(newCulture);
                 }
 
-                this.ChangeCulture(control1, resources, newCulture);
+                this.ChangeCulture(control, resources, newCulture);
             }
 
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control control1,
+        private void ChangeCulture(Control parent,
             ComponentResourceManager resources, CultureInfo newCulture)
         {
-            foreach (Control control2 in control1.Controls)
+            foreach (Control child in parent.Controls)
             {
                 // Controls that handle culture themselves do so; for any other nested control a
                 // resource failure is ignored so the pass continues.
-                if (control2 is IUICulture)
+                if (child is IUICulture)
                 {
-                    (control2 as IUICulture).ChangeUICulture(newCulture);
+                    (child as IUICulture).ChangeUICulture(newCulture);
                 }
                 else
                 {
                     try
                     {
                         resources.ApplyResources(
-                                   control2, control2.Name, newCulture);
+                                   child, child.Name, newCulture);
                     }
                     catch
                     {
                     }
                 }
 
-                this.ChangeCulture(control2, resources, newCulture);
+                this.ChangeCulture(child, resources, newCulture);
             }
         }
 

@@ -723,9 +723,9 @@ namespace ScopePanel.Widgets.Trigger
             Tooltip = triggerParameter.GetTooltip();
         }
 
-        private void ChangeCulture(Control control1, System.ComponentModel.ComponentResourceManager resources, CultureInfo newCulture)
+        private void ChangeCulture(Control parent, System.ComponentModel.ComponentResourceManager resources, CultureInfo newCulture)
         {
-            foreach (Control control in control1.Controls)
+            foreach (Control control in parent.Controls)
             {
                 if (control is IUICulture)
                 {

@@ -1292,26 +1292,26 @@ namespace ScopePanel.Widgets.Trigger
         {
             SetLanguage();
             ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(this.GetType());
-            foreach (Control control1 in this.Controls)
+            foreach (Control control in this.Controls)
             {
-                resources.ApplyResources(control1, control1.Name, newCulture);
-                if (control1 is IUICulture)
-                    (control1 as IUICulture).ChangeUICulture(newCulture);
+                resources.ApplyResources(control, control.Name, newCulture);
+                if (control is IUICulture)
+                    (control as IUICulture).ChangeUICulture(newCulture);
                 // Each top-level control is handled as a whole and then its children, nested
                 // controls included.
-                ChangeCulture(control1, resources, newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
             // The widget's own resources, stored under "$this", are applied after its children.
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control control1, ComponentResourceManager resources, CultureInfo newCulture)
+        private void ChangeCulture(Control parent, ComponentResourceManager resources, CultureInfo newCulture)
         {
-            foreach (Control control2 in control1.Controls)
+            foreach (Control child in parent.Controls)
             {
-                if (control2 is IUICulture)
+                if (child is IUICulture)
                 {
-                    (control2 as IUICulture).ChangeUICulture(newCulture);
+                    (child as IUICulture).ChangeUICulture(newCulture);
                 }
                 else
                 {
@@ -1319,14 +1319,14 @@ namespace ScopePanel.Widgets.Trigger
                     // stop the rest of the tree from being updated.
                     try
                     {
-                        resources.ApplyResources(control2, control2.Name, newCulture);
+                        resources.ApplyResources(child, child.Name, newCulture);
                     }
                     catch
                     {
 
                     }
                 }
-                ChangeCulture(control2, resources, newCulture);
+                ChangeCulture(child, resources, newCulture);
             }
         }
 
