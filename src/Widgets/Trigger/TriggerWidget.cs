@@ -20,7 +20,7 @@ namespace ScopePanel.Widgets.Trigger
     [ToolboxItem(false)]
     public sealed partial class TriggerWidget : WidgetBase, ITriggerView, IUICulture
     {
-        private readonly ToolTip toopTip = new System.Windows.Forms.ToolTip();
+        private readonly ToolTip toolTip = new System.Windows.Forms.ToolTip();
         private readonly ModeDelay modeDelayControl;
         private bool loading;
         private Dictionary<string, TriggerControl> selectedTriggersList = new Dictionary<string, TriggerControl>();
@@ -107,11 +107,11 @@ namespace ScopePanel.Widgets.Trigger
         internal void SetLanguage()
         {
             TitleText = Properties.Resources.Title_Trigger;
-            toopTip.SetToolTip(btnAdd, Properties.Resources.Tooltip_Command_Trigger_Add);
-            toopTip.SetToolTip(btnDelete, Properties.Resources.Tooltip_Command_Trigger_Delete);
-            toopTip.SetToolTip(btnEdit, Properties.Resources.Tooltip_Command_Trigger_Edit);
-            toopTip.SetToolTip(btnHelp, Properties.Resources.Tooltip_Command_Trigger_Help);
-            toopTip.SetToolTip(btnCloseWindow, Properties.Resources.Tooltip_Command_Widget_Close);
+            toolTip.SetToolTip(btnAdd, Properties.Resources.Tooltip_Command_Trigger_Add);
+            toolTip.SetToolTip(btnDelete, Properties.Resources.Tooltip_Command_Trigger_Delete);
+            toolTip.SetToolTip(btnEdit, Properties.Resources.Tooltip_Command_Trigger_Edit);
+            toolTip.SetToolTip(btnHelp, Properties.Resources.Tooltip_Command_Trigger_Help);
+            toolTip.SetToolTip(btnCloseWindow, Properties.Resources.Tooltip_Command_Widget_Close);
         }
 
         #endregion
