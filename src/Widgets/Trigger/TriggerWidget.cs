@@ -969,27 +969,27 @@ namespace ScopePanel.Widgets.Trigger
             triggerViewSelectedIndex = cmbTriggerView.SelectedIndex;
 
             EnumDataObject enumObj = cmbTriggerView.SelectedItem as EnumDataObject;
-            TriggerType temp1;
+            TriggerType triggerView;
             if (enumObj == null)
             {
                 // With an enum data source the selected item is not an EnumDataObject, so the view
                 // is parsed from the display text. Otherwise it is parsed from the item's Id,
                 // which must be a TriggerType name.
-                temp1 = (TriggerType)Enum.Parse(typeof(TriggerType), cmbTriggerView.Text);
+                triggerView = (TriggerType)Enum.Parse(typeof(TriggerType), cmbTriggerView.Text);
             }
             else
             {
-                temp1 = (TriggerType)Enum.Parse(typeof(TriggerType), enumObj.Id);
+                triggerView = (TriggerType)Enum.Parse(typeof(TriggerType), enumObj.Id);
             }
 
-            if (temp1 != TriggerType.Expert)
+            if (triggerView != TriggerType.Expert)
             {
                 // Leaving the expert view while any trigger control exists needs the user to
                 // confirm. Controls.Find matches controls by their Name and searches all nested
                 // children.
                 if ((Controls.Find("TriggerControl", true).Length != 0) || (Controls.Find("StartStopTrigger", true).Length != 0))
                 {
-                    if (!SwitchTriggerView(temp1))
+                    if (!SwitchTriggerView(triggerView))
                     {
                         // If the user refuses, the combo is put back to index 1, which assumes the
                         // expert view is the second entry in the list.
@@ -1003,8 +1003,8 @@ namespace ScopePanel.Widgets.Trigger
             ClearHMI(false);
             // The presenter is told about the new view before SelectedTriggerType changes the
             // available modes and before the triggers are rebuilt from the configuration.
-            presenter.SetTriggerView(temp1);
-            SelectedTriggerType = temp1;
+            presenter.SetTriggerView(triggerView);
+            SelectedTriggerType = triggerView;
             if (scopeConfiguration.ActiveScope.Triggers.ActiveTrigger.Mode == null)
             {
                 foreach (EnumDataObject item in supportedModes)
@@ -1036,17 +1036,17 @@ namespace ScopePanel.Widgets.Trigger
         /// <summary>
         /// 
         /// </summary>
-        /// <param name="temp1"></param>
+        /// <param name="triggerView"></param>
         /// <returns></returns>
-        private bool SwitchTriggerView(TriggerType temp1)
+        private bool SwitchTriggerView(TriggerType triggerView)
         {
             bool valToReturn = false;
 
-            if (temp1 == TriggerType.Expert)
+            if (triggerView == TriggerType.Expert)
             {
                 valToReturn = true;
             }
-            else if (temp1 == TriggerType.Standard)
+            else if (triggerView == TriggerType.Standard)
             {
                 List<string> msg = new List<string>();
                 msg.Add(Properties.Resources.Switch_Trigger_View);
