@@ -271,24 +271,24 @@ namespace ScopePanel.Widgets.Trigger
         /// </summary>
         public override void EditItem()
         {
-            TriggerParameterInfo tmpParameterInfo=null;
+            TriggerParameterInfo oldParameterInfo=null;
             TriggerControl selectedTriggerControl=null;
             List<ParameterInfo> selectedParameters;
             // In StartStop mode the stop trigger is edited whenever the start trigger is not
             // selected.
             if (modeDelayControl.SelectedTriggerMode.Id == "StartStop")
             {
-                StartStop strt;
+                StartStop startStop;
                 if (startStopTriggerControl.StartTriggerControl.IsSelected)
                 {
-                    strt = StartStop.Start;
-                    tmpParameterInfo = startStopTriggerControl.StartTriggerControl.TriggerParameter;
+                    startStop = StartStop.Start;
+                    oldParameterInfo = startStopTriggerControl.StartTriggerControl.TriggerParameter;
                     selectedTriggerControl = startStopTriggerControl.StartTriggerControl;
                 }
                 else
                 {
-                    strt = StartStop.Stop;
-                    tmpParameterInfo = startStopTriggerControl.StopTriggerControl.TriggerParameter;
+                    startStop = StartStop.Stop;
+                    oldParameterInfo = startStopTriggerControl.StopTriggerControl.TriggerParameter;
                     selectedTriggerControl = startStopTriggerControl.StopTriggerControl;
                 }
 
@@ -305,15 +305,15 @@ namespace ScopePanel.Widgets.Trigger
                         TriggerParameterInfo parameterInfo = (TriggerParameterInfo)frmParam.SelectedNodes[0];
                         // The new parameter keeps the type and condition link of the parameter it
                         // replaces.
-                        parameterInfo.Type = tmpParameterInfo.Type;
-                        parameterInfo.ConditionLinkWithNext = tmpParameterInfo.ConditionLinkWithNext;
+                        parameterInfo.Type = oldParameterInfo.Type;
+                        parameterInfo.ConditionLinkWithNext = oldParameterInfo.ConditionLinkWithNext;
                         // If the presenter refuses the change, the control and the configuration
                         // stay as they were.
-                        if (!presenter.ModifyParameter(strt, tmpParameterInfo, parameterInfo))
+                        if (!presenter.ModifyParameter(startStop, oldParameterInfo, parameterInfo))
                             return;
                         parameterInfo.Delay = selectedTriggerControl.SelectedTriggerDelay;
                         selectedTriggerControl.TriggerParameter = parameterInfo;
-                        if (strt == StartStop.Start)
+                        if (startStop == StartStop.Start)
                         {
                             startStopTriggerControl.StartTriggerParameter = parameterInfo;
                         }
@@ -321,7 +321,7 @@ namespace ScopePanel.Widgets.Trigger
                         {
                             startStopTriggerControl.StopTriggerParameter = parameterInfo;
                         }
-                        presenter.UpdateTrigger(selectedTriggerControl.TriggerParameter, strt == StartStop.Start ? TriggersList.Start : TriggersList.Stop);
+                        presenter.UpdateTrigger(selectedTriggerControl.TriggerParameter, startStop == StartStop.Start ? TriggersList.Start : TriggersList.Stop);
                     }
                 }
             }
@@ -333,13 +333,13 @@ namespace ScopePanel.Widgets.Trigger
                     TriggerControl trgControl = c as TriggerControl;
                     if (trgControl != null && trgControl.IsSelected)
                     {
-                        tmpParameterInfo = trgControl.TriggerParameter;
+                        oldParameterInfo = trgControl.TriggerParameter;
                         selectedTriggerControl = trgControl;
                         break;
                     }
                 }
                 // Nothing happens when no trigger control is selected.
-                if (tmpParameterInfo == null)
+                if (oldParameterInfo == null)
                 {
                     return;
                 }
@@ -353,16 +353,16 @@ namespace ScopePanel.Widgets.Trigger
                         if (frmParam.SelectedNodes.Count == 0)
                             return;
                         TriggerParameterInfo parameterInfo = (TriggerParameterInfo)frmParam.SelectedNodes[0];
-                        parameterInfo.Type = tmpParameterInfo.Type;
-                        parameterInfo.ConditionLinkWithNext = tmpParameterInfo.ConditionLinkWithNext;
+                        parameterInfo.Type = oldParameterInfo.Type;
+                        parameterInfo.ConditionLinkWithNext = oldParameterInfo.ConditionLinkWithNext;
 
-                        if (!presenter.ModifyParameter(tmpParameterInfo, parameterInfo))
+                        if (!presenter.ModifyParameter(oldParameterInfo, parameterInfo))
                             return;
                         // multiple parameter selection fix: the row is registered under its new
                         // parameter, so a restore reuses it.
-                        if (selectedTriggersList.ContainsKey(selectedTriggerType + 124 + tmpParameterInfo.DeviceName + "|" + tmpParameterInfo.Id))
+                        if (selectedTriggersList.ContainsKey(selectedTriggerType + 124 + oldParameterInfo.DeviceName + "|" + oldParameterInfo.Id))
                         {
-                            selectedTriggersList.Remove(selectedTriggerType + 124 + tmpParameterInfo.DeviceName + "|" + tmpParameterInfo.Id);
+                            selectedTriggersList.Remove(selectedTriggerType + 124 + oldParameterInfo.DeviceName + "|" + oldParameterInfo.Id);
                         }
                         selectedTriggersList[selectedTriggerType + 124 + parameterInfo.DeviceName + "|" + parameterInfo.Id] = selectedTriggerControl;
                         //Trigger Delay / Trigger Filter
