@@ -360,11 +360,11 @@ namespace ScopePanel.Widgets.Trigger
                             return;
                         // multiple parameter selection fix: the row is registered under its new
                         // parameter, so a restore reuses it.
-                        if (selectedTriggersList.ContainsKey(selectedTriggerType + 124 + oldParameterInfo.DeviceName + "|" + oldParameterInfo.Id))
+                        if (selectedTriggersList.ContainsKey(selectedTriggerType + '|' + oldParameterInfo.DeviceName + "|" + oldParameterInfo.Id))
                         {
-                            selectedTriggersList.Remove(selectedTriggerType + 124 + oldParameterInfo.DeviceName + "|" + oldParameterInfo.Id);
+                            selectedTriggersList.Remove(selectedTriggerType + '|' + oldParameterInfo.DeviceName + "|" + oldParameterInfo.Id);
                         }
-                        selectedTriggersList[selectedTriggerType + 124 + parameterInfo.DeviceName + "|" + parameterInfo.Id] = selectedTriggerControl;
+                        selectedTriggersList[selectedTriggerType + '|' + parameterInfo.DeviceName + "|" + parameterInfo.Id] = selectedTriggerControl;
                         //Trigger Delay / Trigger Filter
                         parameterInfo.Delay = selectedTriggerType == TriggerType.Standard ? 0.0 : modeDelayControl.SelectedTriggerDelay;
                         parameterInfo.Filter = selectedTriggerType == TriggerType.Standard ? 0.0 : modeDelayControl.SelectedTriggerFilter;
@@ -535,11 +535,11 @@ namespace ScopePanel.Widgets.Trigger
             // The key combines the view type, device name and parameter id. The same expression is
             // built in EditItem and RemoveTriggerControl, so any change to its format must be made
             // in all three places or lookups and removals stop matching.
-            if (!selectedTriggersList.ContainsKey(selectedTriggerType + 124 + parameter.DeviceName + "|" + parameter.Id))
+            if (!selectedTriggersList.ContainsKey(selectedTriggerType + '|' + parameter.DeviceName + "|" + parameter.Id))
             {
                 control = new TriggerControl(Kernel, parameter, scopeAttributeMapping, parameterManagerService);
                 // Register the trigger in the list
-                selectedTriggersList.Add(selectedTriggerType + 124 + parameter.DeviceName + "|" + parameter.Id, control);
+                selectedTriggersList.Add(selectedTriggerType + '|' + parameter.DeviceName + "|" + parameter.Id, control);
                 //Parameter added for the first time
                 control.CreateControl();
                 control.Anchor = AnchorStyles.Right;
@@ -563,7 +563,7 @@ namespace ScopePanel.Widgets.Trigger
             }
             else
             {
-                control = selectedTriggersList[selectedTriggerType + 124 + parameter.DeviceName + "|" + parameter.Id];
+                control = selectedTriggersList[selectedTriggerType + '|' + parameter.DeviceName + "|" + parameter.Id];
                 //Parameter added before, so just move forward
             }
 
@@ -759,7 +759,7 @@ namespace ScopePanel.Widgets.Trigger
                     {
                         presenter.RemoveParameter(triggerControl.TriggerParameter, TriggersList.Standard);
                     }
-                    selectedTriggersList.Remove(selectedTriggerType + 124 + triggerControl.TriggerParameter.DeviceName + "|" + triggerControl.TriggerParameter.Id);
+                    selectedTriggersList.Remove(selectedTriggerType + '|' + triggerControl.TriggerParameter.DeviceName + "|" + triggerControl.TriggerParameter.Id);
                 }
             }
         }
