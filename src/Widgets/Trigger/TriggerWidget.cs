@@ -1087,10 +1087,10 @@ namespace ScopePanel.Widgets.Trigger
                         // first is source only, the second is both source and destination, and the
                         // third is destination only. A lone trigger draws no line and shows no
                         // condition.
-                        bool first = triggerCount > 1 ? true : false;
-                        control.ShowCondition = first;                        
-                        control.DrawConditionLine = first;
-                        control.Source = first;
+                        bool hasNextTrigger = triggerCount > 1;
+                        control.ShowCondition = hasNextTrigger;                        
+                        control.DrawConditionLine = hasNextTrigger;
+                        control.Source = hasNextTrigger;
                         control.Destination = false;
                     }
                     else if (i == totalTriggers - 1)
