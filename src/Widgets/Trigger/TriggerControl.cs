@@ -944,7 +944,7 @@ namespace ScopePanel.Widgets.Trigger
                 // A source draws a line from the right edge to the centre and then down. A
                 // destination draws the same line to the centre and then up to the top, so linked
                 // controls appear connected.
-                using (Pen pen = new Pen(Color.DarkGray, (float)0.1))
+                using (Pen pen = new Pen(Color.DarkGray, 0.1f))
                 {
                     if (source)
                     {
