@@ -367,10 +367,10 @@ namespace ScopeGUI.Architecture.ScopeModel
         /// </summary>
         public bool RemoveTrace(string traceId)
         {
-            TraceData extern1 = externTraces.Find(t => t.Id == traceId);
-            if (extern1 != null)
+            TraceData externTrace = externTraces.Find(t => t.Id == traceId);
+            if (externTrace != null)
             {
-                externTraces.Remove(extern1);
+                externTraces.Remove(externTrace);
                 return true;
             }
             ChannelData channel = FindChannelDataByTrace(traceId);
