@@ -14,13 +14,13 @@ namespace ScopeGUI.Controller
     public class ChannelController
     {
         private readonly ScopeConfiguration configuration;
-        private readonly TraceController trace;
+        private readonly TraceController traceController;
         private IChannelView view;
 
-        internal ChannelController(ScopeConfiguration configuration, TraceController trace)
+        internal ChannelController(ScopeConfiguration configuration, TraceController traceController)
         {
             this.configuration = configuration;
-            this.trace = trace;
+            this.traceController = traceController;
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace ScopeGUI.Controller
             {
                 if (channel.ChannelParamInfo != null && Scope.FindChannel(channel.ChannelParamInfo.Path, channel.ChannelParamInfo.DeviceName) == null)
                 {
-                    trace.HideChannel(channel);
+                    traceController.HideChannel(channel);
                     configuration.RemoveChannelData(channel.ChannelParamInfo.Path, channel.ChannelParamInfo.DeviceName);
                 }
             }
@@ -62,7 +62,7 @@ namespace ScopeGUI.Controller
         {
             if (channelInfo != null && channelInfo.ChannelParamInfo != null)
             {
-                trace.ShowChannel(configuration.GetOrCreateChannelData(channelInfo.ChannelParamInfo), true);
+                traceController.ShowChannel(configuration.GetOrCreateChannelData(channelInfo.ChannelParamInfo), true);
             }
         }
 
@@ -72,7 +72,7 @@ namespace ScopeGUI.Controller
         public void SetSamplingDuration(double duration)
         {
             Scope.Sampling.Duration = duration;
-            trace.ApplySampling();
+            traceController.ApplySampling();
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace ScopeGUI.Controller
         public void SetSamplingRate(double rate)
         {
             Scope.Sampling.Rate = rate;
-            trace.ApplySampling();
+            traceController.ApplySampling();
         }
 
         /// <summary>
@@ -94,7 +94,7 @@ namespace ScopeGUI.Controller
 
         public void SetTraceDisplayMode(TraceDisplayType displayType)
         {
-            trace.SetDisplayType(displayType);
+            traceController.SetDisplayType(displayType);
         }
 
         /// <summary>
@@ -127,7 +127,7 @@ namespace ScopeGUI.Controller
             {
                 return false;
             }
-            trace.ShowChannel(configuration.GetOrCreateChannelData(parameter), true);
+            traceController.ShowChannel(configuration.GetOrCreateChannelData(parameter), true);
             return true;
         }
 
@@ -143,7 +143,7 @@ namespace ScopeGUI.Controller
             ChannelData channel = configuration.RemoveChannelData(parameter.Path, parameter.DeviceName);
             if (channel != null)
             {
-                trace.HideChannel(channel);
+                traceController.HideChannel(channel);
             }
             return true;
         }
@@ -168,10 +168,10 @@ namespace ScopeGUI.Controller
                 ChannelData old = configuration.RemoveChannelData(oldParameter.Path, oldParameter.DeviceName);
                 if (old != null)
                 {
-                    trace.HideChannel(old);
+                    traceController.HideChannel(old);
                 }
             }
-            trace.ShowChannel(configuration.GetOrCreateChannelData(newParameter), true);
+            traceController.ShowChannel(configuration.GetOrCreateChannelData(newParameter), true);
             return true;
         }
 
@@ -182,24 +182,24 @@ namespace ScopeGUI.Controller
             {
                 parameter.ChannelColor = color;
             }
-            ChannelData channel = trace.FindShownChannel(path, deviceName);
+            ChannelData channel = traceController.FindShownChannel(path, deviceName);
             if (channel != null)
             {
-                trace.TraceView.ChangeTraceColor(channel.Id, color);
+                traceController.TraceView.ChangeTraceColor(channel.Id, color);
             }
         }
 
         public void ChangeTraceSelection(string path, string deviceName, bool selected)
         {
-            ChannelData channel = trace.FindShownChannel(path, deviceName);
+            ChannelData channel = traceController.FindShownChannel(path, deviceName);
             if (channel != null)
             {
-                if (channel.FindTrace(trace.SelectedTraceId) == null)
+                if (channel.FindTrace(traceController.SelectedTraceId) == null)
                 {
                     // The selected trace is another channel's: the chart now selects this channel's current trace.
-                    trace.SelectedTraceId = null;
+                    traceController.SelectedTraceId = null;
                 }
-                trace.TraceView.ChangeTraceSelection(channel.Id, selected);
+                traceController.TraceView.ChangeTraceSelection(channel.Id, selected);
             }
         }
 
@@ -209,10 +209,10 @@ namespace ScopeGUI.Controller
         public void SetChannelEnable(string path, string deviceName, bool enabled)
         {
             Scope.SetChannelEnabled(path, deviceName, enabled);
-            ChannelData channel = trace.FindShownChannel(path, deviceName);
+            ChannelData channel = traceController.FindShownChannel(path, deviceName);
             if (channel != null)
             {
-                trace.TraceView.ShowTrace(channel.Id, enabled);
+                traceController.TraceView.ShowTrace(channel.Id, enabled);
             }
         }
 
@@ -222,7 +222,7 @@ namespace ScopeGUI.Controller
         public TraceData GetTraceData(string path, string deviceName)
         {
             ChannelData channel = configuration.FindChannelData(path, deviceName);
-            return channel == null ? null : channel.FindTrace(trace.SelectedTraceId) ?? channel.ActiveTraceData;
+            return channel == null ? null : channel.FindTrace(traceController.SelectedTraceId) ?? channel.ActiveTraceData;
         }
     }
 }
