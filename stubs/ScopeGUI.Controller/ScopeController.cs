@@ -33,11 +33,11 @@ namespace ScopeGUI.Controller
         private readonly ScopeConfiguration configuration;
         private readonly IFunctionsProvider functionManager;
         private readonly FftSettings fftSettings;
-        private readonly TraceController trace;
-        private readonly ChannelController channel;
-        private readonly TriggerController trigger;
-        private readonly SettingsController settings;
-        private readonly CaptureDataController capture;
+        private readonly TraceController traceController;
+        private readonly ChannelController channelController;
+        private readonly TriggerController triggerController;
+        private readonly SettingsController settingsController;
+        private readonly CaptureDataController captureDataController;
 
         internal ScopeController(IKernel kernel, ScopeConfiguration configuration, ScopeServices services,
             DeviceScopeAttributeMapping attributeMapping, IFunctionsProvider functionManager)
@@ -46,11 +46,11 @@ namespace ScopeGUI.Controller
             this.configuration = configuration;
             this.functionManager = functionManager;
             fftSettings = configuration.FftSettings;
-            trace = new TraceController(configuration, services, fftSettings);
-            channel = new ChannelController(configuration, trace);
-            trigger = new TriggerController(configuration);
-            settings = new SettingsController(configuration, attributeMapping);
-            capture = new CaptureDataController(configuration);
+            traceController = new TraceController(configuration, services, fftSettings);
+            channelController = new ChannelController(configuration, traceController);
+            triggerController = new TriggerController(configuration);
+            settingsController = new SettingsController(configuration, attributeMapping);
+            captureDataController = new CaptureDataController(configuration);
             configuration.ActiveScopeChanged += OnActiveScopeChanged;
         }
 
@@ -164,7 +164,7 @@ namespace ScopeGUI.Controller
             {
                 return false;
             }
-            trace.ShowImported(traces);
+            traceController.ShowImported(traces);
             return true;
         }
 
@@ -268,10 +268,10 @@ namespace ScopeGUI.Controller
                 return;
             }
 
-            ITraceView traceView = trace.TraceView;
+            ITraceView traceView = traceController.TraceView;
             if (traceView != null && traceView.DisplayType == TraceDisplayType.ScopeFFT)
             {
-                trace.RefreshTraces();
+                traceController.RefreshTraces();
             }
             else if (View != null)
             {
@@ -279,7 +279,7 @@ namespace ScopeGUI.Controller
             }
             else
             {
-                trace.SetDisplayType(TraceDisplayType.ScopeFFT);
+                traceController.SetDisplayType(TraceDisplayType.ScopeFFT);
             }
         }
 
@@ -294,25 +294,25 @@ namespace ScopeGUI.Controller
                 return;
             }
             ITraceView traceView = view.GetTraceWidget();
-            traceView.Presenter = trace;
-            trace.ReloadData();
+            traceView.Presenter = traceController;
+            traceController.ReloadData();
 
             IChannelView channelView = view.GetWidget<IChannelView>(WidgetType.ChannelWidgetType);
-            channelView.Presenter = channel;
-            trace.ChannelView = channelView;
-            channel.ReloadData();
+            channelView.Presenter = channelController;
+            traceController.ChannelView = channelView;
+            channelController.ReloadData();
 
             ITriggerView triggerView = view.GetWidget<ITriggerView>(WidgetType.TriggerWidgetType);
-            triggerView.Presenter = trigger;
-            trigger.ReloadData();
+            triggerView.Presenter = triggerController;
+            triggerController.ReloadData();
 
             ISettingsView settingsView = view.GetWidget<ISettingsView>(WidgetType.SettingsWidgetType);
-            settingsView.Presenter = settings;
-            settings.ReloadData();
+            settingsView.Presenter = settingsController;
+            settingsController.ReloadData();
 
             ICaptureView captureView = view.GetWidget<ICaptureView>(WidgetType.CaptureDataWidgetType);
-            captureView.Presenter = capture;
-            capture.ReloadData();
+            captureView.Presenter = captureDataController;
+            captureDataController.ReloadData();
 
             ScopeStates state = configuration.Acquisition.ScopeStateCurrent;
             traceView.ScopesStatusManagement = state;
@@ -328,7 +328,7 @@ namespace ScopeGUI.Controller
         /// </summary>
         private void OnActiveScopeChanged(object sender, EventArgs e)
         {
-            trace.ClearChart();
+            traceController.ClearChart();
             if (View != null)
             {
                 View.ClearTraceHMI();
