@@ -1,7 +1,7 @@
 namespace ScopePanel.CommonControls
 {
     /// <summary>
-    /// PSFttConfiguration Class
+    /// PSFftConfiguration Class
     /// </summary>
     public partial class PSFftConfiguration
     {
