@@ -849,12 +849,12 @@ namespace ScopePanel.CommonControls
     /// <summary>
     /// A label with no painted background, so the parent shows through behind its text.
     /// </summary>
-    public class TrasnperentLabel : Control
+    public class TransparentLabel : Control
     {
         private IContainer components;
         ContentAlignment textAlign = ContentAlignment.TopLeft;
 
-        public TrasnperentLabel()
+        public TransparentLabel()
         {
             this.TabStop = false;
             InitializeComponent();
