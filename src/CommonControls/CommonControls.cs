@@ -18,13 +18,13 @@ namespace ScopePanel.CommonControls
     {
         private TreeNode parameterList; 
         private Color _selectedNodeColor = Color.Gray;
-        private List<TreeNodeAdv> nodeList = new List<TreeNodeAdv>();
+        private List<TreeNodeAdv> foundNodes = new List<TreeNodeAdv>();
         private List<ParameterInfo> existingParameters;
         private WidgetType widgetType;
         private List<ParameterInfo> selectedParameters = new List<ParameterInfo>();
         private ToolTip toolTip = new ToolTip();
         private int maxParameterAllowed;
-        private int parameterCount;
+        private int matchIndex;
         private bool searchTextChanged;
 
         private IContainer components;
@@ -47,7 +47,7 @@ namespace ScopePanel.CommonControls
         public override void Unload()
         {
             selectedParameters = null;
-            nodeList = null;
+            foundNodes = null;
             parameterList = null;
             existingParameters = null;
             base.Unload();
@@ -92,7 +92,7 @@ namespace ScopePanel.CommonControls
                 return;
             }
 
-            parameterCount = 0;
+            matchIndex = 0;
             parameterList = userData[0] as TreeNode;
             existingParameters = userData[1] as List<ParameterInfo>;
             widgetType = (WidgetType)userData[2];
@@ -126,7 +126,7 @@ namespace ScopePanel.CommonControls
             {
                 CancelDialog();
             }
-            nodeList.Clear();
+            foundNodes.Clear();
             CloseDialogBox();
         }
 
@@ -241,44 +241,44 @@ namespace ScopePanel.CommonControls
 
         /// <summary>
         /// A text change since the last search throws away the old match list and rebuilds it from
-        /// the whole tree. Otherwise the stored list is reused and parameterCount points at the
+        /// the whole tree. Otherwise the stored list is reused and matchIndex points at the
         /// next match to show.
         /// </summary>
         private void FindByText()
         {
             TreeNodeAdvCollection rootNodes = tVParameter.Nodes;
-            if (searchTextChanged && nodeList.Count > 0)
+            if (searchTextChanged && foundNodes.Count > 0)
             {
-                if (parameterCount - 1 < 0)
+                if (matchIndex - 1 < 0)
                 {
-                    parameterCount = 0;
-                    nodeList.Clear();
+                    matchIndex = 0;
+                    foundNodes.Clear();
                 }
                 else
                 {
-                    parameterCount = 0;
-                    nodeList.Clear();
+                    matchIndex = 0;
+                    foundNodes.Clear();
                 }
             }
-            // The first search after a text change always selects match 0, then parameterCount
+            // The first search after a text change always selects match 0, then matchIndex
             // advances below so the next press shows match 1. If nothing matches, the search box
             // text turns red.
-            if (parameterCount == 0 && searchTextChanged)
+            if (matchIndex == 0 && searchTextChanged)
             {
-                if (nodeList.Count == 0)
+                if (foundNodes.Count == 0)
                 {
                     foreach (TreeNodeAdv rootNode in rootNodes)
                     {
                         FindNodes(rootNode);
                     }
 
-                    if (nodeList.Count > 0)
+                    if (foundNodes.Count > 0)
                     {
                         tbSearch.ForeColor = Color.Black;
-                        nodeList[parameterCount].TreeView.SelectedNode = nodeList[parameterCount];
-                        nodeList[parameterCount].TreeView.ActiveNode = nodeList[parameterCount];
-                        _ExpandCurrentNode(nodeList[parameterCount]);
-                        nodeList[parameterCount].TreeView.EnsureVisible(nodeList[parameterCount].TreeView.ActiveNode);
+                        foundNodes[matchIndex].TreeView.SelectedNode = foundNodes[matchIndex];
+                        foundNodes[matchIndex].TreeView.ActiveNode = foundNodes[matchIndex];
+                        _ExpandCurrentNode(foundNodes[matchIndex]);
+                        foundNodes[matchIndex].TreeView.EnsureVisible(foundNodes[matchIndex].TreeView.ActiveNode);
                     }
                     else
                     {
@@ -286,24 +286,24 @@ namespace ScopePanel.CommonControls
                     }
                 }
                 searchTextChanged = false;
-                parameterCount = 0;
+                matchIndex = 0;
             }
-            else if (nodeList.Count > 0)
+            else if (foundNodes.Count > 0)
             {
-                nodeList[parameterCount].TreeView.SelectedNode = nodeList[parameterCount];
-                nodeList[parameterCount].TreeView.ActiveNode = nodeList[parameterCount];
-                _ExpandCurrentNode(nodeList[parameterCount]);
-                nodeList[parameterCount].TreeView.EnsureVisible(nodeList[parameterCount].TreeView.ActiveNode);
+                foundNodes[matchIndex].TreeView.SelectedNode = foundNodes[matchIndex];
+                foundNodes[matchIndex].TreeView.ActiveNode = foundNodes[matchIndex];
+                _ExpandCurrentNode(foundNodes[matchIndex]);
+                foundNodes[matchIndex].TreeView.EnsureVisible(foundNodes[matchIndex].TreeView.ActiveNode);
             }
             // Advance to the next match, or go back to 0 after the last one. With no matches this
-            // also leaves parameterCount at 0.
-            if (nodeList.Count - 1 > parameterCount)
+            // also leaves matchIndex at 0.
+            if (foundNodes.Count - 1 > matchIndex)
             {
-                parameterCount++;
+                matchIndex++;
             }
             else
             {
-                parameterCount = 0;
+                matchIndex = 0;
             }
         }
         /// <summary>
@@ -323,7 +323,7 @@ namespace ScopePanel.CommonControls
         }
         /// <summary>
         /// A match is a case-insensitive substring of the parameter Id. Nodes that match are still
-        /// searched for children, so nodeList keeps the tree's top-down order.
+        /// searched for children, so foundNodes keeps the tree's top-down order.
         /// </summary>
         private void FindNodes(TreeNodeAdv treeNode)
         {
@@ -335,7 +335,7 @@ namespace ScopePanel.CommonControls
                     if (info.Id.Equals(tbSearch.Text, StringComparison.CurrentCultureIgnoreCase) ||
                     info.Id.ToLower().Contains(tbSearch.Text.ToLower()))
                     {
-                        nodeList.Add(node);
+                        foundNodes.Add(node);
                     }
                 }
                 FindNodes(node);
