@@ -378,12 +378,12 @@ namespace ScopePanel.CommonControls
         {
             tVParameter.Nodes.Clear();
             TreeNodeAdv rootNode = new TreeNodeAdv();
-            LoadTree2(parameterTree, rootNode);
+            LoadNodes(parameterTree, rootNode);
             tVParameter.Nodes.Add(rootNode);
             tVParameter.ExpandAll();
         }
 
-        private static void LoadTree2(TreeNode parameterTree, TreeNodeAdv parent)
+        private static void LoadNodes(TreeNode parameterTree, TreeNodeAdv parent)
         {
             parent.Text = parameterTree.Text;            
             foreach (TreeNode node in parameterTree.Nodes)
@@ -391,7 +391,7 @@ namespace ScopePanel.CommonControls
                 TreeNodeAdv treeNode = new TreeNodeAdv(node.Text);
                 treeNode.Tag = node.Tag;
                 parent.Nodes.Add(treeNode);
-                LoadTree2(node, treeNode);
+                LoadNodes(node, treeNode);
             }
         }
         
