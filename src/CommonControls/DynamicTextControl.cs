@@ -285,7 +285,7 @@ namespace ScopePanel.CommonControls
         /// attribute handlers only when both attributes exist; the single &amp; evaluates both null
         /// checks.
         /// </summary>
-        private void Relasese()
+        private void Release()
         {
             childControl.Validated -= new System.EventHandler(DynamicControl_Validated);
             childControl.Enter -= new System.EventHandler(DynamicControl_Enter);
