@@ -137,7 +137,7 @@ namespace ScopePanel.CommonControls
                 fftSettings.FftDisplayMode = FftDisplayMode;
             }
 
-            ((object[])Result)[0] = new object[] { "OK", fftSettings };
+            Result[0] = new object[] { "OK", fftSettings };
         }
 
         /// <summary>
@@ -145,7 +145,7 @@ namespace ScopePanel.CommonControls
         /// </summary>
         private void CancelDialog()
         {
-            ((object[])Result)[0] = new object[] { "Cancel" };
+            Result[0] = new object[] { "Cancel" };
         }
 
         #endregion
