@@ -73,16 +73,16 @@ namespace ScopePanel.CommonControls
 				numericList.Add(new IntPtr(i));
 			}
 
-			var p_tmpList = new List<int>();
+			var numPadKeys = new List<int>();
 
 			for (int i = (96); i < (96 + 10); i++)
 			{
-				p_tmpList.Add(i);
+				numPadKeys.Add(i);
 			}
 
 			for (int i = 32; i < 127; i++)
 			{
-				if (!numericList.Contains(new IntPtr(i)) && !p_tmpList.Contains(i)
+				if (!numericList.Contains(new IntPtr(i)) && !numPadKeys.Contains(i)
 				&& i != 48 && i != 49 && i != 37 && i != 39 && i != 46)
 				{
 					alphaList.Add(new IntPtr(i));
@@ -185,16 +185,16 @@ namespace ScopePanel.CommonControls
 				numericList.Add(new IntPtr(i));
 			}
 
-			var p_tmpList = new List<int>();
+			var numPadKeys = new List<int>();
 
 			for (int i = (96); i < (96 + 10); i++)
 			{
-				p_tmpList.Add(i);
+				numPadKeys.Add(i);
 			}
 
 			for (int i = 32; i < 127; i++)
 			{
-				if (!numericList.Contains(new IntPtr(i)) && !p_tmpList.Contains(i)
+				if (!numericList.Contains(new IntPtr(i)) && !numPadKeys.Contains(i)
 				&& i != 48 && i != 49 && i != 37 && i != 39 && i != 46)
 				{
 					alphaList.Add(new IntPtr(i));
@@ -551,7 +551,7 @@ namespace ScopePanel.CommonControls
 				// walking from the top index down yields most significant bit first.
 				var bitArray = new BitArray(BitConverter.GetBytes(val));
 
-				var sbtmp = new StringBuilder();
+				var blockText = new StringBuilder();
 
 				switch (TextBoxType)
 				{
@@ -572,30 +572,30 @@ namespace ScopePanel.CommonControls
 								lcString = lcString + "0";
 							}
 						} // for
-						char[] p_tmp = lcString.ToCharArray();
+						char[] bits16 = lcString.ToCharArray();
 
-						for (int i = 0; i < p_tmp.Length; i++)
+						for (int i = 0; i < bits16.Length; i++)
 						{
 
-							sbtmp.Append(p_tmp[i]);
+							blockText.Append(bits16[i]);
 
 							switch (i)
 							{
 								case 3:
-									txtBlock1.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock1.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 7:
-									txtBlock2.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock2.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 11:
-									txtBlock3.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock3.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 15:
-									txtBlock4.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock4.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 							}
 						} // for
@@ -614,45 +614,45 @@ namespace ScopePanel.CommonControls
 								lcString = lcString + "0";
 							}
 						} // for
-						char[] p_tmp2 = lcString.ToCharArray();
+						char[] bits32 = lcString.ToCharArray();
 
-						for (int i = 0; i < p_tmp2.Length; i++)
+						for (int i = 0; i < bits32.Length; i++)
 						{
-							sbtmp.Append(p_tmp2[i]);
+							blockText.Append(bits32[i]);
 
 							switch (i)
 							{
 								case 3:
-									txtBlock1.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock1.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 7:
-									txtBlock2.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock2.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 11:
-									txtBlock3.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock3.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 15:
-									txtBlock4.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock4.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 19:
-									txtBlock5.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock5.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 23:
-									txtBlock6.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock6.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 27:
-									txtBlock7.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock7.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 								case 31:
-									txtBlock8.Text = sbtmp.ToString();
-									sbtmp = new StringBuilder();
+									txtBlock8.Text = blockText.ToString();
+									blockText = new StringBuilder();
 									break;
 							}
 						} // for
