@@ -25,7 +25,7 @@ namespace ScopePanel.CommonControls
 		private readonly List<IntPtr> numericList = new List<IntPtr>();
 		private readonly SortedList<int, TextBox> SortedTextList = new SortedList<int, TextBox>(); // container for the text boxes 
 		private bool isLoading;
-		private int BlockLength = 4;
+		private int BlockLength = Constants.TEXTBLOCK_WIDTH_16;
 		private TextBoxType textBoxType = TextBoxType.Byte16;
 		private TextBox txtBlock4;
 		private TextBox txtBlock3;
@@ -117,7 +117,7 @@ namespace ScopePanel.CommonControls
 					SortedTextList.Add(1, txtBlock2);
 					SortedTextList.Add(2, txtBlock3);
 					SortedTextList.Add(3, txtBlock4);
-					BlockLength = 4;
+					BlockLength = Constants.TEXTBLOCK_WIDTH_16;
 					break;
 
 				case TextBoxType.Byte32:
@@ -137,7 +137,7 @@ namespace ScopePanel.CommonControls
 					SortedTextList.Add(5, txtBlock6);
 					SortedTextList.Add(6, txtBlock7);
 					SortedTextList.Add(7, txtBlock8);
-					BlockLength = 8;
+					BlockLength = Constants.TEXTBLOCK_WIDTH_32;
 					break;
 			}// switch
 
@@ -151,14 +151,14 @@ namespace ScopePanel.CommonControls
 		private void ResetTextBoxValues()
 		{
 			IsLoading = true;
-			txtBlock1.Text = "0000";
-			txtBlock2.Text = "0000";
-			txtBlock3.Text = "0000";
-			txtBlock4.Text = "0000";
-			txtBlock5.Text = "0000";
-			txtBlock6.Text = "0000";
-			txtBlock7.Text = "0000";
-			txtBlock8.Text = "0000";
+			txtBlock1.Text = Constants.DEFAULT_TEXTBOX_VALUE;
+			txtBlock2.Text = Constants.DEFAULT_TEXTBOX_VALUE;
+			txtBlock3.Text = Constants.DEFAULT_TEXTBOX_VALUE;
+			txtBlock4.Text = Constants.DEFAULT_TEXTBOX_VALUE;
+			txtBlock5.Text = Constants.DEFAULT_TEXTBOX_VALUE;
+			txtBlock6.Text = Constants.DEFAULT_TEXTBOX_VALUE;
+			txtBlock7.Text = Constants.DEFAULT_TEXTBOX_VALUE;
+			txtBlock8.Text = Constants.DEFAULT_TEXTBOX_VALUE;
 			IsLoading = false;
 		}
 
@@ -429,30 +429,30 @@ namespace ScopePanel.CommonControls
 		{
 			// Heights outside 20 to 255 are replaced with 100 x 20; the width is then corrected
 			// per type below.
-			if ((Size.Height > 255) | (Size.Height < 20))
+			if ((Size.Height > 255) | (Size.Height < Constants.TEXTBOX_HEIGHT))
 			{
-				Size = new Size(100, 20);
+				Size = new Size(Constants.WIDTH_NUMERIC, Constants.TEXTBOX_HEIGHT);
 			}
 
-			int blockCount = 4;
+			int blockCount = Constants.TEXTBLOCK_WIDTH_16;
 
 			if (TextBoxType == TextBoxType.Byte16)
 			{
 				// Byte16 keeps width in 135 to 254; Byte32 is at least 255. Each block gets Width
 				// / blockCount, for example 135 / 4 = 33.
-				if (Size.Width < 135 | Size.Width >= 255)
+				if (Size.Width < Constants.WIDTH_16 | Size.Width >= Constants.WIDTH_32)
 				{
-					Size = new Size(135, 20);
+					Size = new Size(Constants.WIDTH_16, Constants.TEXTBOX_HEIGHT);
 				}
-				blockCount = 4;
+				blockCount = Constants.TEXTBLOCK_WIDTH_16;
 			}
 			else if (TextBoxType == TextBoxType.Byte32)
 			{
-				if (Size.Width < 255)
+				if (Size.Width < Constants.WIDTH_32)
 				{
-					Size = new Size(255, 20);
+					Size = new Size(Constants.WIDTH_32, Constants.TEXTBOX_HEIGHT);
 				}
-				blockCount = 8;
+				blockCount = Constants.TEXTBLOCK_WIDTH_32;
 			}
 
 			txtBlock1.Size = new Size((Size.Width / blockCount), txtBlock1.Size.Height);
