@@ -313,7 +313,6 @@ namespace ScopePanel.CommonControls
 			// TxtIndex follows the block that last took focus; the key handlers use it, not the
 			// sender, to pick a block.
 			TxtIndex = int.Parse(txtBlock.Tag.ToString());
-			int.Parse(txtBlock.Tag.ToString());
 		}
 
 		/// <summary>
