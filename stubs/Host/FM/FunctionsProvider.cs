@@ -56,14 +56,14 @@ namespace DD.FM.Architecture
         public object GetFunctionState(string group, string functionId, string key)
         {
             string value = states.Get(group, functionId, key);
-            bool flag;
+            bool parsed;
             if (value == null)
             {
                 return false;
             }
-            if (bool.TryParse(value, out flag))
+            if (bool.TryParse(value, out parsed))
             {
-                return flag;
+                return parsed;
             }
             return value;
         }
