@@ -112,10 +112,9 @@ namespace ScopeHost
                 "ScopeOpenConfigurationService", "ScopeSaveConfigurationService", "ScopeFFTConfigurationService",
                 "ScopeAddTraceCommentService", "ScopeCopyTraceImageService" })
             {
-                string name = function;
-                ToolStripMenuItem item = new ToolStripMenuItem(name, null, (sender, e) => RunFunction(name));
-                item.Checked = (bool)FunctionManager.GetFunctionState(Group, name, "Status.checked");
-                functionItems.Add(name, item);
+                ToolStripMenuItem item = new ToolStripMenuItem(function, null, (sender, e) => RunFunction(function));
+                item.Checked = (bool)FunctionManager.GetFunctionState(Group, function, "Status.checked");
+                functionItems.Add(function, item);
                 functions.DropDownItems.Add(item);
             }
             FunctionManager.FunctionStateChanged += FunctionManager_FunctionStateChanged;
@@ -125,8 +124,7 @@ namespace ScopeHost
             ToolStripMenuItem language = new ToolStripMenuItem("Language");
             foreach (string culture in new[] { "en-US", "fr-FR" })
             {
-                string name = culture;
-                language.DropDownItems.Add(name, null, (sender, e) => ((IUICulture)Panel).ChangeUICulture(new CultureInfo(name)));
+                language.DropDownItems.Add(culture, null, (sender, e) => ((IUICulture)Panel).ChangeUICulture(new CultureInfo(culture)));
             }
 
             MenuStrip menu = new MenuStrip();
