@@ -724,26 +724,26 @@ namespace ScopePanel.Widgets.Channels
 
         public override void DeleteItem()
         {
-            int num = 0;
+            int rowIndex = 0;
             foreach (ChannelRowControl control in this.flpWorkspace.Controls)
             {
                 if (control != null)
                 {
                     if (control.IsSelected && presenter.RemoveParameter(control.ChannelParameter))
                     {
-                        ChannelRowControl selectedController = flpWorkspace.Controls[num] as ChannelRowControl;
+                        ChannelRowControl selectedController = flpWorkspace.Controls[rowIndex] as ChannelRowControl;
                         if (selectedController != null)
                         {
                             this.colorManager.SetColorAsUnUsed(selectedController.ChannelColor);
                         }
                         this.flpWorkspace.Controls.Remove(control);
-                        ChangeControlSelection(num);
+                        ChangeControlSelection(rowIndex);
                         this.channelRowControls.Remove(control);
                         control.Dispose();
                         this.channelCount--;
                         break;
                     }
-                    num++;
+                    rowIndex++;
                 }
             }
             UpdateButtonStatus();
@@ -755,7 +755,7 @@ namespace ScopePanel.Widgets.Channels
         /// </summary>
         public void RemoveTrace(ChannelParameterInfo channelParameterInfo, string traceId)
         {
-            int num = 0;
+            int rowIndex = 0;
             foreach (ChannelRowControl control in this.flpWorkspace.Controls)
             {
                 if (control != null)
@@ -765,7 +765,7 @@ namespace ScopePanel.Widgets.Channels
                         if (presenter.RemoveParameter(control.ChannelParameter))
                         {
 
-                            ChannelRowControl selectedController = flpWorkspace.Controls[num] as ChannelRowControl;
+                            ChannelRowControl selectedController = flpWorkspace.Controls[rowIndex] as ChannelRowControl;
                             if (selectedController != null)
                             {
                                 this.colorManager.SetColorAsUnUsed(selectedController.ChannelColor);
@@ -775,12 +775,12 @@ namespace ScopePanel.Widgets.Channels
                             control.Dispose();
                             // Only a removed selected row hands its selection on; -1 matches no row,
                             // so the other rows are just renumbered.
-                            ChangeControlSelection(control.IsSelected ? num : -1);
+                            ChangeControlSelection(control.IsSelected ? rowIndex : -1);
                             this.channelCount--;
                             break;
                         }
                     }
-                    num++;
+                    rowIndex++;
                 }
             }
             this.UpdateButtonStatus();
@@ -868,7 +868,7 @@ namespace ScopePanel.Widgets.Channels
         private void ChangeControlSelection(int index)
         {
             bool selected = false;
-            int num = 0;
+            int rowIndex = 0;
             foreach (var con in flpWorkspace.Controls)
             {
                 ChannelRowControl control = con as ChannelRowControl;
@@ -878,7 +878,7 @@ namespace ScopePanel.Widgets.Channels
                     {
                         selected = control.ChannelEnabled;
                     }
-                    if (num == index)
+                    if (rowIndex == index)
                     {
                         control.IsSelected = true;
                     }
@@ -889,7 +889,7 @@ namespace ScopePanel.Widgets.Channels
                             (flpWorkspace.Controls[index - 1] as ChannelRowControl).IsSelected = true;
                         }
                     }
-                    control.ChannelNumber = ++num; // Updates the Channel number label
+                    control.ChannelNumber = ++rowIndex; // Updates the Channel number label
                 }
             }
             if (!selected)
