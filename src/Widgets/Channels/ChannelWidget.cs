@@ -140,7 +140,7 @@ namespace ScopePanel.Widgets.Channels
             this.loading = true;
             this.scopeConfiguration = iScopeConfiguration;
             ClearHMI();
-            bool channelstatus = false;
+            bool anyChannelEnabled = false;
             this.maxChannelsAllowed = channelData.ScopeMaxParameters;
 
             //Add  new Items to the Duration and Data Rate comboboxs
@@ -168,7 +168,7 @@ namespace ScopePanel.Widgets.Channels
             {
                if (channelInfo.ChannelParamInfo != null)
                 {
-                    channelstatus = channelstatus || channelInfo.ChannelParamInfo.ChannelEnabled;
+                    anyChannelEnabled = anyChannelEnabled || channelInfo.ChannelParamInfo.ChannelEnabled;
                     Color color = channelInfo.ChannelParamInfo.ChannelColor;
                     if (color.IsEmpty)
                     {
@@ -180,7 +180,7 @@ namespace ScopePanel.Widgets.Channels
                 }
             }
 
-            if (!channelstatus)
+            if (!anyChannelEnabled)
             {
                 foreach (Control item in flpWorkspace.Controls)
                 {
@@ -867,7 +867,7 @@ namespace ScopePanel.Widgets.Channels
 
         private void ChangeControlSelection(int index)
         {
-            bool selected = false;
+            bool anyChannelEnabled = false;
             int rowIndex = 0;
             foreach (var con in flpWorkspace.Controls)
             {
@@ -876,7 +876,7 @@ namespace ScopePanel.Widgets.Channels
                 {
                     if (control.ChannelEnabled)
                     {
-                        selected = control.ChannelEnabled;
+                        anyChannelEnabled = control.ChannelEnabled;
                     }
                     if (rowIndex == index)
                     {
@@ -892,7 +892,7 @@ namespace ScopePanel.Widgets.Channels
                     control.ChannelNumber = ++rowIndex; // Updates the Channel number label
                 }
             }
-            if (!selected)
+            if (!anyChannelEnabled)
             {
                 foreach (var con in flpWorkspace.Controls)
                 {
