@@ -260,14 +260,14 @@ namespace ScopePanel.Widgets.Channels
 
         private void LblSampling_Click(object sender, EventArgs e)
         {
-            Control alertK = pnlWidgetSpecificControls.Parent.Parent;
-            Control pWidget = null;
-            Control c = alertK.Parent.GetNextControl(alertK, true);
+            Control widget = pnlWidgetSpecificControls.Parent.Parent;
+            Control nextWidget = null;
+            Control c = widget.Parent.GetNextControl(widget, true);
             while (c != null)
             {
                 if (c is WidgetBase && ((WidgetBase)c).IsVisible)
                 {
-                    pWidget = c;
+                    nextWidget = c;
                     break;
                 }
                 c = c.Parent.GetNextControl(c, true);
@@ -279,9 +279,9 @@ namespace ScopePanel.Widgets.Channels
                 this.pnlSampling.Visible = false;
 
                 this.panelChannel.Refresh();
-                if (pWidget is WidgetBase)
+                if (nextWidget is WidgetBase)
                 {
-                    alertK.Height -= pnlSampling.Height;
+                    widget.Height -= pnlSampling.Height;
                 }                
             }
             else
@@ -290,9 +290,9 @@ namespace ScopePanel.Widgets.Channels
                 pnlSampling.Visible = true;
                 this.pnlWidgetSpecificControls.AutoSize = true;
                 this.panelChannel.Refresh();
-                if (pWidget is WidgetBase)
+                if (nextWidget is WidgetBase)
                 {
-                    alertK.Height += pnlSampling.Height;
+                    widget.Height += pnlSampling.Height;
                 }                
             }
         }
