@@ -18,7 +18,7 @@ namespace ScopePanel.Widgets.CaptureData
 	{
 		private bool isCaptureSupported;
 		private int parameterCount;
-		private readonly ToolTip toopTip;
+		private readonly ToolTip toolTip;
 		private CaptureDataController presenter;
 		private ScopeStates scopesStatusManagement;
 		private IScopeConfiguration scopeConfiguration;
@@ -59,7 +59,7 @@ namespace ScopePanel.Widgets.CaptureData
 			InitializeComponent();
 			flpWorkspace.FlowDirection = FlowDirection.TopDown;
 			flpWorkspace.WrapContents = false;
-			toopTip = new ToolTip();
+			toolTip = new ToolTip();
 			SetLanguage();
 			UpdateButtonStatus();
 		}
@@ -67,11 +67,11 @@ namespace ScopePanel.Widgets.CaptureData
 		internal void SetLanguage()
 		{
 			TitleText = Resources.Title_Capture_Data;
-			toopTip.SetToolTip(btnAdd, Resources.Tooltip_Command_CaptureData_Add);
-			toopTip.SetToolTip(btnDelete, Resources.Tooltip_Command_CaptureData_Remove);
-			toopTip.SetToolTip(btnEdit, Resources.Tooltip_Command_CaptureData_Edit);
-			toopTip.SetToolTip(btnHelp, Resources.Tooltip_Command_CaptureData_Help);
-            toopTip.SetToolTip(btnCloseWindow, Resources.Tooltip_Command_Widget_Close);
+			toolTip.SetToolTip(btnAdd, Resources.Tooltip_Command_CaptureData_Add);
+			toolTip.SetToolTip(btnDelete, Resources.Tooltip_Command_CaptureData_Remove);
+			toolTip.SetToolTip(btnEdit, Resources.Tooltip_Command_CaptureData_Edit);
+			toolTip.SetToolTip(btnHelp, Resources.Tooltip_Command_CaptureData_Help);
+            toolTip.SetToolTip(btnCloseWindow, Resources.Tooltip_Command_Widget_Close);
 		}
 
 		public ScopeStates ScopesStatusManagement

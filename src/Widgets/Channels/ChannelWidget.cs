@@ -47,7 +47,7 @@ namespace ScopePanel.Widgets.Channels
         /// Indicates if the user changed the rate value.
         /// </summary>
         private bool rateChanged;
-        private readonly ToolTip toopTip;
+        private readonly ToolTip toolTip;
         /// <summary>
         /// Lists available combionations of rate and duration.
         /// </summary>
@@ -98,7 +98,7 @@ namespace ScopePanel.Widgets.Channels
             pnlSampling.Visible = false;
             pnlflpWorkspaceContainer.Dock = DockStyle.Top;
 
-            toopTip = new ToolTip();
+            toolTip = new ToolTip();
             SetLanguage();
             UpdateButtonStatus();
 
@@ -121,11 +121,11 @@ namespace ScopePanel.Widgets.Channels
         internal void SetLanguage()
         {
             this.TitleText = Resources.Title_Channels;
-            this.toopTip.SetToolTip(this.btnAdd, Resources.Tooltip_Command_Channel_Add);
-            this.toopTip.SetToolTip(this.btnDelete, Resources.Tooltip_Command_Channel_Remove);
-            this.toopTip.SetToolTip(this.btnEdit, Resources.Tooltip_Command_Channel_Edit);
-            this.toopTip.SetToolTip(this.btnHelp, Resources.Tooltip_Command_Channel_Help);
-            this.toopTip.SetToolTip(this.btnCloseWindow, Resources.Tooltip_Command_Widget_Close);
+            this.toolTip.SetToolTip(this.btnAdd, Resources.Tooltip_Command_Channel_Add);
+            this.toolTip.SetToolTip(this.btnDelete, Resources.Tooltip_Command_Channel_Remove);
+            this.toolTip.SetToolTip(this.btnEdit, Resources.Tooltip_Command_Channel_Edit);
+            this.toolTip.SetToolTip(this.btnHelp, Resources.Tooltip_Command_Channel_Help);
+            this.toolTip.SetToolTip(this.btnCloseWindow, Resources.Tooltip_Command_Widget_Close);
         }
 
         public void LoadData(ChannelData channelData, IScopeConfiguration iScopeConfiguration)
@@ -1117,7 +1117,7 @@ namespace ScopePanel.Widgets.Channels
             // The tooltip and the colour dialog are created outside components.
             if (disposing)
             {
-                toopTip.Dispose();
+                toolTip.Dispose();
                 if (colorDlg != null)
                 {
                     colorDlg.Dispose();

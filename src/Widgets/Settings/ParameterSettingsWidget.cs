@@ -23,7 +23,7 @@ namespace ScopePanel.Widgets.Settings
     {
         #region Fields
 
-        private readonly ToolTip toopTip = new ToolTip();
+        private readonly ToolTip toolTip = new ToolTip();
         private readonly ButtonAdv btnApplyOnKeepTrace;
 
         private ScopeGUI.Controller.SettingsController presenter;
@@ -89,12 +89,12 @@ namespace ScopePanel.Widgets.Settings
         {
             TitleText = ScopePanel.Properties.Resources.Title_Settings;
 
-            toopTip.SetToolTip(btnAdd, ScopePanel.Properties.Resources.Tooltip_Command_SettingsAdd);
-            toopTip.SetToolTip(btnDelete, ScopePanel.Properties.Resources.Tooltip_Command_SettingsRemove);
-            toopTip.SetToolTip(btnEdit, ScopePanel.Properties.Resources.Tooltip_Command_SettingsEdit);
-            toopTip.SetToolTip(btnHelp, ScopePanel.Properties.Resources.Tooltip_Command_SettingsHelp);
-            toopTip.SetToolTip(btnCloseWindow, ScopePanel.Properties.Resources.Tooltip_Command_Widget_Close);
-            toopTip.SetToolTip(btnApplyOnKeepTrace, ScopePanel.Properties.Resources.Tooltip_Command_KeepTrace_Apply);
+            toolTip.SetToolTip(btnAdd, ScopePanel.Properties.Resources.Tooltip_Command_SettingsAdd);
+            toolTip.SetToolTip(btnDelete, ScopePanel.Properties.Resources.Tooltip_Command_SettingsRemove);
+            toolTip.SetToolTip(btnEdit, ScopePanel.Properties.Resources.Tooltip_Command_SettingsEdit);
+            toolTip.SetToolTip(btnHelp, ScopePanel.Properties.Resources.Tooltip_Command_SettingsHelp);
+            toolTip.SetToolTip(btnCloseWindow, ScopePanel.Properties.Resources.Tooltip_Command_Widget_Close);
+            toolTip.SetToolTip(btnApplyOnKeepTrace, ScopePanel.Properties.Resources.Tooltip_Command_KeepTrace_Apply);
         }
         public void LoadData(SettingsData settingsData, IScopeConfiguration iScopeConfiguration, DeviceScopeAttributeMapping scopeAttribMapping)
         {
