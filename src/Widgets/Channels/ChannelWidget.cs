@@ -859,10 +859,10 @@ namespace ScopePanel.Widgets.Channels
         {
             if (timeDisplayMode)
             {
-                this.cmbDisplayMode.SelectedIndex = 0;
+                this.cmbDisplayMode.SelectedIndex = (int)TraceDisplayType.Scope;
                 return;
             }
-            this.cmbDisplayMode.SelectedIndex = 2;
+            this.cmbDisplayMode.SelectedIndex = (int)TraceDisplayType.ScopeFFT;
         }
 
         private void ChangeControlSelection(int index)
