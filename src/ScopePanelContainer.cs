@@ -656,13 +656,13 @@ namespace ScopePanel
         /// <summary>
         /// Changes the UI culture for all the controls in the User Control.
         /// </summary>
-        /// <param name="control1">User Control which need to change the culture <see cref="Control"/></param>
+        /// <param name="parentControl">User Control which need to change the culture <see cref="Control"/></param>
         /// <param name="newCulture">New culture <see cref="System.Globalization.CultureInfo"/></param>
-        private static void ChangeControlCulture(Control control1, System.Globalization.CultureInfo newCulture)
+        private static void ChangeControlCulture(Control parentControl, System.Globalization.CultureInfo newCulture)
         {
             // The walk is recursive over the whole control tree, so nested IUICulture controls are
             // reached even inside containers that are not IUICulture.
-            foreach (Control control in control1.Controls)
+            foreach (Control control in parentControl.Controls)
             {
                 if (control is IUICulture)
                 {

@@ -353,9 +353,9 @@ namespace ScopePanel.Widgets.CaptureData
 			resources.ApplyResources(this, "$this", newCulture);
 		}
 
-		private void ChangeCulture(Control control1, System.ComponentModel.ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
+		private void ChangeCulture(Control parentControl, System.ComponentModel.ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
 		{
-			foreach (Control control in control1.Controls)
+			foreach (Control control in parentControl.Controls)
 			{
 				if (control is IUICulture)
 				{

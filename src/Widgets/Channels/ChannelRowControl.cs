@@ -379,10 +379,10 @@ namespace ScopePanel.Widgets.Channels
 		/// <summary>
 		/// Retrieves all the child controls of the given control and localizes them
 		/// </summary>
-		void ChangeCulture(Control control1, ComponentResourceManager resources,
+		void ChangeCulture(Control parentControl, ComponentResourceManager resources,
 		                   System.Globalization.CultureInfo newCulture)
 		{
-			foreach (Control control in control1.Controls) {
+			foreach (Control control in parentControl.Controls) {
 				// A child that implements IUICulture localizes itself; other nested children take
 				// resources, and any exception from ApplyResources is ignored.
 				if(control is IUICulture)

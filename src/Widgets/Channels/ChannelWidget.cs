@@ -1069,26 +1069,26 @@ namespace ScopePanel.Widgets.Channels
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control control1, 
+        private void ChangeCulture(Control parentControl, 
                                    ComponentResourceManager resources, 
                                    CultureInfo newCulture)
         {
-            foreach (Control control2 in control1.Controls)
+            foreach (Control control in parentControl.Controls)
             {
-                if (control2 is IUICulture)
+                if (control is IUICulture)
                 {
-                    ((control2 as IUICulture)).ChangeUICulture(newCulture);
+                    ((control as IUICulture)).ChangeUICulture(newCulture);
                 }
                 else
                 {
                     try
                     {
-                        resources.ApplyResources(control2, control2.Name, newCulture);
+                        resources.ApplyResources(control, control.Name, newCulture);
                     }
                     catch
                     { }
                 }
-                ChangeCulture(control2, resources, newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
         }
         #endregion

@@ -629,9 +629,9 @@ namespace ScopePanel.Widgets.Settings
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control control1, ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
+        private void ChangeCulture(Control parentControl, ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
         {
-            foreach (Control control in control1.Controls)
+            foreach (Control control in parentControl.Controls)
             {
                 if (control is IUICulture)
                 {

@@ -479,12 +479,12 @@ namespace ScopePanel.Widgets.Settings
         /// <summary>
         /// Updates the language for child controls
         /// </summary>
-        /// <param name="control1"></param>
+        /// <param name="parentControl"></param>
         /// <param name="resources"></param>
         /// <param name="newCulture"></param>
-        private void ChangeCulture (Control control1, ComponentResourceManager resources, CultureInfo newCulture)
+        private void ChangeCulture (Control parentControl, ComponentResourceManager resources, CultureInfo newCulture)
         {
-            foreach (Control control in control1.Controls)
+            foreach (Control control in parentControl.Controls)
             {
                 // Controls that implement IUICulture update themselves. Others get resources under
                 // their Name, and failures are ignored, for example for controls added at run time
