@@ -1064,7 +1064,7 @@ namespace ScopePanel.Widgets.Channels
                 {
                     ((control as IUICulture)).ChangeUICulture(newCulture);
                 }
-                ChangeCulture((Control)control, resources, newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
             resources.ApplyResources(this, "$this", newCulture);
         }
