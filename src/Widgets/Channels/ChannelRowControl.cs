@@ -420,7 +420,7 @@ namespace ScopePanel.Widgets.Channels
 		/// Setting the events to null drops every subscriber so the row holds no references after
 		/// disposal.
 		/// </summary>
-		void OnDispose(bool dispoing)
+		void OnDispose(bool disposing)
 		{
 			parent = null;
 			channelParameter = null;
