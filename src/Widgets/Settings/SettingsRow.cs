@@ -93,7 +93,7 @@ namespace ScopePanel.Widgets.Settings
         /// Minimum width of the layout, applied only while the keep-trace label is visible. It is
         /// stored by the EditingMinimumWidth setter and read by the KeepTraceLabelVisible setter.
         /// </summary>
-        private int editingMinimuWidth;
+        private int editingMinimumWidth;
 
         /// <summary>
         /// Ctor
@@ -271,12 +271,12 @@ namespace ScopePanel.Widgets.Settings
             {
                 lblKeepTrace.Visible = value;
                 // When the label is shown, the layout is undocked at x = 200 and given
-                // editingMinimuWidth as its minimum width. When hidden, it docks right and has no
+                // editingMinimumWidth as its minimum width. When hidden, it docks right and has no
                 // minimum, so it shrinks to the editor.
                 dbTableLayout1.Left = 200;
                 dbTableLayout1.Dock = lblKeepTrace.Visible ? DockStyle.None : DockStyle.Right;
                 if (KeepTraceLabelVisible)
-                    dbTableLayout1.MinimumSize = new Size(editingMinimuWidth, 0);
+                    dbTableLayout1.MinimumSize = new Size(editingMinimumWidth, 0);
                 else
                     dbTableLayout1.MinimumSize = new Size(0, 0);
 
@@ -315,7 +315,7 @@ namespace ScopePanel.Widgets.Settings
             // The getter reports the layout's current width, while the setter only stores a
             // minimum that takes effect the next time KeepTraceLabelVisible is set.
             get { return dbTableLayout1.Width; }
-            set { editingMinimuWidth = value; }
+            set { editingMinimumWidth = value; }
         }
 
         /// <summary>
