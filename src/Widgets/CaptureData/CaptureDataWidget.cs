@@ -279,11 +279,11 @@ namespace ScopePanel.Widgets.CaptureData
 
 		private void AddParameter(CaptureDataParameterInfo parameter)
 		{
-			var button = new CaptureRowControl(parameter);
-			button.ParameterSelectionChanged += captureRow_ParameterSelectionChanged;
-			button.LoadParameterInfo();
-			button.Width = flpWorkspace.ClientSize.Width - 6;
-			flpWorkspace.Controls.Add(button);
+			var row = new CaptureRowControl(parameter);
+			row.ParameterSelectionChanged += captureRow_ParameterSelectionChanged;
+			row.LoadParameterInfo();
+			row.Width = flpWorkspace.ClientSize.Width - 6;
+			flpWorkspace.Controls.Add(row);
 			parameterCount++;
 			UpdateButtonStatus();
 		}
