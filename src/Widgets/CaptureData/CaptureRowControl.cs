@@ -130,32 +130,32 @@ namespace ScopePanel.Widgets.CaptureData
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			Graphics objGraph = e.Graphics;
+			Graphics g = e.Graphics;
 
 			// A selected row gets a white-to-khaki vertical gradient; an unselected row is filled
 			// plain white.
 			if (isSelected)
 			{
-				using (var brushAc = new LinearGradientBrush(ClientRectangle, Color.White, Color.Khaki, 90, true))
+				using (var brush = new LinearGradientBrush(ClientRectangle, Color.White, Color.Khaki, 90, true))
 				{
-					objGraph.FillRectangle(brushAc, ClientRectangle);
+					g.FillRectangle(brush, ClientRectangle);
 				}
 			}
 			else
 			{
-				using (var brushAc = new LinearGradientBrush(ClientRectangle, Color.White, Color.White, 90, true))
+				using (var brush = new LinearGradientBrush(ClientRectangle, Color.White, Color.White, 90, true))
 				{
-					objGraph.FillRectangle(brushAc, ClientRectangle);
+					g.FillRectangle(brush, ClientRectangle);
 				}
 			}
 
 			// Draws a thin light-gray frame one pixel inside the client edges.
-			using (var penColor = new Pen(color, 0.1f))
+			using (var pen = new Pen(color, 0.1f))
 			{
-				objGraph.DrawLine(penColor, 1, 1, 1, Height - 1);
-				objGraph.DrawLine(penColor, Width - 1, 1, Width - 1, Height - 1);
-				objGraph.DrawLine(penColor, 1, 1, Width - 1, 1);
-				objGraph.DrawLine(penColor, 1, Height - 1, Width - 1, Height - 1);
+				g.DrawLine(pen, 1, 1, 1, Height - 1);
+				g.DrawLine(pen, Width - 1, 1, Width - 1, Height - 1);
+				g.DrawLine(pen, 1, 1, Width - 1, 1);
+				g.DrawLine(pen, 1, Height - 1, Width - 1, Height - 1);
 			}
 		}
 
