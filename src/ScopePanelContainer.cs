@@ -262,13 +262,13 @@ namespace ScopePanel
                     toolBar.CopyTraceEnabled = e.Enabled;
                     break;
                 case "ZoomArea":
-                    toolBar.ZooomAreaEnabled = e.Enabled;
+                    toolBar.ZoomAreaEnabled = e.Enabled;
                     break;
                 case "ZoomIn":
-                    toolBar.ZooomInEnabled = e.Enabled;
+                    toolBar.ZoomInEnabled = e.Enabled;
                     break;
                 case "ZoomOut":
-                    toolBar.ZooomOutEnabled = e.Enabled;
+                    toolBar.ZoomOutEnabled = e.Enabled;
                     break;
                 case "AutoScale":
                     toolBar.AutoScaleEnabled = e.Enabled;
@@ -294,7 +294,7 @@ namespace ScopePanel
             switch (e.Name)
             {
                 case "ZoomArea":
-                    toolBar.ZooomAreaChecked = e.Checked;
+                    toolBar.ZoomAreaChecked = e.Checked;
                     break;
                 case "Pan":
                     toolBar.PanChecked = e.Checked;

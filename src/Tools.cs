@@ -252,19 +252,19 @@ namespace ScopePanel
         public event EventHandler<EventArgs> SlowScopeClickEvent;
         public event EventHandler<EventArgs> FastScopeClickEvent;
 
-        public bool ZooomInEnabled
+        public bool ZoomInEnabled
         {
             get { return zoomIn.Enabled; }
             set { zoomIn.Enabled = value; }
         }
 
-        public bool ZooomOutEnabled
+        public bool ZoomOutEnabled
         {
             get { return zoomOut.Enabled; }
             set { zoomOut.Enabled = value; }
         }
 
-        public bool ZooomAreaEnabled
+        public bool ZoomAreaEnabled
         {
             get { return zoomArea.Enabled; }
             set { zoomArea.Enabled = value; }
@@ -306,7 +306,7 @@ namespace ScopePanel
             set { deleteAllTrace.Enabled = value; }
         }
 
-        public bool ZooomAreaChecked
+        public bool ZoomAreaChecked
         {
             get { return zoomArea.Checked; }
             // Assigning this raises zoomArea_CheckedChanged, which pushes the value to the scope

@@ -162,10 +162,10 @@ namespace ScopePanel.Tests
                 Assert.Equal(span, XSpan(chart), 6);
 
                 session.Tool("zoomArea").PerformClick();
-                Assert.True(toolBar.ZooomAreaChecked && chart.ZoomAreaChecked);
+                Assert.True(toolBar.ZoomAreaChecked && chart.ZoomAreaChecked);
                 session.Tool("pan").PerformClick();
                 Assert.True(toolBar.PanChecked && chart.PanChecked);
-                Assert.False(toolBar.ZooomAreaChecked || chart.ZoomAreaChecked);
+                Assert.False(toolBar.ZoomAreaChecked || chart.ZoomAreaChecked);
 
                 int dark = Pixels(session, Color.FromArgb(60, 60, 60));
                 session.Tool("cursor").PerformClick();
