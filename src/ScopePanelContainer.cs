@@ -1067,8 +1067,8 @@ namespace ScopePanel
             {
                 // The two minimums add to 85 percent of the width; on a 1000-pixel container they
                 // are 200 and 650.
-                scopeSplitContainer.Panel1MinSize = Convert.ToInt32(scopeSplitContainer.Width * 0.2);
-                scopeSplitContainer.Panel2MinSize = Convert.ToInt32(scopeSplitContainer.Width * 0.65);
+                scopeSplitContainer.Panel1MinSize = Convert.ToInt32(scopeSplitContainer.Width * ScopeConstants._MinSettingPanelWidthRatio);
+                scopeSplitContainer.Panel2MinSize = Convert.ToInt32(scopeSplitContainer.Width * ScopeConstants._MinTracePanelWidthRatio);
             }
             this.Refresh();
         }
