@@ -1115,63 +1115,63 @@ namespace ScopePanel
 
         private void SetClosedWidget(Control widget)
         {
-            string FuntionName = string.Empty;
+            string functionName = string.Empty;
             if (widget is ChannelWidget)
             {
                 ChannelWidgetShown = false;
-                FuntionName = "ScopeChannelService";
+                functionName = "ScopeChannelService";
             }
             else if (widget is TriggerWidget)
             {
                 TriggerWidgetShown = false;
-                FuntionName = "ScopeTriggerService";
+                functionName = "ScopeTriggerService";
             }
             else if (widget is ParameterSettingsWidget)
             {
                 SettingWidgetShown = false;
-                FuntionName = "ScopeParameterSettingsService";
+                functionName = "ScopeParameterSettingsService";
             }
             else if (widget is CaptureDataWidget)
             {
                 CaptureWidgetShown = false;
-                FuntionName = "ScopeCaptureDataService";
+                functionName = "ScopeCaptureDataService";
             }
             // Splitters are updated before the function state, so listeners of that state see the
             // new layout.
             ManageSplitControl();
-            if(!string.IsNullOrEmpty(FuntionName))
+            if(!string.IsNullOrEmpty(functionName))
             {
-                functionManager.ChangeFunctionState("SystemFunctions", FuntionName, "Status.checked", "false");
+                functionManager.ChangeFunctionState("SystemFunctions", functionName, "Status.checked", "false");
             }
         }
 
         private void SetOpenWidget(Control widget)
         {
-            string FuntionName = string.Empty;
+            string functionName = string.Empty;
             if (widget is ChannelWidget)
             {
                 ChannelWidgetShown = true;
-                FuntionName = "ScopeChannelService";
+                functionName = "ScopeChannelService";
             }
             else if (widget is TriggerWidget)
             {
                 TriggerWidgetShown = true;
-                FuntionName = "ScopeTriggerService";
+                functionName = "ScopeTriggerService";
             }
             else if (widget is ParameterSettingsWidget)
             {
                 SettingWidgetShown = true;
-                FuntionName = "ScopeParameterSettingsService";
+                functionName = "ScopeParameterSettingsService";
             }
             else if (widget is CaptureDataWidget)
             {
                 CaptureWidgetShown = true;
-                FuntionName = "ScopeCaptureDataService";
+                functionName = "ScopeCaptureDataService";
             }
             ManageSplitControl();
-            if (!string.IsNullOrEmpty(FuntionName))
+            if (!string.IsNullOrEmpty(functionName))
             {
-                functionManager.ChangeFunctionState("SystemFunctions", FuntionName, "Status.checked", "true");
+                functionManager.ChangeFunctionState("SystemFunctions", functionName, "Status.checked", "true");
                 // Notifications are turned on only after a widget is opened, never after one is
                 // closed.
                 functionManager.EnableNotifications(true);
