@@ -928,9 +928,9 @@ namespace ScopePanel
             // a share.
             int visibleWidgetsCount = 0;
             // Find out how many widgets are visible . Splitters also Comes under control so width should be --;
-            foreach (Control controlObj in scopeSplitContainer.Panel1.Controls)
+            foreach (Control control in scopeSplitContainer.Panel1.Controls)
             {
-                WidgetBase widget = controlObj as WidgetBase;
+                WidgetBase widget = control as WidgetBase;
 
                 if (widget != null && widget.IsVisible)
                 {
@@ -944,12 +944,12 @@ namespace ScopePanel
                 // Panel1 is collapsed (under Mono it is then 0 high).
                 int height = scopeSplitContainer.Height / visibleWidgetsCount; // Find the Height in each widget
 
-                foreach (Control controlObj in scopeSplitContainer.Panel1.Controls)
+                foreach (Control control in scopeSplitContainer.Panel1.Controls)
                 {
                     // Hidden widgets are also given the height; visibility is set separately.
-                    if (controlObj is WidgetBase)
+                    if (control is WidgetBase)
                     {
-                        controlObj.Height = height;
+                        control.Height = height;
                     }
                 }
             }
@@ -1054,9 +1054,9 @@ namespace ScopePanel
         internal void SetSettingsFrameControlsMinSize()
         {
             int visibleWidgetsCount = 0;
-            foreach (Control controlObj in scopeSplitContainer.Panel1.Controls)
+            foreach (Control control in scopeSplitContainer.Panel1.Controls)
             {
-                WidgetBase widget = controlObj as WidgetBase;
+                WidgetBase widget = control as WidgetBase;
                 if (widget != null && widget.IsVisible)
                 {
                     visibleWidgetsCount++;
