@@ -995,11 +995,10 @@ namespace ScopePanel
             // which becomes the Fill control.
             for (Control p = channelWidget; p != null; p = this.scopeSplitContainer.Panel1.GetNextControl(p, true))
             {
-                Control c1 = p as Control;
-                WidgetBase widgetBase = c1 as WidgetBase;
+                WidgetBase widgetBase = p as WidgetBase;
                 if (widgetBase != null && widgetBase.IsVisible)
                 {
-                    filledControl = c1;
+                    filledControl = p;
                 }
             }
 
