@@ -1388,7 +1388,7 @@ namespace ScopePanel
         /// </summary>
         private bool AskUserConfirmationOnTypeChange()
         {
-            bool keepTraceEnabled = false;
+            bool confirmed = false;
             // Without traces this returns false, but the callers only ask when HasTrace is true.
             if (scopeController.HasTrace)
             {
@@ -1397,14 +1397,14 @@ namespace ScopePanel
                 MsgBt retVal = DialogService.DisplayMessageDialogBox(new MsgConf(MsgIco.Question, MsgStyle.Blocking, MsgBt.YesNo, ScopePanel.Properties.Resources.USER_CONFIRMATION_ON_TYPE_CHANGE_TITLE), kernel, errNotes);
                 if (retVal == MsgBt.Yes)
                 {
-                    keepTraceEnabled = true;
+                    confirmed = true;
                 }
                 else
                 {
-                    keepTraceEnabled = false;
+                    confirmed = false;
                 }
             }
-            return keepTraceEnabled;
+            return confirmed;
         }
 
         public void SaveScopeConfiguration()
