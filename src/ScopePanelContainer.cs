@@ -1567,14 +1567,14 @@ namespace ScopePanel
         /// </summary>
         public void SaveCopyTraceImage()
         {
-            object[] filename = functionManager.DisplayFileDialogBox(new FileDialogSettings("SaveFileDialog", Environment.GetFolderPath(Environment.SpecialFolder.Desktop), ScopePanel.Properties.Resources.TraceImage_FileName, ScopePanel.Properties.Resources.CopyTrace_Filter, false));
-            if (filename != null)
+            object[] dialogResults = functionManager.DisplayFileDialogBox(new FileDialogSettings("SaveFileDialog", Environment.GetFolderPath(Environment.SpecialFolder.Desktop), ScopePanel.Properties.Resources.TraceImage_FileName, ScopePanel.Properties.Resources.CopyTrace_Filter, false));
+            if (dialogResults != null)
             {
                 // A first element of 1 means the dialog was confirmed; element 1 holds the chosen
                 // settings.
-                if ((int)filename[0] == 1)
+                if ((int)dialogResults[0] == 1)
                 {
-                    FileDialogSettings fileDialogSettings = (FileDialogSettings)filename[1];
+                    FileDialogSettings fileDialogSettings = (FileDialogSettings)dialogResults[1];
                     
                     ImageFormat preferedsaveformat = null;
                     ImageFormat extensionsaveformat = null;
