@@ -410,23 +410,23 @@ namespace ScopePanel.CommonControls
             SetLanguage();
             ComponentResourceManager resources = new ComponentResourceManager(GetType());
 
-            foreach (Control control1 in Controls)
+            foreach (Control control in Controls)
             {
-                resources.ApplyResources(control1, control1.Name, newCulture);
-                if (control1 is GUILibraryInterfaces.Architecture.IUICulture)
-                    (control1 as GUILibraryInterfaces.Architecture.IUICulture).ChangeUICulture(newCulture);
-                ChangeCulture(control1, resources, newCulture);
+                resources.ApplyResources(control, control.Name, newCulture);
+                if (control is GUILibraryInterfaces.Architecture.IUICulture)
+                    (control as GUILibraryInterfaces.Architecture.IUICulture).ChangeUICulture(newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
 
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control control1, ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
+        private void ChangeCulture(Control parentControl, ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
         {
-            foreach (Control control2 in control1.Controls)
+            foreach (Control control in parentControl.Controls)
             {
-                resources.ApplyResources(control2, control2.Name, newCulture);
-                ChangeCulture(control2, resources, newCulture);
+                resources.ApplyResources(control, control.Name, newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
         }
 
@@ -769,23 +769,23 @@ namespace ScopePanel.CommonControls
             SetLanguage();
             ComponentResourceManager resources = new ComponentResourceManager(GetType());
 
-            foreach (Control control1 in Controls)
+            foreach (Control control in Controls)
             {
-                resources.ApplyResources(control1, control1.Name, newCulture);
-                if (control1 is GUILibraryInterfaces.Architecture.IUICulture)
-                    (control1 as GUILibraryInterfaces.Architecture.IUICulture).ChangeUICulture(newCulture);
-                ChangeCulture(control1, resources, newCulture);
+                resources.ApplyResources(control, control.Name, newCulture);
+                if (control is GUILibraryInterfaces.Architecture.IUICulture)
+                    (control as GUILibraryInterfaces.Architecture.IUICulture).ChangeUICulture(newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
 
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control control1, ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
+        private void ChangeCulture(Control parentControl, ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
         {
-            foreach (Control control2 in control1.Controls)
+            foreach (Control control in parentControl.Controls)
             {
-                resources.ApplyResources(control2, control2.Name, newCulture);
-                ChangeCulture(control2, resources, newCulture);
+                resources.ApplyResources(control, control.Name, newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
         }
 

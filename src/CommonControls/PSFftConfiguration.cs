@@ -268,19 +268,19 @@ namespace ScopePanel.CommonControls
             var resources = new System.ComponentModel.ComponentResourceManager(GetType());
 
             // Only direct children are walked here; ChangeCulture reaches the nested ones.
-            foreach (var control in Controls)
+            foreach (Control control in Controls)
             {
                 // Resources are looked up by control name, so renaming a control in code breaks
                 // its translation.
-                resources.ApplyResources(control, ((Control) control).Name, newCulture);
+                resources.ApplyResources(control, control.Name, newCulture);
 
-                var control1 = control as IUICulture;
-                if (control1 != null)
+                var cultureControl = control as IUICulture;
+                if (cultureControl != null)
                 {
-                    control1.ChangeUICulture(newCulture);
+                    cultureControl.ChangeUICulture(newCulture);
                 }
 
-                ChangeCulture((Control)control, resources, newCulture);
+                ChangeCulture(control, resources, newCulture);
 
             }
 
@@ -288,9 +288,9 @@ namespace ScopePanel.CommonControls
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control control1, System.ComponentModel.ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
+        private void ChangeCulture(Control parentControl, System.ComponentModel.ComponentResourceManager resources, System.Globalization.CultureInfo newCulture)
         {
-            foreach (Control control in control1.Controls)
+            foreach (Control control in parentControl.Controls)
             {
                 resources.ApplyResources(control, control.Name, newCulture);
 

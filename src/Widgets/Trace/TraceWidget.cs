@@ -1296,9 +1296,9 @@ namespace ScopePanel.Widgets.Trace
             res.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control parent, ComponentResourceManager resources, CultureInfo newCulture)
+        private void ChangeCulture(Control parentControl, ComponentResourceManager resources, CultureInfo newCulture)
         {            
-            foreach (Control c in parent.Controls)
+            foreach (Control c in parentControl.Controls)
             {
                 if (c is IUICulture)
                 {

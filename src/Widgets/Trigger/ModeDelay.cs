@@ -356,31 +356,31 @@ namespace ScopePanel.Widgets.Trigger
             this.Size = fitted;
         }
 
-        private void ChangeCulture(Control parent,
+        private void ChangeCulture(Control parentControl,
             ComponentResourceManager resources, CultureInfo newCulture)
         {
             // Children that handle culture themselves are left to do so, and the others get
             // resources by Name. A failure for one child is ignored so the rest are still updated,
             // and the recursion continues into every child either way.
-            foreach (Control child in parent.Controls)
+            foreach (Control control in parentControl.Controls)
             {
-                if (child is IUICulture)
+                if (control is IUICulture)
                 {
-                    (child as IUICulture).ChangeUICulture(newCulture);
+                    (control as IUICulture).ChangeUICulture(newCulture);
                 }
                 else
                 {
                     try
                     {
                         resources.ApplyResources(
-                                   child, child.Name, newCulture);
+                                   control, control.Name, newCulture);
                     }
                     catch
                     {
                     }
                 }
 
-                this.ChangeCulture(child, resources, newCulture);
+                this.ChangeCulture(control, resources, newCulture);
             }
         }
 

@@ -538,30 +538,30 @@ namespace ScopePanel.Widgets.Trigger
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control parent,
+        private void ChangeCulture(Control parentControl,
             ComponentResourceManager resources, CultureInfo newCulture)
         {
-            foreach (Control child in parent.Controls)
+            foreach (Control control in parentControl.Controls)
             {
                 // Controls that handle culture themselves do so; for any other nested control a
                 // resource failure is ignored so the pass continues.
-                if (child is IUICulture)
+                if (control is IUICulture)
                 {
-                    (child as IUICulture).ChangeUICulture(newCulture);
+                    (control as IUICulture).ChangeUICulture(newCulture);
                 }
                 else
                 {
                     try
                     {
                         resources.ApplyResources(
-                                   child, child.Name, newCulture);
+                                   control, control.Name, newCulture);
                     }
                     catch
                     {
                     }
                 }
 
-                this.ChangeCulture(child, resources, newCulture);
+                this.ChangeCulture(control, resources, newCulture);
             }
         }
 

@@ -723,9 +723,9 @@ namespace ScopePanel.Widgets.Trigger
             Tooltip = triggerParameter.GetTooltip();
         }
 
-        private void ChangeCulture(Control parent, System.ComponentModel.ComponentResourceManager resources, CultureInfo newCulture)
+        private void ChangeCulture(Control parentControl, System.ComponentModel.ComponentResourceManager resources, CultureInfo newCulture)
         {
-            foreach (Control control in parent.Controls)
+            foreach (Control control in parentControl.Controls)
             {
                 if (control is IUICulture)
                 {

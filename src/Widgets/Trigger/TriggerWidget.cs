@@ -1305,13 +1305,13 @@ namespace ScopePanel.Widgets.Trigger
             resources.ApplyResources(this, "$this", newCulture);
         }
 
-        private void ChangeCulture(Control parent, ComponentResourceManager resources, CultureInfo newCulture)
+        private void ChangeCulture(Control parentControl, ComponentResourceManager resources, CultureInfo newCulture)
         {
-            foreach (Control child in parent.Controls)
+            foreach (Control control in parentControl.Controls)
             {
-                if (child is IUICulture)
+                if (control is IUICulture)
                 {
-                    (child as IUICulture).ChangeUICulture(newCulture);
+                    (control as IUICulture).ChangeUICulture(newCulture);
                 }
                 else
                 {
@@ -1319,14 +1319,14 @@ namespace ScopePanel.Widgets.Trigger
                     // stop the rest of the tree from being updated.
                     try
                     {
-                        resources.ApplyResources(child, child.Name, newCulture);
+                        resources.ApplyResources(control, control.Name, newCulture);
                     }
                     catch
                     {
 
                     }
                 }
-                ChangeCulture(child, resources, newCulture);
+                ChangeCulture(control, resources, newCulture);
             }
         }
 
