@@ -539,6 +539,8 @@ namespace ScopePanel.Widgets.Trigger
                             lblLevelH.Text = Properties.Resources.VALUE_LABEL;
                             controlH.Visible = false;
                             controlL.Visible = false;
+                            // The hidden editors leave the grid, so the text boxes take their cells.
+                            Controls.Add(controlH); Controls.Add(controlL);
                             txtLevelH.Visible = true;
                             txtLevelL.Visible = true;
                             txtLevelH.Enabled = binaryTextBoxEnable;
