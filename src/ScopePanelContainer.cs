@@ -952,6 +952,8 @@ namespace ScopePanel
                         control.Height = height;
                     }
                 }
+                // An open Sampling section keeps the extra height that LblSampling_Click gave.
+                channelWidget.Height += channelWidget.SamplingHeight;
             }
         }
 

@@ -71,6 +71,11 @@ namespace ScopePanel.Tests
                 ChannelWidget channels = session.Panel<ChannelWidget>("channelWidget");
                 Sampling sampling = Scope(session).Sampling;
 
+                // With Sampling open the column is divided again for Capture Data: the buttons, the header and the boxes stay in reach.
+                ScopeSession.Click(ScopeSession.Get<GradientLabel>(channels, "lblSampling"));
+                session.Tool("capture").PerformClick();
+                Assert.All(new[] { "btnAdd", "lblSampling", "cmbSamplingRateLevel", "cmbDisplayMode" }, name => Assert.True(Reachable(session, ScopeSession.Get<Control>(channels, name)), name));
+
                 PickSampling(channels, "cmbSamplingRate", "100 ms");
                 Assert.Equal(100.0, sampling.Rate);
                 Assert.Equal("User defined", sampling.PresetRate);
@@ -169,6 +174,14 @@ namespace ScopePanel.Tests
                 TriggerControl current = TriggerRows(triggers)[1];
                 workspace.AutoScrollPosition = new Point(0, current.Bottom);
                 Assert.True(new Rectangle(0, 0, workspace.DisplayRectangle.Width, workspace.ClientSize.Height).Contains(workspace.RectangleToClient(current.RectangleToScreen(current.ClientRectangle))));
+                // A binary type shows the value and mask boxes whole in the row, each beside its label.
+                PickById(ScopeSession.Get<ComboBox>(current, "cmbTriggerType"), "BinaryAnd");
+                TableLayoutPanel grid = ScopeSession.Get<TableLayoutPanel>(current, "tableLayoutPanel1");
+                foreach (string level in new[] { "H", "L" })
+                {
+                    Control box = ScopeSession.Get<ExtTextBox>(current, "txtLevel" + level), label = ScopeSession.Get<Label>(current, "lblLevel" + level);
+                    Assert.True(box.Parent == grid && grid.ClientRectangle.Contains(box.Bounds) && box.Left >= label.Right && box.Top < label.Bottom && box.Bottom > label.Top, level);
+                }
                 PickById(ScopeSession.Get<ComboBox>(current, "cmbTriggerType"), "FallingEdge");
                 ScopeSession.Click(ScopeSession.Get<CheckBoxAdv>(current, "cbEnable"));
                 Label link = ScopeSession.Get<Label>(TriggerRows(triggers)[0], "lblCondition");
@@ -402,6 +415,20 @@ namespace ScopePanel.Tests
         internal static List<TriggerParameterInfo> Conditions(ScopeSession session, int list)
         {
             return Scope(session).Triggers.ActiveTrigger.TriggerList[list].SetConditions;
+        }
+
+        /// <summary>
+        /// Whether a click on the middle of the control reaches it, so that no other control covers it.
+        /// </summary>
+        private static bool Reachable(ScopeSession session, Control control)
+        {
+            Point middle = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
+            Control hit = session.Window;
+            for (Control child = hit; child != null; child = hit.GetChildAtPoint(hit.PointToClient(middle)))
+            {
+                hit = child;
+            }
+            return hit == control || control.Contains(hit);
         }
 
         private static Button Button(Control widget, string name)

@@ -258,6 +258,14 @@ namespace ScopePanel.Widgets.Channels
             }
         }
 
+        /// <summary>
+        /// The height that an open Sampling section adds to the widget; 0 while it is closed.
+        /// </summary>
+        internal int SamplingHeight
+        {
+            get { return pnlSampling.Visible ? pnlSampling.Height : 0; }
+        }
+
         private void LblSampling_Click(object sender, EventArgs e)
         {
             Control widget = pnlWidgetSpecificControls.Parent.Parent;
