@@ -949,11 +949,10 @@ namespace ScopePanel
                     // Hidden widgets are also given the height; visibility is set separately.
                     if (control is WidgetBase)
                     {
-                        control.Height = height;
+                        // An open Sampling section keeps the extra height that LblSampling_Click gives.
+                        control.Height = control == channelWidget ? height + channelWidget.SamplingHeight : height;
                     }
                 }
-                // An open Sampling section keeps the extra height that LblSampling_Click gave.
-                channelWidget.Height += channelWidget.SamplingHeight;
             }
         }
 
