@@ -584,6 +584,9 @@ namespace ScopePanel.Widgets.Settings
             // maximum, as editing replaces a row.
             btnEdit.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY;
             btnDelete.Enabled = !KeepTrace && flpWorkspace.Controls.Count > 0 && ScopesStatusManagement == ScopeStates.READY;
+            // Under Mono a hidden anchored button does not follow the bar's width, so it is placed
+            // again before it is shown.
+            btnApplyOnKeepTrace.Left = pnlButtonsContainer.Width - btnApplyOnKeepTrace.Width - 10;
             btnApplyOnKeepTrace.Visible = keepTrace;
             // Apply is shown whenever KeepTrace is on, but enabled only when the scope is Idle and
             // at least one row differs from its trace value.
