@@ -424,7 +424,7 @@ namespace ScopePanel.Tests
         {
             Point middle = control.PointToScreen(new Point(control.Width / 2, control.Height / 2));
             Control hit = session.Window;
-            for (Control child = hit; child != null; child = hit.GetChildAtPoint(hit.PointToClient(middle)))
+            for (Control child = hit; child != null; child = hit.GetChildAtPoint(hit.PointToClient(middle), GetChildAtPointSkip.Invisible))
             {
                 hit = child;
             }
