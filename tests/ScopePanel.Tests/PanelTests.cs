@@ -11,6 +11,7 @@ using ScopePanel.Widgets.Settings;
 using ScopePanel.Widgets.Trace;
 using ScopePanel.Widgets.Trigger;
 using Xunit;
+using ComboBox = System.Windows.Forms.ComboBox;
 
 namespace ScopePanel.Tests
 {
@@ -49,6 +50,10 @@ namespace ScopePanel.Tests
                 Assert.True(trigger.IsVisible);
                 Assert.True(toolBar.TriggerChecked);
                 Assert.True(session.FunctionChecked("ScopeTriggerService"));
+                // Shown again, the widget's Expert view has the Filter box whole in its strip.
+                ModeDelay modeDelay = ScopeSession.Get<ModeDelay>(trigger, "modeDelayControl");
+                WidgetTests.Pick(ScopeSession.Get<ComboBox>(trigger, "cmbTriggerView"), 1);
+                Assert.True(modeDelay.ClientRectangle.Contains(ScopeSession.Get<ComboBox>(modeDelay, "cmbFilter").Bounds));
 
                 ChannelWidget channel = session.Panel<ChannelWidget>("channelWidget");
                 ScopeSession.Get<Button>(channel, "btnCloseWindow").PerformClick();

@@ -107,6 +107,10 @@ namespace ScopePanel.Widgets.Trigger
                 // and the height drops from 55 to 27 pixels to match.
                 this.cmbDelay.Visible = this.showDelay;
                 this.cmbFilter.Visible = this.showDelay;
+                // Under Mono a hidden anchored box keeps a wrong distance to the right edge when the
+                // strip is resized while its widget is hidden, so it is fitted again, 5 pixels from
+                // the edge, once it is shown.
+                this.cmbFilter.Width = this.ClientSize.Width - this.cmbFilter.Left - 5;
                 this.lblFilter.Visible = this.showDelay;
                 this.lblDelay.Visible = this.showDelay;
                 this.Height = this.showDelay ? 55 : 27;
